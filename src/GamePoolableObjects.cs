@@ -1,0 +1,53 @@
+using UnityEngine;
+
+/// <summary>
+/// Pool keys. The first member, EffectsPunchHit, is the default value, so inserting members shifts
+/// the numbers stored or serialized for later ones.
+/// </summary>
+public enum GamePoolableObjects {
+	EffectsPunchHit,
+	Bullet,
+	EnemyPlayer,
+	Tile,
+	PickableFloorWeapon,
+	BloodSpawn,
+	GunShootEffect1,
+	Shadow,
+	EffectsBloodHit,
+	DeadPart,
+	BloodStep,
+	GameToast,
+	MiniGameToast,
+	VFX_GunShotMiss,
+	CriticalHitBlood1,
+	MiniVarGameToast,
+	Missile,
+	VFX_Explosion,
+	VFX_SmokeExplosion,
+	FragGrenade,
+	SoundPlayer,
+	Arrow,
+	DeadPartNew,
+	Chest,
+	TorchLight,
+	DoorPortal,
+	WoodenBarrel,
+	RandomDecor,
+	VFX_SlayerHit,
+	FishingSpot,
+	WoodTree,
+	StonePick,
+	Bush,
+	WasteBarrel,
+	WasteFloor,
+	DoorLocked,
+	VFX_StormThunder,
+	Event,
+	VFX_FireEffect1,
+	DynamicTile,
+	WorldMapTile,
+	HittingEffect,
+	GameplayOrb,
+	VFX_DynamicStormThunder,
+	WorldMapInvSlot
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Only English exists, and it is the default.
+/// </summary>
+public enum Language {
+	English
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public static class RandomHelper
+{
+    /// <summary>
+    /// Range(0, 101) yields 0..100, so 0 still succeeds 1 time in 101 and 100 always succeeds.
+    /// </summary>
+    public static bool RandResult(int probabilityOK)
+    {
+        int rand = UnityEngine.Random.Range(0, 101);
+        return rand <= probabilityOK;
+    }
+    /// <summary>
+    /// Same rule on 0..1000: a value of 5 succeeds on 6 of 1001 draws.
+    /// </summary>
+    public static bool RandResult1In1000(int probability1In1000OK)
+    {
+        int rand = UnityEngine.Random.Range(0, 1001);
+        return rand <= probability1In1000OK;
+    }
+    /// <summary>
+    /// Steps of 0.01 from 0 to 1 inclusive.
+    /// </summary>
+    public static float RandParcValueZeroToOneHundred()
+    {
+        int rand = UnityEngine.Random.Range(0, 101);
+        return (float)rand / 100f;
+    }
+    /// <summary>
+    /// Example: min 2, max 4, draw 0.25 gives 2.5; max itself can be returned.
+    /// </summary>
+    public static float GetRandomizedValueFromMinToMax(float min, float max)
+    {
+        float diff = max - min;
+        float parc = RandParcValueZeroToOneHundred();
+        float val = parc * diff + min;
+        return val;
+    }
+
+    public static float GetRandPosNegFloat()
+    {
+        return (RandomHelper.RandResult(50)) ? 1 : -1;
+    }
+}

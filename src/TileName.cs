@@ -1,0 +1,52 @@
+using UnityEngine;
+
+/// <summary>
+/// Names match lowercase asset names, so renaming or reordering breaks name lookups and any stored
+/// numbers.
+/// </summary>
+public enum TileName {
+	t_tile_theme1_doorgreenclosed,
+	t_tile_theme1_floor_regular,
+	t_tile_theme1_wall_general,
+	t_tile_shadow_half,
+	t_tile_shadow_full,
+	t_tile_theme1_shell_1,
+	t_tile_theme1_wall_corner_northeast,
+	t_tile_theme1_wall_corner_southeast,
+	t_tile_theme1_wall_corner_southwest,
+	t_tile_theme1_wall_corner_northwest,
+	t_tile_theme1_wall_horizontal,
+	t_tile_theme1_wall_vertical,
+	t_tile_theme1_wall_conn_4,
+	t_tile_theme1_wall_conn_3,
+	t_tile_theme1_wall_conn_5,
+	t_tile_theme1_wall_conn_2,
+	t_tile_theme1_wall_conn_1,
+	t_tile_theme1_wall_vertical_parallel_1,
+	t_tile_theme1_wall_vertical_parallel_3,
+	t_tile_theme1_wall_vertical_parallel_4,
+	t_tile_theme1_wall_horizontal_parallel_1,
+	t_tile_theme1_wall_horizontal_parallel_3a,
+	t_tile_theme1_wall_horizontal_parallel_4,
+	t_tile_theme1_doorgreenopen,
+	t_tile_theme1_floor_warning_1,
+	t_tile_theme1_floor_addorn_1,
+	t_tile_theme1_floor_addorn_2,
+	t_tile_theme1_floor_hole,
+	t_tile_theme1_floor_addorn_3,
+	t_tile_theme1_floor_addorn_4,
+	t_tile_theme1_floor_addorn_5,
+	t_tile_theme1_floor_addorn_6,
+	t_tile_theme1_ladders_down,
+	t_tile_theme1_ladders_up,
+	t_tile_theme1_door_warning_closed,
+	t_tile_theme1_door_warning_open,
+	t_tile_theme1_doorredclosed,
+	spr_custom_bed_top,
+	spr_custom_bed_bot,
+	spr_custom_toilet_1,
+	spr_custom_jailbar_1,
+	spr_custom_jailbar_2,
+	spr_custom_jailbar_3,
+	spr_custom_s
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Tile flags; BlocksMovement is the default value.
+/// </summary>
+public enum TileProperty 
+{
+	BlocksMovement,
+	NoSprite,
+	IsCover
+}
