@@ -16,6 +16,8 @@ public class DialogueLibrary
     /// </summary>
     public static Dictionary<string, Dialogue> dicDialogues;
 
+    public const string OTHER_COMMANDS_WHEN_ENDING_DIALOGUE_INDICATOR = "#p#";
+
     /// <summary>
     /// Runs once, before the first use of DialogueLibrary. Any exception here, such as a duplicate
     /// key in Add or a misspelled enum name in Enum.Parse, surfaces as a

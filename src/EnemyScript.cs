@@ -335,7 +335,7 @@ public class EnemyScript : PlayerScript, IAIHolder
         {
             wasHitByMainPlayer = true;
         }
-        if (aggressorAggroChannel != AggroChannel.Neutral && this.attackTarget == null)
+        if (aggressorAggroChannel != AggroChannel.None && this.attackTarget == null)
         {
             if (aggressorAggroChannel != this.aggroChannel)
             {
@@ -345,7 +345,7 @@ public class EnemyScript : PlayerScript, IAIHolder
                 // attacker itself is not necessarily chosen.
                 foreach (PlayerScript itCurPlayer in ScreenManager.listEnemiesInScreen)
                 {
-                    if (itCurPlayer.aggroChannel != AggroChannel.Neutral && itCurPlayer.aggroChannel != this.aggroChannel)
+                    if (itCurPlayer.aggroChannel != AggroChannel.None && itCurPlayer.aggroChannel != this.aggroChannel)
                     {
                         if (this.attackTarget != null)
                         {
@@ -1010,7 +1010,7 @@ public class EnemyScript : PlayerScript, IAIHolder
                 {
                     var refDoor = itDoorLocked.GetComponent<ScriptDoorLocked>();
 
-                    if (refDoor.state != ScriptDoorLocked.DoorLockedState.Closed)
+                    if (refDoor.state != ScriptDoorLocked.State.Closed)
                     {
                         continue;
                     }
@@ -1036,7 +1036,7 @@ public class EnemyScript : PlayerScript, IAIHolder
                 {
                     var refDoor = itDoorLocked.GetComponent<ScriptDoorLocked>();
 
-                    if (refDoor.state != ScriptDoorLocked.DoorLockedState.Closed)
+                    if (refDoor.state != ScriptDoorLocked.State.Closed)
                     {
                         continue;
                     }

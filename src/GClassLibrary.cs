@@ -6,24 +6,24 @@ public static class GClassLibrary
     /// <summary>
     /// This table maps a class to its base attribute values. The outer key is the GClass value cast
     /// to int, so a lookup must use (int)GClass.X. Each inner dictionary maps attribute numbers 1
-    /// to 6 to a base value. Every class shown has all six keys. GClass.None gets 5 in every slot
-    /// and sums to 30. The other classes shown have different totals: for example, Acolyte's values
-    /// 9+12+8+3+4+14 sum to 50, while Gunslinger's sum to 50 as well but Smasher's 10+10+8+6+8+8
-    /// also sum to 50. Any GClass value that has no entry here, including WeakMonster, which
-    /// dicEnemies uses, throws KeyNotFoundException on an indexer lookup.
+    /// to 6 to a base value. Every GClass value has a row with all six keys. GClass.None and
+    /// WeakMonster, which dicEnemies uses, get 5 in every slot and sum to 30. The nine classes
+    /// sum to 50: for example, Metalichts's values 9+12+8+3+4+14, Herbaks's 14+12+10+1+5+8 and
+    /// Bluings's 10+10+8+6+8+8.
     /// </summary>
     public static Dictionary<int, Dictionary<int, int>> GetClassAttributes = new Dictionary<int, Dictionary<int, int>>()
     {
-		{ (int)GClass.Acolyte, 		new Dictionary<int, int>(){ {1,9}, {2,12}, {3,8}, {4,3}, {5,4}, {6,14}} },
-		{ (int)GClass.Cook,			new Dictionary<int, int>(){ {1,12}, {2,5}, {3,10}, {4,5}, {5,12}, {6,6}} },
-		{ (int)GClass.Gunslinger,	new Dictionary<int, int>(){ {1,14}, {2,12}, {3,10}, {4,1}, {5,5}, {6,8}} },
-		{ (int)GClass.Guitarist,	new Dictionary<int, int>(){ {1,11}, {2,7}, {3,9}, {4,5}, {5,8}, {6,10}} },
-		{ (int)GClass.Ninja,		new Dictionary<int, int>(){ {1,14}, {2,14}, {3,4}, {4,5}, {5,5}, {6,8}} },
-		{ (int)GClass.Sharpshooter,	new Dictionary<int, int>(){ {1,13}, {2,9}, {3,14}, {4,4}, {5,2}, {6,8}} },
-		{ (int)GClass.Smasher,		new Dictionary<int, int>(){ {1,10}, {2,10}, {3,8}, {4,6}, {5,8}, {6,8}} },
-		{ (int)GClass.SoldierOfLove,new Dictionary<int, int>(){ {1,10}, {2,5}, {3,8}, {4,10}, {5,10}, {6,7}} },
-		{ (int)GClass.Technician,	new Dictionary<int, int>(){ {1,10}, {2,8}, {3,13}, {4,8}, {5,3}, {6,7}} },
+		{ (int)GClass.Metalichts,	new Dictionary<int, int>(){ {1,9}, {2,12}, {3,8}, {4,3}, {5,4}, {6,14}} },
+		{ (int)GClass.Metaphobos,	new Dictionary<int, int>(){ {1,12}, {2,5}, {3,10}, {4,5}, {5,12}, {6,6}} },
+		{ (int)GClass.Herbaks,		new Dictionary<int, int>(){ {1,14}, {2,12}, {3,10}, {4,1}, {5,5}, {6,8}} },
+		{ (int)GClass.Evonakes,	new Dictionary<int, int>(){ {1,11}, {2,7}, {3,9}, {4,5}, {5,8}, {6,10}} },
+		{ (int)GClass.Erios,		new Dictionary<int, int>(){ {1,14}, {2,14}, {3,4}, {4,5}, {5,5}, {6,8}} },
+		{ (int)GClass.Belsuns,		new Dictionary<int, int>(){ {1,13}, {2,9}, {3,14}, {4,4}, {5,2}, {6,8}} },
+		{ (int)GClass.Bluings,		new Dictionary<int, int>(){ {1,10}, {2,10}, {3,8}, {4,6}, {5,8}, {6,8}} },
+		{ (int)GClass.LightCrawlers,new Dictionary<int, int>(){ {1,10}, {2,5}, {3,8}, {4,10}, {5,10}, {6,7}} },
+		{ (int)GClass.Cyradox,	new Dictionary<int, int>(){ {1,10}, {2,8}, {3,13}, {4,8}, {5,3}, {6,7}} },
 		{ (int)GClass.None,			new Dictionary<int, int>(){ {1,5}, {2,5}, {3,5}, {4,5}, {5,5}, {6,5}} },
+		{ (int)GClass.WeakMonster,	new Dictionary<int, int>(){ {1,5}, {2,5}, {3,5}, {4,5}, {5,5}, {6,5}} },
     };
 
 	/// <summary>
@@ -1434,7 +1434,7 @@ public static class GClassLibrary
 	/// Enemy definitions are keyed by the same string as their Name field. AIBehaviourName and
 	/// DialogueName are strings resolved elsewhere, so a typo shows up only when that lookup fails.
 	/// Several enemies share "Simple Melee Monster". The CustomLinage values are GClass members;
-	/// WeakMonster has no entry in GetClassAttributes. An InitialAggroChannel string that does not
+	/// WeakMonster has the plain row in GetClassAttributes. An InitialAggroChannel string that does not
 	/// exist in PlayerScript.AggroChannel throws at class initialization.
 	/// </summary>
 	public static Dictionary<string, GEnemy> dicEnemies = new Dictionary<string,GEnemy>()

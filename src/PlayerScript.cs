@@ -2009,9 +2009,9 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                             break;
                         case ActionPhase.OnGoing:
 
-                            // The spot reports OnCD once this cast is over; Ending then runs in
+                            // The spot reports Cooldown once this cast is over; Ending then runs in
                             // the same frame.
-                            if(targetPlayerScript.GetComponent<ScriptFishingSpot>().state == ScriptFishingSpot.FishingState.OnCD)
+                            if(targetPlayerScript.GetComponent<ScriptFishingSpot>().state == ScriptFishingSpot.FishingSpotState.Cooldown)
                             {
                                 currentTurnAction.SetEndPhase();
                                 goto case ActionPhase.Ending;

@@ -202,7 +202,7 @@ public class ScreenManager : MonoBehaviour
     /// </summary>
     void LateUpdate()
     {
-        if (ScriptFATSGUI._inst.zoomState == ZoomState.NotZoomed)
+        if (ScriptFATSGUI._inst.zoomState == ScriptFATSGUI.ZoomState.Standby)
         {
             if(GameManagerScript._inst._MainPlayer.IsActionOnGoing()
                 && GameManagerScript._inst._MainPlayer.GetActionNameOnGoing() == ActionName.SlayTarget)
@@ -263,7 +263,7 @@ public class ScreenManager : MonoBehaviour
     {
         float diffToTarget = targetOrthoSize - cam.orthographicSize;
         float maxSpeed = TimeHelper.ConvertToTimedValue(CAMERA_ZOOM_SPEED_FOR_SMOOTH_RANGE_ZOOM);
-        if(ScriptFATSGUI._inst.zoomState == ZoomState.NotZoomed)
+        if(ScriptFATSGUI._inst.zoomState == ScriptFATSGUI.ZoomState.Standby)
         {
             if (Mathf.Abs(diffToTarget) > maxSpeed * 2)
             {

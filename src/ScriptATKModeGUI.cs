@@ -40,8 +40,8 @@ public class ScriptATKModeGUI : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs every frame, so it assumes GameManagerScript._inst and its main player already exist; a
-    /// disabled mode is drawn grey, every other mode yellow.
+    /// Runs every frame, so it assumes GameManagerScript._inst and its main player already exist; an
+    /// empty (None) slot is drawn grey, every other mode yellow.
     /// </summary>
     public void Refresh() {
         PlayerScript p = GameManagerScript._inst._MainPlayer;
@@ -51,11 +51,11 @@ public class ScriptATKModeGUI : MonoBehaviour {
         WeaponAttackMode mode3;
 
         p.GetAttackModes(out mode1, out mode2, out mode3);
-        txt_ATKModes_Slot1.color = ColorHelper.HexToColor(mode1 == WeaponAttackMode.Disabled ? FATS_TXT_COLORHEX_DISABLED : FATS_TXT_COLORHEX_ENABLED);
+        txt_ATKModes_Slot1.color = ColorHelper.HexToColor(mode1 == WeaponAttackMode.None ? FATS_TXT_COLORHEX_DISABLED : FATS_TXT_COLORHEX_ENABLED);
         txt_ATKModes_Slot1.text = mode1.ToString();
-        txt_ATKModes_Slot2.color = ColorHelper.HexToColor(mode2 == WeaponAttackMode.Disabled ? FATS_TXT_COLORHEX_DISABLED : FATS_TXT_COLORHEX_ENABLED);
+        txt_ATKModes_Slot2.color = ColorHelper.HexToColor(mode2 == WeaponAttackMode.None ? FATS_TXT_COLORHEX_DISABLED : FATS_TXT_COLORHEX_ENABLED);
         txt_ATKModes_Slot2.text = mode2.ToString();
-        txt_ATKModes_Slot3.color = ColorHelper.HexToColor(mode3 == WeaponAttackMode.Disabled ? FATS_TXT_COLORHEX_DISABLED : FATS_TXT_COLORHEX_ENABLED);
+        txt_ATKModes_Slot3.color = ColorHelper.HexToColor(mode3 == WeaponAttackMode.None ? FATS_TXT_COLORHEX_DISABLED : FATS_TXT_COLORHEX_ENABLED);
         txt_ATKModes_Slot3.text = mode3.ToString();
 
         //Switch

@@ -295,13 +295,13 @@ public class ScriptDialogue : MonoBehaviour
         cacheWeaponEnabled_1 = enemyDialoguingWith.CalcSys.SR_Weapon.gameObject.activeSelf;
         cacheWeaponEnabled_2 = GameManagerScript._inst._MainPlayer.CalcSys.SR_Weapon.gameObject.activeSelf;
 
-        // Throws if dialogueName is not in the library. If no node is of type Start, no text
+        // Throws if dialogueName is not in the library. If no node is of type FIRST, no text
         // starts although inited is still set.
         dialogue = DialogueLibrary.dicDialogues[dialogueName];
 
         foreach (var kvpNode in dialogue.dicNodes)
         {
-            if (kvpNode.Value.type == DialogueNodes.Type.Start)
+            if (kvpNode.Value.type == DialogueNodeType.FIRST)
             {
                 currentDialogueNode = kvpNode.Value;
                 RestartDialogueShowOffText();
@@ -454,14 +454,14 @@ public class ScriptDialogue : MonoBehaviour
                             GameManagerScript._inst.SpawnPickableFloorWeapon(esRonda.VPosX, esRonda.VPosY, "Scavenger Legs", 1);
 
                             SoundPlayerScript.Spawn_SoundPlayer_AsSFX(ScriptSFXManager._inst.soundCriticalHit, this.transform.position, 5.0f);
-                            esRonda.Kill();
+                            esRonda.Kill(true);
                             GameManagerScript._inst.SpawnBloodCriticalHit(esRonda.transform.position.x, esRonda.transform.position.y);
                         }
                     }
                     break;
 
                 case "finish_jailtime_saviour_talk_go_with_him":
-                    ((EnemyScript) enemyDialoguingWith).LoadAI("Simple Bot Follower", 15);
+                    ((EnemyScript) enemyDialoguingWith).LoadAI("Simple Bot Follower");
                     break;
             }
         }

@@ -478,7 +478,7 @@ public class ScriptEvent : MonoBehaviour, IAIHolder
                                      PlayerScript.AggroChannel.Baddies,
                                      50,
                                      100,
-                                     ItemScript.Type.None,
+                                     GClass.None,
                                      string.Empty);
                                 if ((vec.x == dialogueVec.x) && (vec.y == dialogueVec.y))
                                 {
@@ -496,7 +496,7 @@ public class ScriptEvent : MonoBehaviour, IAIHolder
                                      PlayerScript.AggroChannel.Baddies,
                                      50,
                                      100,
-                                     ItemScript.Type.None,
+                                     GClass.None,
                                      string.Empty);
                                 es.FaceToTarget(GameManagerScript._inst._MainPlayer.transform.position);
                             }

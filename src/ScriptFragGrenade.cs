@@ -40,7 +40,7 @@ public class ScriptFragGrenade : MonoBehaviour
                     PlayerScript targetPlayer = hitColliders[i].gameObject.GetComponent<PlayerScript>();
                     // Damage is reported from the launch position and with the thrower's aggro
                     // channel, not from the blast point.
-                    targetPlayer.Hit(totalATK, GAttackType.AoE_Weapon, initedByPlayer, aggroChannel, initialPos);
+                    targetPlayer.Hit(totalATK, GAttackType.AoE_Weapon, initedByPlayer, aggroChannel, initialPos, false, WeaponAttackMode.None, false, CrippleType.None, Color.red, Color.white, true);
                 }
             }
             // Explosions from the main player play at full volume, all others at half.

@@ -47,6 +47,7 @@ public class ScriptGUIWorldMapActionButton : MonoBehaviour
 
     public void ChangeEnabled(bool enable)
     {
+        goAvailable.SetActive(enable);
     }
 
     private void OnMouseDown()

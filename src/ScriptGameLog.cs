@@ -41,13 +41,15 @@ public class ScriptGameLog : MonoBehaviour
 
     void LateUpdate()
     {
+        if (timerRefreshLog.Update())
+            RefreshLog();
     }
 
     #endregion
 
     private static string GetLogStr()
     {
-        return string.Empty;
+        return string.Join(System.Environment.NewLine, listLog);
     }
 
     private static void RefreshLog()
@@ -63,5 +65,8 @@ public class ScriptGameLog : MonoBehaviour
 
     public static void Log(string msg)
     {
+        listLog.Add(string.Format("{0}: {1}", globalLogCounterForRealTime++, msg));
+        if (listLog.Count > MAX_QTY_LINES)
+            listLog.RemoveAt(0);
     }
 }

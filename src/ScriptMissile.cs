@@ -47,7 +47,7 @@ public class ScriptMissile : MonoBehaviour
                 {
                     PlayerScript targetPlayer = hitColliders[i].gameObject.GetComponent<PlayerScript>();
                     // The caster's position is reported as the origin of the damage.
-                    targetPlayer.Hit(aoeATK, GAttackType.AoE_Weapon, isAggresorMainPlayer, aggroChannel, initialPos, willBeCritical);
+                    targetPlayer.Hit(aoeATK, GAttackType.AoE_Weapon, isAggresorMainPlayer, aggroChannel, initialPos, willBeCritical, WeaponAttackMode.None, false, CrippleType.None, Color.red, Color.white, true);
                 }
             }
             Kill();

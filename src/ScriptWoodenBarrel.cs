@@ -154,7 +154,7 @@ public class ScriptWoodenBarrel : MonoBehaviour
 
     // Random.Range with ints excludes the upper bound, so the dropped weapon gets a value from 1
     // to 5.
-    if (RandomHelper.RandResult(RandomOutputType._10_PERCENT_CHANCE_FOR_TRUE))
+    if (RandomHelper.RandResult(10))
     {
       string weaponName = GClassLibrary.GetRandomItem();
 

@@ -71,7 +71,7 @@ public class Script_GUI_WorldMap_TouchManager : MonoBehaviour
 
         // Taps are ignored while a world-map encounter is in progress, so continue cannot load
         // over it.
-        if (ScriptWorldMapEncounter.state != ScriptWorldMapEncounter.EncounterState.None)
+        if (ScriptWorldMapEncounter.state != ScriptWorldMapEncounter.State.RunningProbToEncounter)
         {
             return;
         }

@@ -54,7 +54,7 @@ public class SoundPlayerScript : MonoBehaviour {
 
 	/////	STATICS
 
-	public static SoundPlayerScript Spawn_SoundPlayer_AsSFX(AudioClip audioClip, Vector3 pos, float volume)
+	public static SoundPlayerScript Spawn_SoundPlayer_AsSFX(AudioClip audioClip, Vector3 pos, float volume = 1f)
 	{
 		GameObject go = GamePoolableManager.GetPrefabInst(GamePoolableObjects.SoundPlayer);
 		SoundPlayerScript soundPlayerScript = go.GetComponent<SoundPlayerScript>();

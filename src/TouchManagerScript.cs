@@ -298,7 +298,7 @@ public class TouchManagerScript : MonoBehaviour {
 				gameToastForStateMessage = null;
 			}
 		}
-		if (Script_GUI_Gameplay_AgarraderaInicial.isUp && !IsDragging && !IsGrabingObject && Script_GUI_Gameplay_AgarraderaInicial._inst.state == Script_GUI_Gameplay_AgarraderaInicial.States.Closed) {
+		if (Script_GUI_Gameplay_AgarraderaInicial.isUp && !IsDragging && !IsGrabingObject && Script_GUI_Gameplay_AgarraderaInicial._inst.state == Script_GUI_Gameplay_AgarraderaInicial.AgarraderaState.Waiting) {
 			if (!Script_GUI_Gameplay_AgarraderaInicial.IsShowingCurrentSlotText) {
 				Script_GUI_Gameplay_AgarraderaInicial.ShowCurrentSlotText();
 			}
@@ -846,8 +846,8 @@ public class TouchManagerScript : MonoBehaviour {
 				}
 
 				// Everything past here, including end turn, wheel, quick slots, attack and
-				// movement, runs only while the FATS view is in the In state.
-				if (ScriptFATSGUI._inst.zoomState != ScriptFATSGUI.FATState.In) {
+				// movement, runs only while the FATS view is in Standby (not zoomed).
+				if (ScriptFATSGUI._inst.zoomState != ScriptFATSGUI.ZoomState.Standby) {
 					return;
 				}
 				if (!ScriptTouchPointer.WasATouchAknowledgedSinceUserIsTouching()) {
@@ -898,7 +898,7 @@ public class TouchManagerScript : MonoBehaviour {
 					case TouchManagerState.Gameplay:
 						// Touching the top screen area while the wheel is up and closed closes it,
 						// unless the wheel is being dragged.
-						if (Script_GUI_Gameplay_AgarraderaInicial.isUp && Script_GUI_Gameplay_AgarraderaInicial._inst.state == Script_GUI_Gameplay_AgarraderaInicial.States.Closed) {
+						if (Script_GUI_Gameplay_AgarraderaInicial.isUp && Script_GUI_Gameplay_AgarraderaInicial._inst.state == Script_GUI_Gameplay_AgarraderaInicial.AgarraderaState.Waiting) {
 							if (ScriptTouchPointer.IsTouching(goParteArribaPantallaDeJuego)) {
 								if (!Script_GUI_Gameplay_AgarraderaInicial._inst.isThisAgarraderaBeingDragged) {
 									Script_GUI_Gameplay_AgarraderaInicial._inst.SetAsClosingBola();
@@ -909,7 +909,7 @@ public class TouchManagerScript : MonoBehaviour {
 						// A horizontal drag over a tenth of the screen width rotates the closed
 						// wheel, with direction taken from the sign of the drag.
 						if (Script_GUI_Gameplay_AgarraderaInicial.isUp && Mathf.Abs(touchDeltaNotNormalized.x) > 0.1f) {
-							if (Script_GUI_Gameplay_AgarraderaInicial._inst.state == Script_GUI_Gameplay_AgarraderaInicial.States.Closed) {
+							if (Script_GUI_Gameplay_AgarraderaInicial._inst.state == Script_GUI_Gameplay_AgarraderaInicial.AgarraderaState.Waiting) {
 								Script_GUI_Gameplay_AgarraderaInicial._inst.StartRotateBola((touchDeltaX < 0f));
 							}
 						}
@@ -946,7 +946,7 @@ public class TouchManagerScript : MonoBehaviour {
 										// restores it.
 										if (secondsTouching > 0.25f) {
 											if (goForDragging == null) {
-												if (Script_GUI_Gameplay_AgarraderaInicial._inst.state == Script_GUI_Gameplay_AgarraderaInicial.States.Closed) {
+												if (Script_GUI_Gameplay_AgarraderaInicial._inst.state == Script_GUI_Gameplay_AgarraderaInicial.AgarraderaState.Waiting) {
 													if (Script_GUI_Gameplay_AgarraderaInicial.isUp) {
 														if (!Script_GUI_Gameplay_AgarraderaInicial._inst.isThisAgarraderaBeingDragged) {
 															if (!ScriptTouchPointer.IsAknowledged(this.gameObject)) {

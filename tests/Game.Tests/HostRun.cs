@@ -1,0 +1,70 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Runs the host as a player would: a fresh process per scenario, commands typed on standard input,
+    /// the screen read from what it prints. Each run gets its own save folder unless one is handed in.
+    /// </summary>
+    public sealed class HostRun
+    {
+        public string DataDir { get; }
+        public string Output { get; private set; } = "";
+
+        public HostRun(string dataDir = null)
+        {
+            DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(DataDir);
+        }
+
+        public string SavePath => Path.Combine(DataDir, "playerData.dat");
+
+        /// <summary>Starts the host on a scene, types the commands and returns everything it printed.</summary>
+        public string Play(string scene, params string[] commands)
+        {
+            string hostDll = Path.Combine(AppContext.BaseDirectory, "Host.dll");
+            var psi = new ProcessStartInfo("dotnet")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                UseShellExecute = false,
+                WorkingDirectory = AppContext.BaseDirectory,
+            };
+            psi.ArgumentList.Add(hostDll);
+            if (scene != null)
+            {
+                psi.ArgumentList.Add("--scene");
+                psi.ArgumentList.Add(scene);
+            }
+            psi.Environment["GAME_DATA_DIR"] = DataDir;
+            using var p = Process.Start(psi);
+            var err = p.StandardError.ReadToEndAsync();
+            var outp = p.StandardOutput.ReadToEndAsync();
+            foreach (string c in commands)
+            {
+                p.StandardInput.WriteLine(c);
+            }
+            p.StandardInput.Close();
+            if (!p.WaitForExit(240000))
+            {
+                p.Kill(true);
+                throw new TimeoutException("host did not finish");
+            }
+            Output = outp.Result + err.Result;
+            return Output;
+        }
+
+        /// <summary>The lines of the last `show` block of a run's output.</summary>
+        public static string LastShow(string output)
+        {
+            int i = output.LastIndexOf("scene: ", StringComparison.Ordinal);
+            return i < 0 ? "" : output.Substring(i);
+        }
+    }
+}
