@@ -24,7 +24,9 @@ namespace Host.Scenes
             gm._MainPlayer = player;
             gm.audioScreams = new[] { B.Clip("scream_1"), B.Clip("scream_2"), B.Clip("scream_3") };
 
-            var cam = B.MainCamera(0, 0, 1.5f);
+            // Where levels start (tile 1004,995: one tile left of the centre of layout cell 0,0), so the camera,
+            // which then follows the player in turn, starts on the player.
+            var cam = B.MainCamera(216.864f, 214.92f, 1.5f);
             var camGo = cam.gameObject;
             B.Go("audioSource_General", camGo).AddComponent<AudioSource>();
 

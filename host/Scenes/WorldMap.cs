@@ -29,8 +29,8 @@ namespace Host.Scenes
             control.soundStep = Host.Build.Clip("Snd_step", 0.2f);
 
             // Tile 500 is at the root's origin; the character and the camera move in the root's local units.
+            // (Scales are set once the children are in, so their own scales stay 1 as in a scene file.)
             var goTiles = Host.Build.Go("WorldMapTiles", null, 500 * ScriptWorldMapTile.TILE_SPACING, 0.152f, 500 * ScriptWorldMapTile.TILE_SPACING);
-            goTiles.transform.localScale = new Vector3(100, 100, 100);
             control.goWorldMapTiles = goTiles;
 
             var goChar = Host.Build.Go("Character", goTiles);
@@ -55,7 +55,6 @@ namespace Host.Scenes
 
             // GUI units are world units at the GUI's distance (the camera's root is scaled 100).
             var gui = Host.Build.Go("GUI", goCamera, 0, 0, GuiDistance / 100);
-            gui.transform.localScale = new Vector3(0.01f, 0.01f, 0.01f);
 
             var heartBeat = Host.Build.Go("HeartBeat", gui, 0, 0, -0.5f).AddComponent<ScriptWorldMapHearthBeat>();
             var srBeat = Host.Build.Go("Overlay", heartBeat.gameObject).AddComponent<SpriteRenderer>();
@@ -190,6 +189,9 @@ namespace Host.Scenes
                 tab.goViewTown = goViewTown;
                 tab.goViewInventory = goViewInventory;
             }
+
+            gui.transform.localScale = new Vector3(0.01f, 0.01f, 0.01f);
+            goTiles.transform.localScale = new Vector3(100, 100, 100);
         }
 
         /// <summary>The character's body sprites (weapon, hair, accessory, face, body, legs) and the alternative

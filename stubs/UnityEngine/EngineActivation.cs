@@ -2,38 +2,53 @@
 namespace UnityEngine
 {
     // A value field in the component (so Instantiate copies it by value). Call Check on every read
-    // while the component is active and in EngineTick. Active components are ticked at the end of
-    // every frame, so one that was neither ticked at the end of the previous frame nor (re)activated
-    // during it was (re)activated this frame (objects built by a scene load at a frame's end get
-    // their first tick one frame later); a copy made by Instantiate is told apart by its instance id.
-    // Not seen: an object switched off and on again within one frame.
+    // and in EngineTick, while the component is active. Every frame from 1 on ends with a tick pass
+    // over all active components, so a component that missed the latest pass was inactive then and
+    // has been (re)activated since. A copy made by Instantiate is told apart by its instance id.
+    // Not seen: an object switched off and on again between two passes; and, for a read made after
+    // the current frame's pass (scene builders, host code between frames), a pass in which no
+    // component at all was ticked.
     internal struct EngineActivation
     {
+        const int None = int.MinValue / 2;
+        // The frame of the latest tick pass that ticked anything.
+        static int s_TickFrame = None;
+
         private bool m_Init;
         private int m_Id;
-        private int m_TickFrame;
-        private int m_HandledFrame;
+        private int m_Seen;   // the latest pass this component is known to have been active through
+
+        // The latest tick pass that has happened (frame 0, the first scene's build, has none).
+        static int LastPass(int f)
+        {
+            if (s_TickFrame == f) return f;
+            return f - 1 >= 1 ? f - 1 : None;
+        }
 
         internal bool Check(Object owner, bool isTick)
         {
             int f = EngineHost.Frame;
+            if (isTick) s_TickFrame = f;
             int id = owner.GetInstanceID();
-            bool activated;
             if (!m_Init || m_Id != id)
             {
                 m_Init = true;
                 m_Id = id;
-                m_TickFrame = int.MinValue / 2;
-                m_HandledFrame = int.MinValue / 2;
-                activated = true;
+                // New (or a fresh copy): current through this frame's pass, whether it was made
+                // before the pass or after it (a scene built at the frame's end).
+                m_Seen = f;
+                return true;
             }
-            else
+            if (isTick)
             {
-                activated = m_TickFrame < f - 1 && m_HandledFrame < f - 1;
+                bool missed = m_Seen < (f - 1 >= 1 ? f - 1 : None);
+                m_Seen = f;
+                return missed;
             }
-            if (activated) m_HandledFrame = f;
-            if (isTick) m_TickFrame = f;
-            return activated;
+            int last = LastPass(f);
+            if (m_Seen >= last) return false;
+            m_Seen = last;
+            return true;
         }
     }
 }

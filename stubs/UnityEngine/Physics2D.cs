@@ -103,7 +103,7 @@ namespace UnityEngine
 
             List<KeyValuePair<Collider2D, Collider2D>> before = s_TriggerPairs;
             s_TriggerPairs = now;
-            // Exits first (also when a collider was disabled, deactivated or destroyed), then enters.
+            // Exits first (also when a collider was disabled or its object deactivated), then enters.
             foreach (var p in before)
                 if (!Contains(now, p.Key, p.Value)) SendPair(p.Key, p.Value, "OnTriggerExit2D");
             foreach (var p in now)
@@ -118,11 +118,13 @@ namespace UnityEngine
             return false;
         }
 
-        // Each side gets the message with the other collider, if its object is still alive and active.
+        // Each side gets the message with the other collider, if its object is active. A destroyed
+        // collider is gone by now, so a pair with one is dropped without messages.
         static void SendPair(Collider2D a, Collider2D b, string message)
         {
-            if (a != null && a.gameObject.activeInHierarchy) EngineHost.SendMessage(a.gameObject, message, b);
-            if (b != null && b.gameObject.activeInHierarchy) EngineHost.SendMessage(b.gameObject, message, a);
+            if (a == null || b == null) return;
+            if (a.gameObject.activeInHierarchy) EngineHost.SendMessage(a.gameObject, message, b);
+            if (b != null && a != null && b.gameObject.activeInHierarchy) EngineHost.SendMessage(b.gameObject, message, a);
         }
 
         // ---- the mouse pick, called by the engine on a mouse-down frame ----

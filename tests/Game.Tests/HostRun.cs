@@ -68,3 +68,26 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    public static class Saves
+    {
+        /// <summary>Writes a save of a run on the world map into the folder, with the game's own DataManager.</summary>
+        public static void WriteWorldMapSave(string dataDir)
+        {
+            string before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+            try
+            {
+                DataManager.playerData = new PlayerData();
+                DataManager.playerData.gamePhaseAt = "WorldMap";
+                DataManager.SavePlayerData();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
+            }
+        }
+    }
+}
