@@ -95,6 +95,13 @@ namespace Host
         /// ScriptPersistentMusic with its AudioSource. Every scene builder calls it first.</summary>
         public static void Persistent()
         {
+            // The music object goes with a new run (GoNewGame destroys it), and the next menu brings it back.
+            if (ScriptPersistentMusic._inst == null)
+            {
+                var musicGo = Go("ScriptPersistentMusic");
+                musicGo.AddComponent<AudioSource>();
+                musicGo.AddComponent<ScriptPersistentMusic>().clipMusicIntro = Clip("clipMusicIntro", 60);
+            }
             if (persistentMade) return;
             persistentMade = true;
 
@@ -118,10 +125,6 @@ namespace Host
             sfx.soundMusicWarIntroSong = Clip("soundMusicWarIntroSong", 60);
             sfx.soundBip = Clip("soundBip");
             Object.DontDestroyOnLoad(sfxGo);
-
-            var musicGo = Go("ScriptPersistentMusic");
-            musicGo.AddComponent<AudioSource>();
-            musicGo.AddComponent<ScriptPersistentMusic>().clipMusicIntro = Clip("clipMusicIntro", 60);
         }
 
         // ---- added for the character-creation screens

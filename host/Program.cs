@@ -226,8 +226,15 @@ namespace Host
             if (!go.activeInHierarchy) return;
             Vector3 p = go.transform.position;
             Console.WriteLine(new string(' ', 2 * depth) + go.name + " [tag=" + go.tag + ", layer=" + LayerName(go.layer) + "] ("
-                + F(p.x) + ", " + F(p.y) + ", " + F(p.z) + ")");
+                + F(p.x) + ", " + F(p.y) + ", " + F(p.z) + ")" + SpriteOf(go));
             for (int i = 0; i < go.transform.childCount; i++) Tree(go.transform.GetChild(i).gameObject, depth + 1);
+        }
+
+        // What the player sees of an object: the sprite it draws, if it draws one.
+        static string SpriteOf(GameObject go)
+        {
+            var sr = go.GetComponent<SpriteRenderer>();
+            return sr != null && sr.enabled && sr.sprite != null ? " sprite=" + sr.sprite.name : "";
         }
 
         static string LayerName(int layer)

@@ -230,6 +230,14 @@ public class GameManagerScript : MonoBehaviour
     }
 
     /// <summary>
+    /// The pooled objects outlive scenes, so the level's own go back to the pool with it.
+    /// </summary>
+    void OnDestroy()
+    {
+        GamePoolableManager.RecycleAllActivePoolableObjects();
+    }
+
+    /// <summary>
     /// The seed, 0 to 10000, is the point of the zones' summed pick_prob that picks the zone.
     /// </summary>
     static Zone PickZone(ZoneType zoneType, int seed)

@@ -4100,8 +4100,30 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
         SortListItems();
     }
 
+    /// <summary>
+    /// Keeps the catalogue's "0None" and "zNone" in the list (QtyItems leaves them out) and sorts
+    /// the keys, so "0None" is first and "zNone" last, the ends of the item wheel.
+    /// </summary>
     public void SortListItems()
     {
+        if (!dicOfItems.ContainsKey("0None"))
+        {
+            dicOfItems.Add("0None", 0);
+        }
+        if (!dicOfItems.ContainsKey("zNone"))
+        {
+            dicOfItems.Add("zNone", 0);
+        }
+
+        Dictionary<string, int> dicUnsorted = new Dictionary<string, int>(dicOfItems._TDictionary);
+        List<string> listKeys = new List<string>(dicUnsorted.Keys);
+        listKeys.Sort(string.CompareOrdinal);
+
+        dicOfItems.Clear();
+        foreach (string itemName in listKeys)
+        {
+            dicOfItems.Add(itemName, dicUnsorted[itemName]);
+        }
     }
 
     public int GetItemCount(string itemName)

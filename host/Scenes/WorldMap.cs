@@ -134,7 +134,7 @@ namespace Host.Scenes
             var goViewScavenge = Host.Build.Go("ViewScavenge", gui);
             var settings = Host.Build.Go("Settings", goViewScavenge).AddComponent<ScriptWorldMapSettingsView>();
             settings.goMonedasGUI = goCoins;
-            settings.delMouseClose = Closer("BtnClose", settings.gameObject, 4.6f, -3);
+            settings.delMouseClose = Closer("BtnCloseSettings", settings.gameObject, 4.6f, -3);
             settings.toggleSound = Host.Build.Toggle(Host.Build.Go("ToggleSound", settings.gameObject, -2.5f, -4), true, v => settings.ClicUI_ToggleSound(v));
             settings.toggleMusic = Host.Build.Toggle(Host.Build.Go("ToggleMusic", settings.gameObject, 2.5f, -4), true, v => settings.ClicUI_ToggleMusic(v));
             Host.Build.Button(Host.Build.Go("BtnSaveAndContinue", settings.gameObject, -2.5f, -6), () => settings.ClicUI_SaveAndContinue());
@@ -149,7 +149,7 @@ namespace Host.Scenes
             var town = Host.Build.Go("Town", goViewTown).AddComponent<ScriptWorldMapTownView>();
             town.overlayCooldowned = overlay;
             town.notice = notice;
-            town.delMouseCloseTown = Closer("BtnClose", goViewTown, 4.6f, 6.8f);
+            town.delMouseCloseTown = Closer("BtnCloseTown", goViewTown, 4.6f, 6.8f);
             town.transMonedasGUI = goCoins.transform;
             town.viewerInst = townViewer;
             town.rootEntityInventory = rootShop;
@@ -292,7 +292,7 @@ namespace Host.Scenes
             var go = viewer.gameObject;
             viewer.srSprite = Host.Build.Go("Icon", go, -3, 3).AddComponent<SpriteRenderer>();
             viewer.txtItemTitle = Host.Build.Text("Title", go, "", 0, 3);
-            viewer.goCloseDel = Closer("BtnClose", go, 4, 3.5f);
+            viewer.goCloseDel = Closer("BtnCloseStats", go, 4, 3.5f);
             var stats = Stats(go, false);
             stats.isWorldMap = true;
             stats.isItemStatViewer = true;

@@ -73,6 +73,23 @@ namespace Game.Tests
 {
     public static class Saves
     {
+        /// <summary>Reads the folder's save with the game's own DataManager.</summary>
+        public static PlayerData Read(string dataDir)
+        {
+            string before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+            try
+            {
+                DataManager.playerData = null;
+                DataManager.LoadPlayerData();
+                return DataManager.playerData;
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
+            }
+        }
+
         /// <summary>Writes a save of a run on the world map into the folder, with the game's own DataManager.</summary>
         public static void WriteWorldMapSave(string dataDir)
         {
