@@ -42,6 +42,9 @@ namespace Host
                 catch (Exception e) { Console.WriteLine("error: " + e.Message); }
                 Console.Out.Flush();
             }
+            // The end of input closes the game, as a player closing the window would.
+            Application.Quit();
+            Console.Out.Flush();
             return 0;
         }
 
@@ -195,6 +198,15 @@ namespace Host
         /// <summary>An object named by its path (A/B/C) or a unique name; active objects are preferred to inactive ones.</summary>
         public static GameObject FindObject(string spec)
         {
+            // NAME#N picks the Nth (from 1) active one of several objects with the same name or path.
+            int hash = spec.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(spec.Substring(hash + 1), NumberStyles.Integer, Inv, out int nth))
+            {
+                string baseSpec = spec.Substring(0, hash);
+                var same = AllObjects().Where(g => g.activeInHierarchy && (baseSpec.Contains("/") ? EngineHost.PathOf(g) == baseSpec : g.name == baseSpec)).ToList();
+                if (nth < 1 || nth > same.Count) throw new Exception("no object " + spec);
+                return same[nth - 1];
+            }
             bool byPath = spec.Contains("/");
             var all = AllObjects().Where(g => byPath ? EngineHost.PathOf(g) == spec : g.name == spec).ToList();
             var active = all.Where(g => g.activeInHierarchy).ToList();

@@ -433,7 +433,7 @@ public class ScriptDialogue : MonoBehaviour
                     break;
 
                 case "jailtime_explode_saviour_and_drop_its_initial_loot":
-                    foreach (var kvpEnemy in ScreenManager.listEnemiesInScreen)
+                    foreach (var kvpEnemy in ScreenManager.listEnemiesInScreen.ToArray())
                     {
                         EnemyScript esRonda = kvpEnemy.GetComponent<EnemyScript>();
 

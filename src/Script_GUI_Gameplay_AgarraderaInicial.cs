@@ -389,6 +389,18 @@ public class Script_GUI_Gameplay_AgarraderaInicial : MonoBehaviour
 
         for (int i = startIndex; i < countO; i++)
         {
+            string kkey = dicO.GetKeyByIndex(i);
+            // An empty key (index -1) is skipped without advancing half; a "None" key takes its
+            // slot and leaves it empty, so the centre slot shows the key at itemCursor + 1.
+            if (kkey == null || kkey.Contains("None"))
+            {
+                if (kkey != null)
+                {
+                    half++;
+                }
+                continue;
+            }
+
             GameObject goA = null;
             SpriteRenderer sr = null;
             SpriteRenderer srb = null;
@@ -411,14 +423,6 @@ public class Script_GUI_Gameplay_AgarraderaInicial : MonoBehaviour
                     break;
                 default:
                     continue;
-            }
-
-            string kkey = dicO.GetKeyByIndex(i);
-            // Empty or "None" keys are skipped without advancing half, so the next real item takes
-            // that slot.
-            if (kkey == null || kkey.Contains("None"))
-            {
-                continue;
             }
 
             GItemInfo gInfo = GClassLibrary.GetItemInfo(kkey);

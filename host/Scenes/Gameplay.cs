@@ -265,7 +265,9 @@ namespace Host.Scenes
         static Script_GUI_Gameplay_AgarraderaInicial Wheel(GameObject gui, GameObject bottom)
         {
             var start = B.Go("WheelStart", gui, 0, -0.75f);
-            var end = B.Go("WheelEnd", gui, 0, -0.3f);
+            // Open, the top slot sits below the player (at the screen's centre), so an item dragged from it enters
+            // the player's collider when dropped on it.
+            var end = B.Go("WheelEnd", gui, 0, -0.5f);
             var quickStart = B.Go("WheelQuickStart", gui, 0, -0.6f);
 
             var slide = B.Go("Wheel", bottom, 0, -0.75f);

@@ -2,9 +2,9 @@
 // (SceneControlWorldMap) with the tiles' root (tile x sits at (x - 500) * 0.461 on x and z, the root scaled 100),
 // the character on it and the perspective main camera that follows it; the GUI rides in front of the camera:
 // status bars, conditions, gold, game log, heart beat, the walk arrows and action buttons (3D box colliders,
-// OnMouseDown), the view tabs and their views (mini map, stats, action rows, settings, town shop, inventory),
-// the notice and the timed overlay; the service buttons the action rows call, the encounter roll and the 3D
-// touch manager.
+// OnMouseDown), the view tabs and their views (mini map, stats, action rows, scavenge = the settings, town shop,
+// inventory), the notice and the timed overlay; the service buttons the action rows call, the encounter roll and
+// the 3D touch manager.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -53,7 +53,7 @@ namespace Host.Scenes
             Host.Build.Go("Encounter").AddComponent<ScriptWorldMapEncounter>();
             Host.Build.Go("TouchManager").AddComponent<ScriptTouchManager>().enable3DCheck = true;
 
-            // GUI units are world units at the GUI's distance (the camera's root is scaled 100).
+            // GUI units are world units at the GUI's distance: the GUI is scaled 0.01 under the root's 100 (set at the end).
             var gui = Host.Build.Go("GUI", goCamera, 0, 0, GuiDistance / 100);
 
             var heartBeat = Host.Build.Go("HeartBeat", gui, 0, 0, -0.5f).AddComponent<ScriptWorldMapHearthBeat>();
