@@ -86,8 +86,8 @@ namespace Host
                     else throw new Exception("usage: tap X Y | tap OBJECT");
                     break;
                 case "drag":
-                    if (a.Length != 5) throw new Exception("usage: drag X1 Y1 X2 Y2");
-                    Drag(new Vector3(Num(a[1]), Num(a[2]), 0), new Vector3(Num(a[3]), Num(a[4]), 0));
+                    if (a.Length != 5 && a.Length != 6) throw new Exception("usage: drag X1 Y1 X2 Y2 [HOLD_SECONDS]");
+                    Drag(new Vector3(Num(a[1]), Num(a[2]), 0), new Vector3(Num(a[3]), Num(a[4]), 0), a.Length == 6 ? Num(a[5]) : 0);
                     break;
                 case "key":
                     if (a.Length != 2) throw new Exception("usage: key NAME");
@@ -146,10 +146,11 @@ namespace Host
             Steps(1);
         }
 
-        static void Drag(Vector3 from, Vector3 to)
+        // HOLD_SECONDS keeps the finger still on the first point before it moves (a long press that grabs).
+        static void Drag(Vector3 from, Vector3 to, float hold)
         {
             EngineHost.SetMouse(from, true);
-            Steps(1);
+            Steps(1 + (int)Math.Ceiling(hold / FrameSeconds - 1e-4));
             const int moves = 10;
             for (int i = 1; i <= moves; i++)
             {

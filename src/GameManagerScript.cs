@@ -72,7 +72,6 @@ public class GameManagerScript : MonoBehaviour
         LoadLayouts();
         PrepareStaticGamePoolableUsageAndZonesPerma();
 
-        ScreenManager.listEnemiesInScreen.Clear();
         listTPoints.Clear();
         dicZonePerTile.Clear();
         zoneCurrentlyIn = null;

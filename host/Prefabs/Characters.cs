@@ -83,6 +83,13 @@ namespace Host.Prefabs
             var smoke = Build.Go("PS_Smoke", root);
             ps.ps_Smoke = Effects.Particles(smoke, 0.5f);
 
+            // The markers of a crippled hand, eye or foot, shown while the character has that cripple.
+            var cripple = Build.Go("Cripple", root).AddComponent<ScriptPlayerCripple>();
+            cripple.player = ps;
+            cripple.goPS_Hand = Build.Sprite("PS_Hand", cripple.gameObject, "spr_cripple_hand", 0, 0.1f).gameObject;
+            cripple.goPS_Eyes = Build.Sprite("PS_Eyes", cripple.gameObject, "spr_cripple_eyes", 0, 0.1f).gameObject;
+            cripple.goPS_Foot = Build.Sprite("PS_Foot", cripple.gameObject, "spr_cripple_foot", 0, 0.1f).gameObject;
+
             ps.slayableCurve = new AnimationCurve(new Keyframe(0, 1), new Keyframe(0.5f, 0.4f), new Keyframe(1, 1));
             ps.curveWoodcutHit = AnimationCurve.EaseInOut(0, 0, 1, 1);
             ps.soundStep = Build.Clip("soundStep");

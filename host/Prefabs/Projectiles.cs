@@ -59,11 +59,11 @@ namespace Host.Prefabs
         [PrefabBuilder("FragGrenade")]
         public static void BuildFragGrenade(GameObject root)
         {
-            var rb = Body(root, "FragGrenade", "spr_items_frag_grenade", 0.1f, false);
+            // rb stays unset: Init looks up the body, the constant force and the "AOE" circle only while it is null.
+            Body(root, "FragGrenade", "spr_items_frag_grenade", 0.1f, false);
             root.AddComponent<ConstantForce2D>();
             AoeAndForward(root, 0.4f, false);
             var grenade = root.AddComponent<ScriptFragGrenade>();
-            grenade.rb = rb;
             grenade.soundExplosion = Build.Clip("soundExplosion");
             grenade.volume = 1;
         }

@@ -25,7 +25,10 @@ namespace Game.Tests
         public string SavePath => Path.Combine(DataDir, "playerData.dat");
 
         /// <summary>Starts the host on a scene, types the commands and returns everything it printed.</summary>
-        public string Play(string scene, params string[] commands)
+        public string Play(string scene, params string[] commands) => Play(scene, null, commands);
+
+        /// <summary>Like Play, with the host's random seed fixed (`--seed N`) instead of its default.</summary>
+        public string Play(string scene, int? seed, params string[] commands)
         {
             string hostDll = Path.Combine(AppContext.BaseDirectory, "Host.dll");
             var psi = new ProcessStartInfo("dotnet")
@@ -41,6 +44,11 @@ namespace Game.Tests
             {
                 psi.ArgumentList.Add("--scene");
                 psi.ArgumentList.Add(scene);
+            }
+            if (seed != null)
+            {
+                psi.ArgumentList.Add("--seed");
+                psi.ArgumentList.Add(seed.Value.ToString(System.Globalization.CultureInfo.InvariantCulture));
             }
             psi.Environment["GAME_DATA_DIR"] = DataDir;
             using var p = Process.Start(psi);
@@ -83,6 +91,26 @@ namespace Game.Tests
                 DataManager.playerData = null;
                 DataManager.LoadPlayerData();
                 return DataManager.playerData;
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
+            }
+        }
+
+        /// <summary>Changes the folder's save: reads it with the game's own DataManager, applies the change and writes it
+        /// back through DataManager.SavePlayerData (over a removed file, so no bytes of the old save remain).</summary>
+        public static void Edit(string dataDir, Action<PlayerData> change)
+        {
+            string before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+            try
+            {
+                DataManager.playerData = null;
+                DataManager.LoadPlayerData();
+                change(DataManager.playerData);
+                File.Delete(Path.Combine(dataDir, "playerData.dat"));
+                DataManager.SavePlayerData();
             }
             finally
             {
