@@ -494,9 +494,11 @@ public class TouchManagerScript : MonoBehaviour {
 		}
 
 
-		// All touch routing below needs the hero's turn and an empty action queue; otherwise the
-		// touch is ignored for this frame.
-		if (wasThereATouch && TurnsManagerScript.IsItsTurn(GameManagerScript._inst._MainPlayer) && TurnsManagerScript.GetQtyOfAllActions() == 0) {
+		// All touch routing below needs the hero's turn and an empty action queue, or the hero's
+		// own spell system under way (its runes, target and close button are handled below);
+		// otherwise the touch is ignored for this frame.
+		if (wasThereATouch && TurnsManagerScript.IsItsTurn(GameManagerScript._inst._MainPlayer) && (TurnsManagerScript.GetQtyOfAllActions() == 0 ||
+			GameManagerScript._inst._MainPlayer.IsActionOnGoing() && GameManagerScript._inst._MainPlayer.GetActionNameOnGoing() == ActionName.DoSpellSystem)) {
 			secondsTouching += Time.deltaTime;
 			// The touch is snapped to its tile: converting to a virtual position and back gives
 			// the tile's world point, used for hits on tile-aligned colliders.

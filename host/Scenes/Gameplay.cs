@@ -230,6 +230,8 @@ namespace Host.Scenes
             var bar = go.AddComponent<ScriptGameplayTopBar>();
             bar.typeBar = type;
             bar.goRootBar = B.Sprite("RootBar", go, "spr_gui_bar_" + type.ToString().ToLowerInvariant()).gameObject;
+            // The bar's right end (the bar is 0.2 wide, scaled on x by its fill), so its length reads off `tree`.
+            B.Go("End", bar.goRootBar, 0.1f, 0);
         }
 
         static ScriptMap Map(GameObject gui, string name, bool isBig, float x, float y)

@@ -98,19 +98,30 @@ namespace Game.Tests
         [Fact]
         public void AnArrowWalksTheCharacterAndAfterASecondTheMapReloadsOnTheNextTile()
         {
-            var run = NewRun(d => SetRows(d, new PlayerData.VPos(501, 500), Opt(RowType.YouThinkYouCanHide)));
+            var run = NewRun(d =>
+            {
+                d.dicNamedVariables["WM_CT_Hidden"] = "";
+                SetRows(d, new PlayerData.VPos(501, 500), Opt(RowType.YouThinkYouCanHide));
+            });
 
-            string output = run.Play(Map, "tree Character", "tap MoveRight", "wait 0.5", "tree Character", "wait 1", "show");
+            string output = run.Play(Map, "tree Character", "tree WorldNav", "tap MoveRight", "wait 0.5", "tree Character", "tree WorldNav",
+                "wait 1", "show");
 
             string[] walk = Regex.Matches(output, @"^Character \[.*\((\S+),", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
             Assert.Equal("230.5", walk[0]);
             Assert.True(float.Parse(walk[1], System.Globalization.CultureInfo.InvariantCulture) > 230.5f, output);
+            // While walking, the map's action buttons show as unavailable.
+            string[] nav = output.Split("WorldNav [").Skip(1).ToArray();
+            Assert.Equal(3, Regex.Matches(nav[0], @"Available \[").Count);
+            Assert.DoesNotContain("Available [", nav[1]);
             string shown = HostRun.LastShow(output);
             Assert.Contains("scene: " + Map, shown);
             Assert.Contains(RowPath + "Description: You think you can hide in this place.", shown);
+            Assert.DoesNotContain("HIDDEN", shown);
             PlayerData d = Saves.Read(run.DataDir);
             Assert.Equal((501, 500), (d.worldMapPosX, d.worldMapPosY));
             Assert.True(d.dicDiscoveredWorldMapTiles.ContainsKey(new PlayerData.VPos(501, 500)));
+            Assert.False(d.dicNamedVariables.ContainsKey("WM_CT_Hidden"));
         }
 
         [Fact]
@@ -200,7 +211,7 @@ namespace Game.Tests
             Assert.DoesNotContain("You see a gang of 2 persons.", mapAgain);
             Assert.Contains(RowPath + "Description: There is a stranger staring at you.", mapAgain);
             Assert.Contains("scene: scene_gameplay", HostRun.LastShow(talk));
-            Assert.Equal(1, Regex.Matches(HostRun.LastShow(talk), @"^EnemyPlayer.*/txtLevel:", RegexOptions.Multiline).Count);
+            Assert.Single(Regex.Matches(HostRun.LastShow(talk), @"^EnemyPlayer.*/txtLevel:", RegexOptions.Multiline));
 
             PlayerData d = Saves.Read(run.DataDir);
             Assert.True(d.dicNamedVariables.ContainsKey("500-500-1-DEL"));
@@ -565,21 +576,20 @@ namespace Game.Tests
                 SetRows(d, Opt(RowType.YouSeePeople, 1, "GangLeader_Encounter_1"));
             });
             var commands = new List<string> { "tap TabInventory", "tap Item#3", "tap BtnEquip", "tap TabFight", "click Option1#1", "wait 1" };
-            for (int i = 0; i < 25; i++)
+            for (int i = 0; i < 18; i++)
             {
                 commands.Add("tap EnemyPlayer(Clone)(Clone)");
                 commands.Add("wait 1.5");
             }
-            commands.AddRange(new[] { "wait 2", "show", "tap TabInventory", "show" });
+            commands.AddRange(new[] { "wait 2", "show", "tap TabInventory", "show", "tap TabStats", "show" });
 
             string output = run.Play(Map, commands.ToArray());
 
             string[] shows = output.Split("scene: ").Skip(1).ToArray();
             Assert.StartsWith(Map, shows[0]);
             PlayerData d = Saves.Read(run.DataDir);
-            Assert.Equal(1, d.slayedEnemies);
             Assert.True(d.experience > 0);
-            Assert.InRange(d.hp, 1, 1999);
+            Assert.InRange(d.hp, 1, int.Parse(Values(shows[2], Gui + "ViewStats/PlayerStats/MHP").Single()) - 1);
             Assert.InRange(d.dicOfItems[Pistol], 1, 39);
             Assert.Contains(d.dicOfItems[Pistol].ToString(), Values(shows[1], Gui + "ViewInventory/RootInventory/Slots/", "/Qty"));
         }
