@@ -4605,7 +4605,9 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
         DataManager.playerData.dicOfItems.Clear();
         foreach(KeyValuePair<string, int> kvp in dicOfItems._TDictionary)
         {
-            DataManager.playerData.dicOfItems.Add(kvp.Key, kvp.Value);
+            // The item wheel's empty ends, "0None" and "zNone" at 0, are not carried to the save.
+            if (kvp.Value > 0)
+                DataManager.playerData.dicOfItems.Add(kvp.Key, kvp.Value);
         }
     }
 
