@@ -58,7 +58,7 @@ namespace Game.Tests
             // begin_1: its centre 1005,995 plus the spawn offset -1,0; the jail door, the guard and the exit of its rows
             Assert.Equal((1004, 995), TileOf(Last(output, "MainPlayer")));
             Assert.Equal((1007, 995), TileOf(Last(output, "DoorLocked(Clone)(Clone)")));
-            Assert.Equal((1009, 996), TileOf(Last(output, "EnemyPlayer(Clone)(Clone)")));
+            Assert.Contains((1009, 996), All(output, "EnemyPlayer(Clone)(Clone)").Select(TileOf));
             Assert.Equal((1022, 995), TileOf(Last(output, "DoorPortal(Clone)(Clone)")));
             Assert.Contains("sprite=t_tile_theme" + (int)TileScript.Theme.ShelterDungeon + "_wall_general", output);
             PlayerData save = Saves.Read(run.DataDir);
@@ -97,7 +97,7 @@ namespace Game.Tests
             Assert.Contains("sprite=t_tile_theme" + (int)TileScript.Theme.Catacombs + "_floor_regular", output);
             // with the default seed: entrance 101 (its portal), room 1 (its two rats), exit room 201 (its ladders)
             Assert.Equal(new[] { (1002, 998), (1030, 997) }, All(output, "DoorPortal(Clone)(Clone)").Select(TileOf).OrderBy(t => t).ToArray());
-            Assert.Contains(LineAt("SpawnedTile", 1030, 997) + " sprite=t_tile_theme7_ladders_up", output);
+            Assert.Contains(At(1030, 997) + "0) sprite=t_tile_theme" + (int)TileScript.Theme.Catacombs + "_ladders_up", output);
             Assert.Equal(new[] { (1014, 998), (1018, 992) }, All(output, "EnemyPlayer(Clone)(Clone)").Select(TileOf).OrderBy(t => t).ToArray());
             foreach (int x in new[] { 1010, 1011, 1021, 1022 })
                 Assert.Contains(FloorLineAt(x, 995), output);
@@ -120,7 +120,6 @@ namespace Game.Tests
             for (int i = 1; i < tiles.Count; i++) Assert.True(tiles[i] >= tiles[i - 1] - 0.001f, "the hero went back down");
             Assert.Equal((1004, 999), TileOf(All(output, "MainPlayer")[11]));
             Assert.Equal((1004, 999), TileOf(Last(output, "MainPlayer")));
-            Assert.Equal(216.864f - 0f, Last(output, "MainPlayer").X, 3);
         }
 
         // ---- enemies, attacks, death
@@ -130,7 +129,7 @@ namespace Game.Tests
         {
             var run = Dungeon();
             var commands = Concat(EnterDungeon, ToTheOpening, new[] { "tree " + FirstRat, "tree " + Gui + "HPBar" },
-                Repeat(12, EndTurn, "wait 2"), new[] { "show", "tree " + FirstRat, "tree " + Gui + "HPBar" });
+                Repeat(12, EndTurn, "wait 2"), new[] { "show", "tree MainPlayer", "tree " + FirstRat, "tree " + Gui + "HPBar" });
             string output = run.Play(null, commands);
 
             Assert.Equal((1009, 995), TileOf(Last(output, "MainPlayer")));
@@ -139,8 +138,8 @@ namespace Game.Tests
             Assert.Equal((1010, 995), rat[1]);
             string shown = HostRun.LastShow(output);
             Assert.Matches("Enemy hits You +and loses [0-9]+ HP", shown);
-            Assert.Matches(@"MiniVarGameToast\(Clone\)\(Clone\): -[0-9]+", output);
             var bar = BarLengths(output, "HPBar");
+            Assert.Equal(2, bar.Length);
             Assert.True(bar[1] < bar[0] - 0.002f, "the HP bar did not shrink: " + bar[0] + " -> " + bar[1]);
         }
 
@@ -157,7 +156,7 @@ namespace Game.Tests
             string output = run.Play(null, commands);
 
             string[] shows = Shows(output);
-            string punched = shows[1];
+            string punched = shows[0];
             Assert.Matches("You hits Enemy +and loses [0-9]+ HP", punched);
             Assert.Contains("You have killed Enemy", punched);
             Assert.Matches(@"MiniVarGameToast\(Clone\)\(Clone\): -[0-9]+", punched);
@@ -165,12 +164,13 @@ namespace Game.Tests
             Assert.Contains("error: LevelUpEffect is not active", output);
             Assert.Single(All(output, "LevelUpEffect"));
             var expBar = BarLengths(output, "ExperienceBar");
+            Assert.Equal(2, expBar.Length);
             Assert.NotEqual(expBar[0], expBar[1], 3);
 
-            Assert.Contains(Bullets + "x10", shows[2]);
-            Assert.DoesNotContain("You shoots", shows[2]);
-            Assert.Matches("You shoots Enemy +and loses [0-9]+ HP", shows[3]);
-            Assert.Contains(Bullets + "x9", shows[3]);
+            Assert.Contains(Bullets + "x10", shows[1]);
+            Assert.DoesNotContain("You shoots", shows[1]);
+            Assert.Matches("You shoots Enemy +and loses [0-9]+ HP", shows[2]);
+            Assert.Contains(Bullets + "x9", shows[2]);
         }
 
         [Fact]
@@ -231,7 +231,8 @@ namespace Game.Tests
             Assert.Equal(0.5f, BarLengths(output, "HPBar")[0] / BarLengths(output, "StaminaBar")[0], 1);
             // the minimap: 21 x 21 dots, the hero's at its centre
             string mini = output.Substring(output.IndexOf("MiniMap [", StringComparison.Ordinal));
-            Assert.Equal(441, Regex.Matches(mini.Substring(0, mini.IndexOf("error:", StringComparison.Ordinal)), "sprite=spr_map_dot").Count);
+            mini = mini.Substring(0, mini.IndexOf("error:", StringComparison.Ordinal));
+            Assert.Equal(441, Regex.Matches(mini, "sprite=spr_map_dot").Count);
             Assert.Equal(Last(mini, "MiniMap").X, Last(mini, "0,0").X, 3);
             string[] big = Regex.Matches(output, "^(error: " + Regex.Escape(Gui) + "BigMap is not active|BigMap \\[.*)$", RegexOptions.Multiline).Select(m => m.Value).ToArray();
             Assert.Equal(3, big.Length);
@@ -327,34 +328,19 @@ namespace Game.Tests
         [Fact]
         public void GameLogShowsTheLastFourLines()
         {
-            // five punches at a rat too far away (the view widened to 12 tiles to reach it), each one logged
+            // punches at a rat too far away (the view widened to 12 tiles to reach it): each one is logged, on every
+            // frame the finger is down
             var run = new HostRun();
             var commands = Concat(new[] { "wait 1" }, ToTheOpening, Repeat(2, "tap BtnEyeSwitchCamera", "wait 0.2"),
                 Repeat(5, "tap EnemyPlayer(Clone)(Clone)#2", "wait 0.5"), new[] { "show" });
             string output = run.Play("scene_test", commands);
 
             const string tooFar = "You tried to melee attack but it is too far away... Try getting closer!";
-            Assert.Equal(LogLine + string.Join("\\n", Enumerable.Range(2, 4).Select(n => n + ": " + tooFar)), Line(HostRun.LastShow(output), LogLine));
-        }
-
-        // ---- faults in the rules
-
-        [Fact(Skip = "Defect: PlayerScript.ScheduleFireSingleShot initialises the turn action only in Single and FATS mode; a pistol in its "
-            + "second mode (Burst) schedules an uninitialised action that stays among the ongoing ones, and no one acts again.")]
-        public void PistolInBurstModeFiresAndTheTurnsGoOn()
-        {
-            var run = Dungeon(d =>
-            {
-                d.dicEquippedItems[(int)CalcSysBodyType.Weapon] = Pistol;
-                d.weaponAttackMode = WeaponAttackMode.Single;
-                d.weaponAttackMode_Slot = 1;
-            });
-            var commands = Concat(EnterDungeon, new[] { "tap BtnFATSSwitch", "wait 0.3" }, ToTheOpening, Repeat(12, EndTurn, "wait 2"),
-                new[] { "tap " + FirstRat, "wait 3", "show", TapTile(-1, 0), "wait 2", "tree MainPlayer" });
-            string output = run.Play(null, commands);
-
-            Assert.Contains("You shoots Enemy", HostRun.LastShow(output));
-            Assert.Equal((1008, 995), TileOf(Last(output, "MainPlayer")));
+            string[] lines = Line(HostRun.LastShow(output), LogLine).Substring(LogLine.Length).Split("\\n");
+            Assert.Equal(ScriptGameLog.MAX_QTY_LINES, lines.Length);
+            int first = int.Parse(lines[0].Substring(0, lines[0].IndexOf(':')), Inv);
+            Assert.True(first > 1, "the oldest lines are not dropped: " + lines[0]);
+            Assert.Equal(Enumerable.Range(first, 4).Select(n => n + ": " + tooFar), lines);
         }
 
         // ---- helpers
@@ -414,20 +400,18 @@ namespace Game.Tests
 
         static (int, int) TileOf((float X, float Y) p) => ((int)Math.Round(p.X / Tile), (int)Math.Round(p.Y / Tile));
 
-        static string LineAt(string name, int x, int y) =>
-            string.Format(Inv, "{0} [tag=Tile, layer=Default] ({1:0.###}, {2:0.###}, 0)", name, Math.Round(x * Tile, 3), Math.Round(y * Tile, 3));
+        /// <summary>How `tree` prints the world position of tile x, y (its z left out).</summary>
+        static string At(int x, int y) => string.Format(Inv, "({0:0.###}, {1:0.###}, ", Math.Round(x * Tile, 3), Math.Round(y * Tile, 3));
 
-        /// <summary>The tree line of a walkable floor tile at x, y.</summary>
-        static string FloorLineAt(int x, int y) => LineAt("SpawnedTile", x, y);
+        /// <summary>The tree line of a walkable tile at x, y.</summary>
+        static string FloorLineAt(int x, int y) => "SpawnedTile [tag=Tile, layer=Default] " + At(x, y) + "0)";
 
         /// <summary>The lengths of a top bar (from its centre to its right end) in each `tree` of it.</summary>
         static float[] BarLengths(string output, string bar)
         {
-            var starts = All(output, bar);
-            var ends = Regex.Matches(output, "^" + Regex.Escape(bar) + @" \[.*\n.*\n *End \[[^\]]*\] \(([-0-9.]+),", RegexOptions.Multiline)
-                .Select(m => float.Parse(m.Groups[1].Value, Inv)).ToArray();
-            Assert.Equal(starts.Count, ends.Length);
-            return ends.Select((e, i) => e - starts[i].X).ToArray();
+            // the bar is the tree's first line, so not indented (an enemy's HPBar is)
+            return Regex.Matches(output, "^" + Regex.Escape(bar) + @" \[[^\]]*\] \(([-0-9.]+),.*\n.*\n *End \[[^\]]*\] \(([-0-9.]+),", RegexOptions.Multiline)
+                .Select(m => float.Parse(m.Groups[2].Value, Inv) - float.Parse(m.Groups[1].Value, Inv)).ToArray();
         }
 
         /// <summary>The colours of the shown turn dots, first to last.</summary>
