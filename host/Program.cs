@@ -172,11 +172,11 @@ namespace Host
 
         static void Click(GameObject go, string spec)
         {
-            // The event system's click: only an interactable, enabled Button or Toggle on an active object.
+            // The event system's click: only an enabled Button or Toggle on an active object.
             Selectable target = go.GetComponent<Button>();
             if (target == null) target = go.GetComponent<Toggle>();
             if (target == null) throw new Exception(spec + " has no Button or Toggle");
-            if (!target.EngineClick()) throw new Exception(spec + " is not clickable (inactive, disabled or not interactable)");
+            if (!target.EngineClick()) throw new Exception(spec + " is not clickable (inactive or disabled)");
             Steps(1);
         }
 

@@ -1,12 +1,11 @@
-// Stand-in for the Unity engine (UnityEngine.Animator, AnimatorStateInfo): a state machine the host sets up (named states with durations, bool transitions) that runs in game time.
+// Stand-in for the Unity engine (UnityEngine.Animator, AnimatorStateInfo): a state machine the host sets up (named states with durations) that runs in game time.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     // Layer 0 only. The host adds states (the first added is the default state); a state with a
-    // next state moves on when its duration has passed, otherwise it stays (normalizedTime grows past 1).
-    // SetBool switches to the state of a matching bool transition (from any state). Like Unity, the
-    // animator returns to its default state (and resets its bools) when it is (re)enabled or activated.
+    // next state moves on when its duration has passed, otherwise it stays. Like Unity, the
+    // animator returns to its default state when it is (re)enabled or activated.
     public sealed class Animator : Behaviour, IEngineTicked
     {
         private sealed class State
@@ -16,16 +15,7 @@ namespace UnityEngine
             public string next;
         }
 
-        private sealed class BoolTransition
-        {
-            public string param;
-            public bool value;
-            public string toState;
-        }
-
         private State[] m_States = new State[0];
-        private BoolTransition[] m_Transitions = new BoolTransition[0];
-        private Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
         private EngineActivation m_Activation;
         private int m_Current;
         private float m_Time;
@@ -38,40 +28,13 @@ namespace UnityEngine
             m_States = list.ToArray();
         }
 
-        // Host setup: SetBool(param, value) switches to toState.
-        public void AddBoolTransition(string param, bool value, string toState)
-        {
-            var list = new List<BoolTransition>(m_Transitions);
-            list.Add(new BoolTransition { param = param, value = value, toState = toState });
-            m_Transitions = list.ToArray();
-        }
-
+        // No bool transitions are set up, so a bool changes no state.
         public void SetBool(string name, bool value)
         {
-            bool active = Sync(false);
-            var bools = new Dictionary<string, bool>(m_Bools);
-            bools[name] = value;
-            m_Bools = bools;
-            if (!active) return;
-            foreach (BoolTransition t in m_Transitions)
-            {
-                if (t.param != name || t.value != value) continue;
-                int to = IndexOf(t.toState);
-                if (to >= 0 && to != m_Current) { m_Current = to; m_Time = 0f; }
-                return;
-            }
-        }
-
-        public void Play(string stateName)
-        {
             Sync(false);
-            int i = IndexOf(stateName);
-            if (i < 0) return;
-            m_Current = i;
-            m_Time = 0f;
         }
 
-        // Back to the default state, bools cleared.
+        // Back to the default state.
         public void Rebind()
         {
             Sync(false);
@@ -81,16 +44,14 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             Sync(false);
-            if (m_States.Length == 0) return new AnimatorStateInfo(null, 0f, 0f);
-            State s = m_States[m_Current];
-            return new AnimatorStateInfo(s.name, s.duration > 0f ? m_Time / s.duration : 1f, s.duration);
+            if (m_States.Length == 0) return new AnimatorStateInfo(null);
+            return new AnimatorStateInfo(m_States[m_Current].name);
         }
 
         void Reset()
         {
             m_Current = 0;
             m_Time = 0f;
-            if (m_Bools.Count > 0) m_Bools = new Dictionary<string, bool>();
         }
 
         int IndexOf(string name)
@@ -127,14 +88,10 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         private readonly string m_Name;
-        private readonly float m_NormalizedTime;
-        private readonly float m_Length;
 
-        internal AnimatorStateInfo(string name, float normalizedTime, float length)
+        internal AnimatorStateInfo(string name)
         {
             m_Name = name;
-            m_NormalizedTime = normalizedTime;
-            m_Length = length;
         }
 
         // The state's name, or "Base Layer.<name>".
@@ -142,10 +99,5 @@ namespace UnityEngine
         {
             return m_Name != null && (name == m_Name || name == "Base Layer." + m_Name);
         }
-
-        // Time in the state divided by its duration (1 per completed pass).
-        public float normalizedTime { get { return m_NormalizedTime; } }
-        // The state's duration in seconds.
-        public float length { get { return m_Length; } }
     }
 }

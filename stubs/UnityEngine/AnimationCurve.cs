@@ -27,15 +27,6 @@ namespace UnityEngine
             m_Keys = keys == null ? new Keyframe[0] : keys.OrderBy(k => k.time).ToArray();
         }
 
-        public Keyframe[] keys { get { return (Keyframe[])m_Keys.Clone(); } }
-
-        // A straight line from (timeStart, valueStart) to (timeEnd, valueEnd).
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float t = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, t), new Keyframe(timeEnd, valueEnd, t, 0f));
-        }
-
         // An S-shaped curve with flat ends.
         public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {

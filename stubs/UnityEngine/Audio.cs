@@ -18,20 +18,15 @@ namespace UnityEngine
         public float length { get { return m_Length; } }
     }
 
-    // Plays nothing: "playing" lasts the clip's length in game time (forever for the looping clip).
-    // Like Unity, it stops when disabled or deactivated, and plays its clip when (re)enabled if playOnAwake.
+    // Plays nothing: "playing" lasts the PlayOneShot clip's length in game time. No clip is ever
+    // assigned, so Play only unpauses. Like Unity, it stops when disabled or deactivated.
     public sealed class AudioSource : Behaviour, IEngineTicked
     {
         private EngineActivation m_Activation;
-        private bool m_ClipPlaying;
-        private float m_ClipTime;
         private float m_OneShotLeft;   // the longest remaining PlayOneShot sound
         private bool m_Paused;
 
-        public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
 
         public bool isPlaying
@@ -39,17 +34,14 @@ namespace UnityEngine
             get
             {
                 if (!Sync(false)) return false;
-                return !m_Paused && (m_ClipPlaying || m_OneShotLeft > 0f);
+                return !m_Paused && m_OneShotLeft > 0f;
             }
         }
 
-        // Starts the assigned clip from the beginning (and unpauses).
         public void Play()
         {
             if (!Sync(false)) return;
             m_Paused = false;
-            m_ClipPlaying = clip != null;
-            m_ClipTime = 0f;
         }
 
         public void Pause()
@@ -64,8 +56,6 @@ namespace UnityEngine
             StopAll();
         }
 
-        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-
         // The loop flag does not apply to one-shot sounds.
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
@@ -75,8 +65,6 @@ namespace UnityEngine
 
         void StopAll()
         {
-            m_ClipPlaying = false;
-            m_ClipTime = 0f;
             m_OneShotLeft = 0f;
             m_Paused = false;
         }
@@ -89,22 +77,13 @@ namespace UnityEngine
                 StopAll();
                 return false;
             }
-            if (m_Activation.Check(this, isTick))
-            {
-                StopAll();
-                if (playOnAwake && clip != null) { m_ClipPlaying = true; }
-            }
+            if (m_Activation.Check(this, isTick)) StopAll();
             return true;
         }
 
         void IEngineTicked.EngineTick(float dt)
         {
             if (!Sync(true) || m_Paused) return;
-            if (m_ClipPlaying)
-            {
-                m_ClipTime += dt;
-                if (!loop && (clip == null || m_ClipTime >= clip.length)) { m_ClipPlaying = false; m_ClipTime = 0f; }
-            }
             if (m_OneShotLeft > 0f) m_OneShotLeft -= dt;
         }
     }
@@ -126,12 +105,6 @@ namespace UnityEngine.Audio
         {
             m_Floats[name] = value;
             return true;
-        }
-
-        // False if the parameter was never set.
-        public bool GetFloat(string name, out float value)
-        {
-            return m_Floats.TryGetValue(name, out value);
         }
     }
 

@@ -8,13 +8,11 @@ namespace UnityEngine
         public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
         // Vertical field of view in degrees (perspective).
-        public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
+        public float fieldOfView { get; } = 60f;
+        public float nearClipPlane { get; } = 0.3f;
         // Viewport rectangle in screen fractions.
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
         public Color backgroundColor { get; set; } = new Color(0.192156866f, 0.3019608f, 0.4745098f, 0f);
-        public float depth { get; set; }
 
         // The enabled camera tagged "MainCamera" on an active object (the first created), or null.
         public static Camera main

@@ -1,10 +1,9 @@
-// Stand-in for the Unity engine (UnityEngine.Collider2D, BoxCollider2D, CircleCollider2D): 2D shapes placed by the transform (position, lossy scale, offset; rotation ignored).
+// Stand-in for the Unity engine (UnityEngine.Collider2D, BoxCollider2D, CircleCollider2D): 2D shapes placed by the transform (position, lossy scale; rotation ignored).
 namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
         public bool isTrigger { get; set; }
-        public Vector2 offset { get; set; }
 
         // World shape: a box (centre, half extents) or a circle (centre, radius). A bare Collider2D has none.
         internal virtual bool EngineShape(out Vector2 center, out Vector2 half, out float radius)
@@ -18,9 +17,7 @@ namespace UnityEngine
         internal Vector2 EngineCenter()
         {
             Vector3 p = transform.position;
-            Vector3 s = transform.lossyScale;
-            Vector2 o = offset;
-            return new Vector2(p.x + o.x * s.x, p.y + o.y * s.y);
+            return new Vector2(p.x, p.y);
         }
 
         // The Rigidbody2D this collider moves with: on its own object or the nearest parent.

@@ -11,12 +11,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject != null ? m_GameObject.m_Transform : null; } }
 
-        public string tag
-        {
-            get { return m_GameObject.tag; }
-            set { m_GameObject.tag = value; }
-        }
-
         public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
 
         public T GetComponent<T>()
@@ -25,40 +19,10 @@ namespace UnityEngine
             return m_GameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            MissingReferenceException.ThrowIfDestroyed(this);
-            return m_GameObject.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             MissingReferenceException.ThrowIfDestroyed(this);
             return m_GameObject.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            MissingReferenceException.ThrowIfDestroyed(this);
-            return m_GameObject.GetComponentInChildren<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            MissingReferenceException.ThrowIfDestroyed(this);
-            return m_GameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            MissingReferenceException.ThrowIfDestroyed(this);
-            return m_GameObject.GetComponentsInChildren<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            MissingReferenceException.ThrowIfDestroyed(this);
-            return m_GameObject.GetComponentsInChildren<T>(includeInactive);
         }
     }
 
@@ -67,8 +31,7 @@ namespace UnityEngine
         // Copied by Instantiate.
         private bool m_Enabled = true;
 
-        // An override must call base.enabled's setter (the engine tracks the change there);
-        // leaf classes may instead override EngineEnabledChanged.
+        // An override must call base.enabled's setter (the engine tracks the change there).
         public virtual bool enabled
         {
             get { return m_Enabled; }
@@ -77,18 +40,9 @@ namespace UnityEngine
                 if (m_Enabled == value) return;
                 m_Enabled = value;
                 EngineHost.s_Version++;
-                EngineEnabledChanged();
                 MonoBehaviour mb = this as MonoBehaviour;
                 if (!ReferenceEquals(mb, null)) EngineHost.Sync(mb);
             }
-        }
-
-        // Called after enabled changed (before OnEnable/OnDisable of a MonoBehaviour).
-        protected virtual void EngineEnabledChanged() { }
-
-        public bool isActiveAndEnabled
-        {
-            get { return m_GameObject != null && !m_Destroyed && m_GameObject.activeInHierarchy && enabled; }
         }
     }
 

@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
     // Frame order (Step): pending Start, FixedUpdate, Physics2D step, OnMouseDown, pending Start,
-    // Update, coroutines, Invoke timers, LateUpdate, ticked leaf components, destroys, scene loads.
+    // Update, coroutines, LateUpdate, ticked leaf components, destroys, scene loads.
     public static class EngineHost
     {
         // ---- registries (scene objects only, creation order) ----
@@ -119,7 +119,6 @@ namespace UnityEngine
             RunStarts();
             RunPass(1);
             EngineCoroutines.RunAll();
-            EngineCoroutines.RunInvokes();
             RunPass(2);
             Tick();
             ProcessDestroys();
@@ -371,12 +370,12 @@ namespace UnityEngine
                 foreach (Object o in batch)
                 {
                     o.m_PendingDestroy = false;
-                    DestroyNow(o, false);
+                    DestroyNow(o);
                 }
             }
         }
 
-        internal static void DestroyNow(Object obj, bool immediate)
+        internal static void DestroyNow(Object obj)
         {
             if (Object.IsNull(obj)) return;
             GameObject go = obj as GameObject;
@@ -452,7 +451,6 @@ namespace UnityEngine
                     {
                         mb.m_Running = false;
                         EngineCoroutines.StopAll(mb);
-                        EngineCoroutines.CancelInvokes(mb, null);
                     }
                 }
                 g.m_Destroyed = true;
@@ -477,7 +475,6 @@ namespace UnityEngine
                 if (mb.m_Destroyed) return;
                 if (mb.m_Awoken) EngineMessages.Call(mb, EngineMessages.For(mb).OnDestroy);
                 EngineCoroutines.StopAll(mb);
-                EngineCoroutines.CancelInvokes(mb, null);
             }
             c.m_Destroyed = true;
             if (c.m_GameObject != null) c.m_GameObject.m_Components.Remove(c);

@@ -30,11 +30,6 @@ namespace UnityEngine
             EngineHost.Register(m_Transform);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         public Transform transform { get { return m_Transform; } }
         public GameObject gameObject { get { return this; } }
 
@@ -115,66 +110,26 @@ namespace UnityEngine
         }
 
         // Depth first, this object first; only objects active in the hierarchy (unless includeInactive).
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            MissingReferenceException.ThrowIfDestroyed(this);
-            var list = new List<T>();
-            Collect(this, includeInactive, list, true);
-            return list.Count > 0 ? list[0] : default(T);
-        }
-
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             MissingReferenceException.ThrowIfDestroyed(this);
             var list = new List<T>();
-            Collect(this, includeInactive, list, false);
+            Collect(this, includeInactive, list);
             return list.ToArray();
         }
 
-        static bool Collect<T>(GameObject go, bool includeInactive, List<T> list, bool firstOnly)
+        static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
         {
-            if (!includeInactive && !go.activeInHierarchy) return false;
+            if (!includeInactive && !go.activeInHierarchy) return;
             foreach (Component c in go.m_Components)
-            {
-                if (c is T t)
-                {
-                    list.Add(t);
-                    if (firstOnly) return true;
-                }
-            }
+                if (c is T t) list.Add(t);
             foreach (Transform child in go.m_Transform.m_Children)
-                if (Collect(child.m_GameObject, includeInactive, list, firstOnly) && firstOnly) return true;
-            return false;
+                Collect(child.m_GameObject, includeInactive, list);
         }
 
         // ---- finding scene objects ----
-
-        // An active scene object by name, or by path ("Parent/Child"; a leading '/' means from a root).
-        public static GameObject Find(string name)
-        {
-            if (string.IsNullOrEmpty(name)) return null;
-            bool fromRoot = name.StartsWith("/");
-            string[] parts = name.Trim('/').Split('/');
-            foreach (GameObject go in EngineHost.s_Objects)
-            {
-                if (go.m_Destroyed || go.m_Name != parts[parts.Length - 1]) continue;
-                if (!go.activeInHierarchy) continue;
-                Transform t = go.m_Transform;
-                bool ok = true;
-                for (int i = parts.Length - 2; i >= 0 && ok; i--)
-                {
-                    t = t.m_Parent;
-                    ok = t != null && t.m_GameObject.m_Name == parts[i];
-                }
-                if (ok && fromRoot && t.m_Parent != null) ok = false;
-                if (ok) return go;
-            }
-            return null;
-        }
 
         // Active scene objects with the tag, in creation order.
         public static GameObject[] FindGameObjectsWithTag(string tag)
@@ -183,13 +138,6 @@ namespace UnityEngine
             foreach (GameObject go in EngineHost.s_Objects)
                 if (!go.m_Destroyed && go.m_Tag == tag && go.activeInHierarchy) list.Add(go);
             return list.ToArray();
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject go in EngineHost.s_Objects)
-                if (!go.m_Destroyed && go.m_Tag == tag && go.activeInHierarchy) return go;
-            return null;
         }
     }
 }

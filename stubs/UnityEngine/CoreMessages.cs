@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine, engine internals): script messages found by name through reflection, coroutines and Invoke timers.
+// Stand-in for the Unity engine (UnityEngine, engine internals): script messages found by name through reflection, and coroutines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -87,17 +87,6 @@ namespace UnityEngine
     {
         internal static readonly List<Coroutine> s_All = new List<Coroutine>();
 
-        sealed class InvokeEntry
-        {
-            public MonoBehaviour owner;
-            public string method;
-            public double due;
-            public int frame;
-            public bool done;
-        }
-
-        static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
-
         // Runs the routine at once up to its first yield.
         internal static Coroutine Start(MonoBehaviour mb, IEnumerator routine)
         {
@@ -152,8 +141,6 @@ namespace UnityEngine
                 }
                 co.m_Wait = cur;
                 co.m_YieldFrame = EngineHost.Frame;
-                WaitForSeconds w = cur as WaitForSeconds;
-                if (w != null) co.m_ResumeAt = Time.s_Time + w.m_Seconds;
                 return;
             }
         }
@@ -175,7 +162,6 @@ namespace UnityEngine
             if (co.m_YieldFrame >= EngineHost.Frame) return false;
             object w = co.m_Wait;
             if (w == null) return true;
-            if (w is WaitForSeconds) return Time.s_Time + 1e-7 >= co.m_ResumeAt;
             AsyncOperation op = w as AsyncOperation;
             if (op != null) return op.isDone;
             Coroutine c = w as Coroutine;
@@ -205,46 +191,6 @@ namespace UnityEngine
         {
             foreach (Coroutine c in s_All)
                 if (ReferenceEquals(c.m_Owner, mb)) c.m_Done = true;
-        }
-
-        internal static void AddInvoke(MonoBehaviour mb, string method, float time)
-        {
-            s_Invokes.Add(new InvokeEntry { owner = mb, method = method, due = Time.s_Time + time, frame = EngineHost.Frame });
-        }
-
-        internal static void CancelInvokes(MonoBehaviour mb, string method)
-        {
-            foreach (InvokeEntry e in s_Invokes)
-                if (ReferenceEquals(e.owner, mb) && (method == null || e.method == method)) e.done = true;
-        }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            foreach (InvokeEntry e in s_Invokes)
-                if (!e.done && ReferenceEquals(e.owner, mb) && (method == null || e.method == method)) return true;
-            return false;
-        }
-
-        // Calls the Invoke timers that are due (not in the frame they were set).
-        internal static void RunInvokes()
-        {
-            InvokeEntry[] snap = s_Invokes.ToArray();
-            foreach (InvokeEntry e in snap)
-            {
-                if (e.done) continue;
-                if (e.owner.m_Destroyed) { e.done = true; continue; }
-                if (e.frame >= EngineHost.Frame || Time.s_Time + 1e-7 < e.due) continue;
-                e.done = true;
-                if (e.owner.m_GameObject == null || !e.owner.m_GameObject.activeInHierarchy) continue;
-                MethodInfo m = EngineMessages.Find(e.owner.GetType(), e.method, null);
-                if (m == null)
-                {
-                    Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called.");
-                    continue;
-                }
-                EngineMessages.Call(e.owner, m);
-            }
-            s_Invokes.RemoveAll(x => x.done);
         }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Object): base of engine objects, with Unity's fake null, Instantiate, Destroy and DontDestroyOnLoad.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -38,11 +37,6 @@ namespace UnityEngine
         }
 
         public int GetInstanceID() { return m_InstanceId; }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
-        }
 
         public override bool Equals(object other)
         {
@@ -83,11 +77,6 @@ namespace UnityEngine
             return EngineCloner.Instantiate(original, parent, false, false, default(Vector3), default(Quaternion));
         }
 
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return EngineCloner.Instantiate(original, parent, instantiateInWorldSpace, false, default(Vector3), default(Quaternion));
-        }
-
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             return EngineCloner.Instantiate(original, null, false, true, position, rotation);
@@ -98,24 +87,9 @@ namespace UnityEngine
             return EngineCloner.Instantiate(original, parent, false, true, position, rotation);
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Instantiate((Object)original);
-        }
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return (T)Instantiate((Object)original, parent);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, worldPositionStays);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
@@ -133,7 +107,7 @@ namespace UnityEngine
 
         public static void DestroyImmediate(Object obj)
         {
-            EngineHost.DestroyNow(obj, true);
+            EngineHost.DestroyNow(obj);
         }
 
         // Keeps the object's root (with everything under it) across Single scene loads.
@@ -150,41 +124,15 @@ namespace UnityEngine
             while (root.m_Parent != null) root = root.m_Parent;
             EngineHost.SetSceneDdol(root.m_GameObject, true);
         }
-
-        // ---- Find ----
-
-        // The first component of type T on an active scene object (creation order), or null.
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (Component c in EngineHost.s_Components)
-            {
-                if (c.m_Destroyed || !(c is T)) continue;
-                if (c.m_GameObject.activeInHierarchy) return (T)(Object)c;
-            }
-            return null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var list = new List<T>();
-            foreach (Component c in EngineHost.s_Components)
-            {
-                if (c.m_Destroyed || !(c is T)) continue;
-                if (c.m_GameObject.activeInHierarchy) list.Add((T)(Object)c);
-            }
-            return list.ToArray();
-        }
     }
 
     public class UnityException : Exception
     {
-        public UnityException() { }
         public UnityException(string message) : base(message) { }
     }
 
     public class MissingReferenceException : Exception
     {
-        public MissingReferenceException() { }
         public MissingReferenceException(string message) : base(message) { }
 
         internal static void ThrowIfDestroyed(Object o)

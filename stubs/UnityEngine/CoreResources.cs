@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -149,27 +148,13 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] m_Bytes;
-        readonly string m_Text;
-
-        public TextAsset() : this("") { }
-
-        public TextAsset(string text)
-        {
-            m_Text = text ?? "";
-            m_Bytes = Encoding.UTF8.GetBytes(m_Text);
-        }
 
         internal TextAsset(byte[] bytes, string name)
         {
             m_Bytes = bytes;
-            int skip = bytes.Length >= 3 && bytes[0] == 0xEF && bytes[1] == 0xBB && bytes[2] == 0xBF ? 3 : 0;
-            m_Text = Encoding.UTF8.GetString(bytes, skip, bytes.Length - skip);
             this.name = name;
         }
 
-        public string text { get { return m_Text; } }
         public byte[] bytes { get { return m_Bytes; } }
-
-        public override string ToString() { return m_Text; }
     }
 }

@@ -22,10 +22,5 @@ namespace UnityEngine.SceneManagement
         {
             return EngineHost.QueueLoad(sceneName, LoadSceneMode.Single, true);
         }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
-        {
-            return EngineHost.QueueLoad(sceneName, mode, true);
-        }
     }
 }

@@ -8,15 +8,11 @@ namespace UnityEngine
     // Each frame is 0.02 s x timeScale of game time; nothing reads the wall clock.
     public sealed class Time
     {
-        internal static double s_Time;
         static float s_DeltaTime = 0.02f;
         static float s_TimeScale = 1f;
         static int s_FrameCount;
 
         public static float deltaTime { get { return s_DeltaTime; } }
-        public static float fixedDeltaTime { get { return 0.02f; } }
-        public static float time { get { return (float)s_Time; } }
-        public static int frameCount { get { return s_FrameCount; } }
 
         public static float timeScale
         {
@@ -32,7 +28,6 @@ namespace UnityEngine
         {
             s_FrameCount++;
             s_DeltaTime = 0.02f * s_TimeScale;
-            s_Time += s_DeltaTime;
         }
     }
 
@@ -43,26 +38,21 @@ namespace UnityEngine
         internal static bool s_Held;
         static bool s_PrevHeld;
         static bool s_Down;
-        static bool s_Up;
         internal static readonly HashSet<KeyCode> s_PendingKeys = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get { return s_MousePosition; } }
         public static Touch[] touches { get { return new Touch[0]; } }
-        public static int touchCount { get { return 0; } }
 
         // True in the first frame the button is held.
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_Down; }
         public static bool GetMouseButton(int button) { return button == 0 && s_Held; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && s_Up; }
 
         public static bool GetKeyDown(KeyCode key) { return s_Keys.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_Keys.Contains(key); }
 
         internal static void BeginFrame()
         {
             s_Down = s_Held && !s_PrevHeld;
-            s_Up = !s_Held && s_PrevHeld;
             s_PrevHeld = s_Held;
             s_Keys.Clear();
             foreach (KeyCode k in s_PendingKeys) s_Keys.Add(k);
@@ -77,57 +67,19 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
+        public Vector2 position { get; }
+        public TouchPhase phase { get; }
     }
 
     public enum TouchPhase
     {
         Began = 0,
-        Moved = 1,
-        Stationary = 2,
-        Ended = 3,
-        Canceled = 4,
     }
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Clear = 12,
         Return = 13,
-        Pause = 19,
-        Escape = 27,
         Space = 32,
-        Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52,
-        Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
-        A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105, J = 106,
-        K = 107, L = 108, M = 109, N = 110, O = 111, P = 112, Q = 113, R = 114, S = 115, T = 116,
-        U = 117, V = 118, W = 119, X = 120, Y = 121, Z = 122,
-        Delete = 127,
-        KeypadEnter = 271,
-        UpArrow = 273,
-        DownArrow = 274,
-        RightArrow = 275,
-        LeftArrow = 276,
-        Insert = 277,
-        Home = 278,
-        End = 279,
-        PageUp = 280,
-        PageDown = 281,
-        F1 = 282, F2 = 283, F3 = 284, F4 = 285, F5 = 286, F6 = 287,
-        F7 = 288, F8 = 289, F9 = 290, F10 = 291, F11 = 292, F12 = 293,
-        RightShift = 303,
-        LeftShift = 304,
-        RightControl = 305,
-        LeftControl = 306,
-        RightAlt = 307,
-        LeftAlt = 308,
-        Mouse0 = 323,
-        Mouse1 = 324,
-        Mouse2 = 325,
     }
 
     // Seeded by the host (EngineHost.Start); the same seed gives the same game.
@@ -151,28 +103,17 @@ namespace UnityEngine
             float t = s_Rng.Next(16777217) / 16777216f;
             return min + (max - min) * t;
         }
-
-        public static float value { get { return s_Rng.Next(16777217) / 16777216f; } }
     }
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
         WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16,
-        WebGLPlayer = 17,
     }
 
     public enum ThreadPriority
     {
-        Low = 0,
         BelowNormal = 1,
-        Normal = 2,
         High = 4,
     }
 
@@ -209,11 +150,8 @@ namespace UnityEngine
         static string Text(object message) { return message != null ? message.ToString() : "Null"; }
 
         public static void Log(object message) { Console.WriteLine(Text(message)); }
-        public static void LogWarning(object message) { Console.WriteLine(Text(message)); }
         public static void LogError(object message) { Console.WriteLine(Text(message)); }
-        public static void LogException(Exception exception) { EngineHost.LogException(exception); }
 
-        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
     }
@@ -240,13 +178,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public sealed class RangeAttribute : PropertyAttribute
     {
-        public readonly float min;
-        public readonly float max;
-
         public RangeAttribute(float min, float max)
         {
-            this.min = min;
-            this.max = max;
         }
     }
 }

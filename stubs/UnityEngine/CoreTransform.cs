@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Transform): the parent/child hierarchy with local and world position, rotation and scale.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,7 +7,7 @@ namespace UnityEngine
     // World = the parents' translate-rotate-scale applied to the local values, as in Unity.
     // Euler angles read back as they were set (each wrapped to [0, 360)), like Unity's editor;
     // after a rotation is set as a quaternion they are worked out from it.
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform m_Parent;
         [NonSerialized] internal List<Transform> m_Children = new List<Transform>();
@@ -27,8 +26,6 @@ namespace UnityEngine
             get { return m_Parent; }
             set { SetParent(value, true); }
         }
-
-        public void SetParent(Transform parent) { SetParent(parent, true); }
 
         public void SetParent(Transform parent, bool worldPositionStays)
         {
@@ -79,16 +76,6 @@ namespace UnityEngine
 
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.m_Parent != null) t = t.m_Parent;
-                return t;
-            }
-        }
-
         public int childCount { get { return m_Children.Count; } }
 
         public Transform GetChild(int index)
@@ -116,26 +103,6 @@ namespace UnityEngine
             return cur;
         }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent)
-                if (ReferenceEquals(t, parent)) return true;
-            return false;
-        }
-
-        // Walks the children by index, as Unity does.
-        public IEnumerator GetEnumerator() { return new ChildEnumerator(this); }
-
-        sealed class ChildEnumerator : IEnumerator
-        {
-            readonly Transform m_Outer;
-            int m_Index = -1;
-            public ChildEnumerator(Transform outer) { m_Outer = outer; }
-            public object Current { get { return m_Outer.GetChild(m_Index); } }
-            public bool MoveNext() { return ++m_Index < m_Outer.childCount; }
-            public void Reset() { m_Index = -1; }
-        }
-
         // ---- position ----
 
         public Vector3 localPosition
@@ -160,27 +127,10 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 TransformPoint(Vector3 p)
+        // World position of this transform ((0,0,0) stands for its own position).
+        void WorldPoint(double lx, double ly, double lz, out double x, out double y, out double z)
         {
-            double x, y, z;
-            ApplyLocal(p.x, p.y, p.z, out x, out y, out z);
-            if (m_Parent != null) m_Parent.WorldPoint(x, y, z, out x, out y, out z, true);
-            return new Vector3((float)x, (float)y, (float)z);
-        }
-
-        public Vector3 InverseTransformPoint(Vector3 p)
-        {
-            double x, y, z;
-            InversePoint(p.x, p.y, p.z, out x, out y, out z);
-            return new Vector3((float)x, (float)y, (float)z);
-        }
-
-        // World position of a point given in this transform's parent space (the local position
-        // when isPoint is false: (0,0,0) stands for this transform's own position).
-        void WorldPoint(double lx, double ly, double lz, out double x, out double y, out double z, bool isPoint = false)
-        {
-            if (isPoint) ApplyLocal(lx, ly, lz, out x, out y, out z);
-            else { x = m_LocalPosition.x; y = m_LocalPosition.y; z = m_LocalPosition.z; }
+            x = m_LocalPosition.x; y = m_LocalPosition.y; z = m_LocalPosition.z;
             for (Transform t = m_Parent; t != null; t = t.m_Parent)
                 t.ApplyLocal(x, y, z, out x, out y, out z);
         }
@@ -257,16 +207,6 @@ namespace UnityEngine
                 if (m_Parent == null || m_Parent.ChainIsIdentity()) localEulerAngles = value;
                 else rotation = Q.FromEuler(value.x, value.y, value.z);
             }
-        }
-
-        public Vector3 forward { get { return Dir(0, 0, 1); } }
-        public Vector3 up { get { return Dir(0, 1, 0); } }
-        public Vector3 right { get { return Dir(1, 0, 0); } }
-
-        Vector3 Dir(double x, double y, double z)
-        {
-            Q.Rotate(rotation, ref x, ref y, ref z, false);
-            return new Vector3((float)x, (float)y, (float)z);
         }
 
         bool ChainIsIdentity()

@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public struct Mathf
     {
-        public const float PI = MathF.PI;
         public const float Infinity = float.PositiveInfinity;
         public const float Deg2Rad = MathF.PI / 180f;
         public const float Rad2Deg = 180f / MathF.PI;
@@ -17,8 +16,6 @@ namespace UnityEngine
         // Unity rounds halves to the even number (Math.Round's default).
         public static float Round(float f) { return MathF.Round(f); }
         public static int RoundToInt(float f) { return (int)MathF.Round(f); }
-        public static float Min(float a, float b) { return a < b ? a : b; }
-        public static float Max(float a, float b) { return a > b ? a : b; }
 
         public static float Clamp(float value, float min, float max)
         {
@@ -35,6 +32,5 @@ namespace UnityEngine
         }
 
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
-        public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
     }
 }

@@ -2,7 +2,7 @@
 namespace UnityEngine
 {
     // Like Unity, it stops and clears when its object is deactivated, and plays again on
-    // activation if playOnAwake.
+    // activation (play on awake).
     public sealed class ParticleSystem : Component, IEngineTicked
     {
         private EngineActivation m_Activation;
@@ -11,8 +11,6 @@ namespace UnityEngine
 
         // Host setup: seconds from Play until it stops by itself (float.PositiveInfinity: never).
         public float duration { get; set; } = 5f;
-        // Host setup: plays when its object becomes active.
-        public bool playOnAwake { get; set; } = true;
 
         public bool isPlaying
         {
@@ -25,13 +23,6 @@ namespace UnityEngine
             if (!Sync(false)) return;
             if (m_Playing) return;
             m_Playing = true;
-            m_Time = 0f;
-        }
-
-        public void Stop()
-        {
-            Sync(false);
-            m_Playing = false;
             m_Time = 0f;
         }
 
@@ -51,7 +42,7 @@ namespace UnityEngine
             }
             if (m_Activation.Check(this, isTick))
             {
-                m_Playing = playOnAwake;
+                m_Playing = true;
                 m_Time = 0f;
             }
             return true;

@@ -27,7 +27,7 @@ namespace UnityEngine
             {
                 if (!c.enabled || ((1 << c.gameObject.layer) & layerMask) == 0) continue;
                 Vector3 s = c.transform.lossyScale;
-                Vector3 center = c.transform.position + Vector3.Scale(c.center, s);
+                Vector3 center = c.transform.position;
                 Vector3 size = Vector3.Scale(c.size, s);
                 Vector3 h = new Vector3(System.Math.Abs(size.x), System.Math.Abs(size.y), System.Math.Abs(size.z)) * 0.5f;
                 bool inside = System.Math.Abs(o.x - center.x) <= h.x && System.Math.Abs(o.y - center.y) <= h.y && System.Math.Abs(o.z - center.z) <= h.z;
@@ -37,7 +37,7 @@ namespace UnityEngine
                 if (!Collider2D.Slab(o.y, d.y, center.y - h.y, center.y + h.y, ref tmin, ref tmax)) continue;
                 if (!Collider2D.Slab(o.z, d.z, center.z - h.z, center.z + h.z, ref tmin, ref tmax)) continue;
                 if (tmin > maxDistance) continue;
-                hits.Add(new RaycastHit { m_Collider = c, m_Distance = tmin, m_Point = o + d * tmin });
+                hits.Add(new RaycastHit { m_Collider = c, m_Distance = tmin });
             }
             return hits;
         }
@@ -51,6 +51,5 @@ namespace UnityEngine
     public sealed class BoxCollider : Collider
     {
         public Vector3 size { get; set; } = new Vector3(1f, 1f, 1f);
-        public Vector3 center { get; set; }
     }
 }

@@ -13,8 +13,6 @@ namespace UnityEngine
             return i >= 0 && i < 32 ? ~(1 << i) : -1;
         }
 
-        internal static readonly Vector2 gravity = new Vector2(0f, -9.81f);
-
         // ---- queries (results with the lowest z first, then creation order, as Unity sorts by z) ----
 
         public static Collider2D OverlapPoint(Vector2 point)
@@ -48,7 +46,7 @@ namespace UnityEngine
             {
                 float t;
                 if (c.EngineRaycast(origin, d, distance, out t))
-                    hits.Add(new RaycastHit2D { m_Collider = c, m_Distance = t, m_Point = origin + d * t });
+                    hits.Add(new RaycastHit2D { m_Collider = c, m_Distance = t });
             }
             int n = 0;
             foreach (RaycastHit2D h in hits.OrderBy(h => h.m_Distance))

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine.Rect): a 2D rectangle (x, y, width, height).
-using System.Globalization;
-
 namespace UnityEngine
 {
     public struct Rect
@@ -14,10 +12,5 @@ namespace UnityEngine
         public float y { get; set; }
         public float width { get; set; }
         public float height { get; set; }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
-        }
     }
 }

@@ -13,8 +13,6 @@ namespace UnityEngine
         public float mass { get; set; } = 1f;
         // Linear damping, as Box2D applies it.
         public float drag { get; set; }
-        // 0 here (Unity's default is 1): the game is seen from above.
-        public float gravityScale { get; set; }
 
         // Switching to kinematic stops the body (velocity and pending forces are cleared).
         public bool isKinematic
@@ -51,7 +49,7 @@ namespace UnityEngine
             if (!m_IsKinematic)
             {
                 float m = mass > 0f ? mass : 1f;
-                Vector2 a = m_Force / m + Physics2D.gravity * gravityScale;
+                Vector2 a = m_Force / m;
                 Vector2 v = velocity + a * dt;
                 if (drag > 0f) v = v * (1f / (1f + dt * drag));
                 velocity = v;

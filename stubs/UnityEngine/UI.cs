@@ -24,7 +24,6 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public Sprite sprite { get; set; }
     }
 
     public class Text : MaskableGraphic
@@ -36,8 +35,6 @@ namespace UnityEngine.UI
             get { return m_Text; }
             set { m_Text = value ?? ""; }
         }
-
-        public int fontSize { get; set; } = 14;
     }
 
     public abstract class BaseVertexEffect : UIBehaviour
@@ -55,13 +52,11 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour
     {
-        public bool interactable { get; set; } = true;
-
-        // The host's click: only on an interactable, enabled selectable of an active object.
+        // The host's click: only on an enabled selectable of an active object.
         // Returns false when the click does nothing.
         internal bool EngineClick()
         {
-            if (!interactable || !enabled || !gameObject.activeInHierarchy) return false;
+            if (!enabled || !gameObject.activeInHierarchy) return false;
             OnEngineClick();
             return true;
         }
@@ -75,7 +70,6 @@ namespace UnityEngine.UI
         private readonly List<Action> m_Listeners = new List<Action>();
 
         public void AddListener(Action call) { m_Listeners.Add(call); }
-        public void RemoveAllListeners() { m_Listeners.Clear(); }
 
         public void Invoke()
         {
@@ -88,7 +82,6 @@ namespace UnityEngine.UI
         private readonly List<Action<bool>> m_Listeners = new List<Action<bool>>();
 
         public void AddListener(Action<bool> call) { m_Listeners.Add(call); }
-        public void RemoveAllListeners() { m_Listeners.Clear(); }
 
         public void Invoke(bool value)
         {
@@ -98,7 +91,7 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
 
         internal override void OnEngineClick() { onClick.Invoke(); }
     }
@@ -107,7 +100,7 @@ namespace UnityEngine.UI
     {
         private bool m_IsOn = true;
 
-        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        public ToggleEvent onValueChanged { get; } = new ToggleEvent();
 
         // Setting a new value calls the onValueChanged listeners.
         public bool isOn
