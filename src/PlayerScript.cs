@@ -3311,11 +3311,12 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
         targetPlayerScript = target;
         fireBulletTarget = new Vector2(worldSpaceTargetX, worldSpaceTargetY);
         currentTurnAction = TurnsManagerScript.ScheduleGetTurn(this);
-        // Only Single and FATS init the action; any other mode leaves the new turn action
-        // uninitialised.
+        // A single-shot weapon fires one shot in each of its modes (Single, Burst and FATS); an
+        // uninitialised turn action would stay among the ongoing ones and stop every turn.
         switch(weaponAttackMode)
         {
             case WeaponAttackMode.Single:
+            case WeaponAttackMode.Burst:
             case WeaponAttackMode.FATS:
                 currentTurnAction.Init(this, 0, 100, ActionName.FireOneShot);
                 break;

@@ -343,6 +343,25 @@ namespace Game.Tests
             Assert.Equal(Enumerable.Range(first, 4).Select(n => n + ": " + tooFar), lines);
         }
 
+        // ---- faults in the rules
+
+        [Fact]
+        public void PistolInBurstModeFiresAndTheTurnsGoOn()
+        {
+            var run = Dungeon(d =>
+            {
+                d.dicEquippedItems[(int)CalcSysBodyType.Weapon] = Pistol;
+                d.weaponAttackMode = WeaponAttackMode.Single;
+                d.weaponAttackMode_Slot = 1;
+            });
+            var commands = Concat(EnterDungeon, new[] { "tap BtnFATSSwitch", "wait 0.3" }, ToTheOpening, Repeat(12, EndTurn, "wait 2"),
+                new[] { "tap " + FirstRat, "wait 3", "show", TapTile(-1, 0), "wait 2", "tree MainPlayer" });
+            string output = run.Play(null, commands);
+
+            Assert.Contains("You shoots Enemy", HostRun.LastShow(output));
+            Assert.Equal((1008, 995), TileOf(Last(output, "MainPlayer")));
+        }
+
         // ---- helpers
 
         /// <summary>A run whose save is the fixture's new run, offering from its tile the dungeon described above.</summary>
