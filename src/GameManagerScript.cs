@@ -383,61 +383,20 @@ public class GameManagerScript : MonoBehaviour
                 continue;
             }
 
-            string[] words = line.Split(new char[] { ' ', '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
-            ZoneLayoutNode node = null;
-            if (words[0] == "layout")
+            string[] fields = line.Split(new char[] { ' ', '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
+            if (fields[0] == "layout")
             {
-                layout = new ZoneLayout();
-                layout.listZoneLayoutNodes = new List<ZoneLayoutNode>();
+                layout = new ZoneLayout() { listZoneLayoutNodes = new List<ZoneLayoutNode>() };
+                SetFields(layout, fields);
                 listZonesLayout.Add(layout);
-            }
-            else if (words[0] == "node")
-            {
-                node = new ZoneLayoutNode();
-                layout.listZoneLayoutNodes.Add(node);
             }
             else
             {
-                throw new System.Exception("Layouts: unknown line " + line);
-            }
-
-            for (int i = 1; i < words.Length; i++)
-            {
-                string[] pair = words[i].Split('=');
-                string value = pair[1];
-                switch (pair[0])
-                {
-                    case "unique_id": layout.unique_id = int.Parse(value); break;
-                    case "type":
-                        if (node != null)
-                        {
-                            node.type = (ZoneLayoutNodeType)System.Enum.Parse(typeof(ZoneLayoutNodeType), value);
-                        }
-                        else
-                        {
-                            layout.type = (ZoneLayoutType)System.Enum.Parse(typeof(ZoneLayoutType), value);
-                        }
-                        break;
-                    case "themeNumber": layout.themeNumber = (TileScript.Theme)System.Enum.Parse(typeof(TileScript.Theme), value); break;
-                    case "difficulty_level": layout.difficulty_level = int.Parse(value); break;
-                    case "terrain_level": layout.terrain_level = int.Parse(value); break;
-                    case "size": layout.size = int.Parse(value); break;
-                    case "playerSpawnZoneID": layout.playerSpawnZoneID = int.Parse(value); break;
-                    case "customLayoutNodeSpawnX": layout.customLayoutNodeSpawnX = int.Parse(value); break;
-                    case "customLayoutNodeSpawnY": layout.customLayoutNodeSpawnY = int.Parse(value); break;
-                    case "zonePos": node.zonePos = ParseLayoutPos(value); break;
-                    case "CustomZoneID": node.CustomZoneID = int.Parse(value); break;
-                    case "playerSpawnLocalZoneOffset": node.playerSpawnLocalZoneOffset = ParseLayoutPos(value); break;
-                    default: throw new System.Exception("Layouts: unknown field " + pair[0]);
-                }
+                ZoneLayoutNode node = new ZoneLayoutNode();
+                SetFields(node, fields);
+                layout.listZoneLayoutNodes.Add(node);
             }
         }
-    }
-
-    static Vector2 ParseLayoutPos(string value)
-    {
-        string[] xy = value.Split(',');
-        return new Vector2(int.Parse(xy[0]), int.Parse(xy[1]));
     }
 
     static List<Zone> listZones;
@@ -575,7 +534,7 @@ public class GameManagerScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the properties named by "name=value" fields; enums take their names.
+    /// Sets the properties named by "name=value" fields; enums take their names, positions "x,y".
     /// </summary>
     static void SetFields(object obj, string[] fields)
     {
@@ -587,6 +546,11 @@ public class GameManagerScript : MonoBehaviour
             if (property.PropertyType.IsEnum)
             {
                 value = System.Enum.Parse(property.PropertyType, nameValue[1]);
+            }
+            else if (property.PropertyType == typeof(Vector2))
+            {
+                string[] xy = nameValue[1].Split(',');
+                value = new Vector2(int.Parse(xy[0]), int.Parse(xy[1]));
             }
             else
             {

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -73,6 +75,37 @@ namespace Game.Tests
         {
             int i = output.LastIndexOf("scene: ", StringComparison.Ordinal);
             return i < 0 ? "" : output.Substring(i);
+        }
+
+        /// <summary>The output cut into the blocks printed by show (from "scene: ") and tree (from the unindented line of
+        /// its object) commands, or their "error: " line.</summary>
+        public static List<string> Blocks(string output)
+        {
+            var blocks = new List<string>();
+            foreach (string line in output.Replace("\r", "").Split('\n'))
+            {
+                bool start = line.StartsWith("scene: ", StringComparison.Ordinal) || line.StartsWith("error: ", StringComparison.Ordinal)
+                    || (line.Length > 0 && line[0] != ' ' && line.Contains(" [tag=", StringComparison.Ordinal));
+                if (start) blocks.Add(line);
+                else if (blocks.Count > 0 && line.Length > 0) blocks[blocks.Count - 1] += "\n" + line;
+            }
+            return blocks;
+        }
+
+        /// <summary>A run played as named steps: the blocks each step's show/tree commands printed, under its name.</summary>
+        public static Dictionary<string, List<string>> BlocksPerStep(string output, (string Step, string[] Commands)[] steps)
+        {
+            var printed = new Dictionary<string, List<string>>();
+            List<string> blocks = Blocks(output);
+            int next = 0;
+            foreach (var (step, commands) in steps)
+            {
+                int n = commands.Count(c => c == "show" || c.StartsWith("tree ", StringComparison.Ordinal));
+                printed[step] = blocks.Skip(next).Take(n).ToList();
+                next += n;
+            }
+            if (next != blocks.Count) throw new Exception("expected " + next + " printed blocks, got " + blocks.Count + ":\n" + output);
+            return printed;
         }
     }
 }

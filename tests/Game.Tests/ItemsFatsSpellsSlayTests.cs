@@ -14,20 +14,12 @@ namespace Game.Tests.ItemsFatsSpellsSlay
     public class StepRun
     {
         public string Output { get; }
-        readonly Dictionary<string, List<string>> printed = new Dictionary<string, List<string>>();
+        readonly Dictionary<string, List<string>> printed;
 
         protected StepRun(string scene, int? seed, params (string Step, string[] Commands)[] steps)
         {
             Output = new HostRun().Play(scene, seed, steps.SelectMany(s => s.Commands).ToArray());
-            List<string> blocks = WorldObjectsTests.Blocks(Output);
-            int next = 0;
-            foreach (var (step, commands) in steps)
-            {
-                int n = commands.Count(c => c == "show" || c.StartsWith("tree ", StringComparison.Ordinal));
-                printed[step] = blocks.Skip(next).Take(n).ToList();
-                next += n;
-            }
-            if (next != blocks.Count) throw new Exception("expected " + next + " printed blocks, got " + blocks.Count + ":\n" + Output);
+            printed = HostRun.BlocksPerStep(Output, steps);
         }
 
         /// <summary>What the step's show/tree commands printed, one block each.</summary>
@@ -185,7 +177,7 @@ namespace Game.Tests.ItemsFatsSpellsSlay
             c.AddRange(new[] { "show", StepRun.HpBar });
             c.AddRange(StepRun.OpenWheel);
             c.AddRange(new[] { "show", StepRun.SlotUp });
-            List<string> b = WorldObjectsTests.Blocks(new HostRun().Play("scene_test", 3, c.ToArray()));
+            List<string> b = HostRun.Blocks(new HostRun().Play("scene_test", 3, c.ToArray()));
             Assert.True(b.Count == 8, string.Join("\n", b));
 
             Assert.EndsWith("You picked up 1 x Low Health Potion", Ui.Log(b[0]));
@@ -212,7 +204,7 @@ namespace Game.Tests.ItemsFatsSpellsSlay
                 new[] { "tap UseArea#1", "wait 0.5", "show" },
                 new[] { "tap 909 407", "wait 0.5", "tree FragGrenade(Clone)(Clone)" },
                 new[] { "wait 2.5", "show" });
-            List<string> b = WorldObjectsTests.Blocks(new HostRun().Play("scene_menu", c));
+            List<string> b = HostRun.Blocks(new HostRun().Play("scene_menu", c));
             Assert.True(b.Count == 8, string.Join("\n", b));
 
             Assert.Equal("", Ui.Text(b[0], "QuickSlot_1/ItemText"));
@@ -307,7 +299,7 @@ namespace Game.Tests.ItemsFatsSpellsSlay
             string[] c = StepRun.Concat(StepRun.OpeningFightWalk(),
                 new[] { "wait 3", "tap BtnFATSSwitch", "wait 0.5", "tap 909 407", "wait 2", "tap BtnFATSFoot", "wait 2", "show", "tree FATSGUI" },
                 new[] { "tap BtnEndTurn", "wait 2", "show", "tap BtnEndTurn", "wait 2", "show", "tap BtnEndTurn", "wait 2", "show" });
-            List<string> b = WorldObjectsTests.Blocks(new HostRun().Play("scene_menu", c));
+            List<string> b = HostRun.Blocks(new HostRun().Play("scene_menu", c));
             Assert.True(b.Count == 5, string.Join("\n", b));
             Assert.Matches(@"^1: You shoots Enemy .*loses \d+ HP and cripples foot \.\.\.$", Ui.Log(b[0]));
             Assert.Contains("CRIPPLED", Ui.Toasts(b[0], "MiniGameToast"));
@@ -396,7 +388,7 @@ namespace Game.Tests.ItemsFatsSpellsSlay
             c.AddRange(new[] { "tap 724 591", "wait 1.5", "tap 724 591", "wait 1.5", "tap 724 776", "wait 1.5",
                 "tap BtnFATSSwitch", "wait 0.5", "tap BtnFATSSwitch", "wait 0.5", "show" });
             for (int i = 0; i < 6; i++) c.AddRange(new[] { "tap 724 776", "wait 2", "show" });
-            List<string> b = WorldObjectsTests.Blocks(new HostRun().Play("scene_menu", c.ToArray()));
+            List<string> b = HostRun.Blocks(new HostRun().Play("scene_menu", c.ToArray()));
             Assert.True(b.Count == 7, string.Join("\n", b));
 
             Assert.Equal("0", Ui.Text(b[0], "TxtSlain"));

@@ -52,7 +52,7 @@ namespace Game.Tests
         public string Output { get; }
         public PlayerData Before { get; }
         public PlayerData After { get; }
-        readonly Dictionary<string, List<string>> printed = new Dictionary<string, List<string>>();
+        readonly Dictionary<string, List<string>> printed;
 
         public DungeonWalk()
         {
@@ -62,16 +62,7 @@ namespace Game.Tests
             Output = run.Play("scene_menu", 2, Walk.SelectMany(s => s.Commands).ToArray());
             After = Saves.Read(run.DataDir);
 
-            // Hand each step the blocks its show/tree commands printed, in order.
-            List<string> blocks = WorldObjectsTests.Blocks(Output);
-            int next = 0;
-            foreach (var (step, commands) in Walk)
-            {
-                int n = commands.Count(c => c == "show" || c.StartsWith("tree ", StringComparison.Ordinal));
-                printed[step] = blocks.Skip(next).Take(n).ToList();
-                next += n;
-            }
-            if (next != blocks.Count) throw new Exception("expected " + next + " printed blocks, got " + blocks.Count + ":\n" + Output);
+            printed = HostRun.BlocksPerStep(Output, Walk);
         }
 
         /// <summary>What the step's show/tree commands printed, one block each.</summary>
@@ -203,7 +194,7 @@ namespace Game.Tests
                 "tap Main Camera/Root GUI/Dialogue/Panel/Answer1", "wait 6", "tap Main Camera/Root GUI/Dialogue/Panel/Answer2", "wait 12",
                 "tree DoorLocked(Clone)(Clone)", "show",
                 "tap 724 960", "wait 2", "tap 724 960", "wait 2", "tap 724 960", "wait 2", "tap 724 776", "wait 2", "tree MainPlayer");
-            List<string> blocks = Blocks(output);
+            List<string> blocks = HostRun.Blocks(output);
             Assert.True(blocks.Count == 4, output);
             Assert.Contains("Closed [tag=Untagged, layer=Default] (217.512, 214.92, -4) sprite=spr_custom_jailbar_1\n", blocks[0] + "\n");
             Assert.Contains("Opened [tag=Untagged, layer=Default] (217.512, 214.92, -4) sprite=spr_custom_jailbar_1_open", blocks[1]);
@@ -213,21 +204,6 @@ namespace Game.Tests
         }
 
         // ---- reading the host's output
-
-        /// <summary>The output cut into the blocks printed by show (from "scene: ") and tree (from the unindented line of
-        /// its object) commands, or their "error: " line.</summary>
-        internal static List<string> Blocks(string output)
-        {
-            var blocks = new List<string>();
-            foreach (string line in output.Replace("\r", "").Split('\n'))
-            {
-                bool start = line.StartsWith("scene: ", StringComparison.Ordinal) || line.StartsWith("error: ", StringComparison.Ordinal)
-                    || (line.Length > 0 && line[0] != ' ' && line.Contains(" [tag=", StringComparison.Ordinal));
-                if (start) blocks.Add(line);
-                else if (blocks.Count > 0 && line.Length > 0) blocks[blocks.Count - 1] += "\n" + line;
-            }
-            return blocks;
-        }
 
         /// <summary>The game log's text in a show block.</summary>
         static string Log(string show)
