@@ -47,8 +47,10 @@ namespace Host
             return sr;
         }
 
-        /// <summary>A blank placeholder sprite of that name (art is not part of this project).</summary>
-        public static Sprite Blank(string spriteName) => new Sprite(spriteName);
+        /// <summary>A blank placeholder sprite of that name (art is not part of this project); one named in sprites.list
+        /// is that sprite, with the texture it is cut from.</summary>
+        public static Sprite Blank(string spriteName) =>
+            Array.Find(Resources.LoadAll<Sprite>(""), s => s.name == spriteName) ?? new Sprite(spriteName);
 
         /// <summary>A blank placeholder sound of that name and length (for inspector fields that reference a clip).</summary>
         public static AudioClip Clip(string name, float seconds = 1) => new AudioClip(name, seconds);

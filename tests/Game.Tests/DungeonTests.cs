@@ -362,6 +362,31 @@ namespace Game.Tests
             Assert.Equal((1008, 995), TileOf(Last(output, "MainPlayer")));
         }
 
+        [Fact]
+        public void CriticalShotKillsAMonsterLikeAnyKill()
+        {
+            // seed 6000 gives the first room zone 3: a zombie and a bat (1017,993, the 5th EnemyPlayer); with --seed 10 the
+            // pistol's second shot on the bat is a critical kill
+            var run = Dungeon(d => d.dicWorldMapTiles[new PlayerData.VPos(d.worldMapPosX, d.worldMapPosY + 1)].listIntSeeds[1] = 6000);
+            const string Bat = "EnemyPlayer(Clone)(Clone)#5";
+            var commands = Concat(EnterDungeon, new[] { "tap BtnSwitchMeleeWep", "wait 0.5" }, ToTheOpening,
+                new[] { "show", "tree " + Bat, "tree " + Gui + "ExperienceBar", "tap " + Bat, "wait 3", "tap " + Bat, "wait 3", "show",
+                    "tree DeadPartNew(Clone)(Clone)", "tree " + Gui + "ExperienceBar" });
+            string output = run.Play(null, 10, commands);
+
+            Assert.Equal((1017, 993), TileOf(Last(output, "EnemyPlayer(Clone)(Clone)")));
+            string[] shows = Shows(output);
+            string killed = shows[1];
+            Assert.Contains("doing a critical hit", killed);
+            Assert.Single(Regex.Matches(killed, "You have killed Enemy"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Equal(Regex.Matches(shows[0], "/txtLevel: ").Count - 1, Regex.Matches(killed, "/txtLevel: ").Count);
+            Assert.Contains("sprite=sp_calsys_h_1_blood", output);
+            var expBar = BarLengths(output, "ExperienceBar");
+            Assert.Equal(2, expBar.Length);
+            Assert.True(expBar[1] > expBar[0] + 0.001f, "no experience: " + expBar[0] + " -> " + expBar[1]);
+        }
+
         // ---- helpers
 
         /// <summary>A run whose save is the fixture's new run, offering from its tile the dungeon described above.</summary>
