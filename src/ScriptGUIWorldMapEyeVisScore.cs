@@ -34,9 +34,7 @@ public class ScriptGUIWorldMapEyeVisScore : MonoBehaviour
     void Update()
     {
         int actualGold = DataManager.playerData.dicOfItems.ContainsKey("Gold") ? DataManager.playerData.dicOfItems["Gold"] : 0;
-        // The counter only goes up; spending gold does not lower the shown value until Start runs
-        // again.
-        if (currentScore < actualGold)
+        if (currentScore != actualGold)
         {
             currentScore = actualGold;
             UpdateText();

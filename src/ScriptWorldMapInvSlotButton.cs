@@ -74,14 +74,13 @@ public class ScriptWorldMapInvSlotButton : MonoBehaviour {
         case Type.MoveOnIntoANewWorldMapTile:
             break;
             case Type.DrinkWaterFromInventory:
-                // Thirst +20 capped at 100, e.g. 90 becomes 100, then one water item is used.
+                // Thirst +20 capped at 100, e.g. 90 becomes 100; the water item was used on the click.
                 if(waitForOverlayGenericAction)
                 {
                     if (!ScriptWorldMapTownView._inst.overlayCooldowned.gameObject.activeSelf)
                     {
                         DataManager.playerData.stat_thirst += 20;
                         DataManager.playerData.stat_thirst = Mathf.Clamp(DataManager.playerData.stat_thirst, 0, 100);
-                        PlayerScript.RemoveFirstWaterEncounter(DataManager.playerData.dicOfItems);
                         ScriptWorldMapGameLog.AddEntry("You drank some water.");
                         waitForOverlayGenericAction = false;
                     }
@@ -89,14 +88,13 @@ public class ScriptWorldMapInvSlotButton : MonoBehaviour {
                 
                 break;
             case Type.EatFoodFromInventory:
-                // Same as drinking: hunger +20 capped at 100, then one food item is used.
+                // Same as drinking: hunger +20 capped at 100; the food item was used on the click.
                 if (waitForOverlayGenericAction)
                 {
                     if (!ScriptWorldMapTownView._inst.overlayCooldowned.gameObject.activeSelf)
                     {
                         DataManager.playerData.stat_hunger += 20;
                         DataManager.playerData.stat_hunger = Mathf.Clamp(DataManager.playerData.stat_hunger, 0, 100);
-                        PlayerScript.RemoveFirstFoodEncounter(DataManager.playerData.dicOfItems);
                         ScriptWorldMapGameLog.AddEntry("You ate some food.");
                         waitForOverlayGenericAction = false;
                     }
@@ -272,10 +270,12 @@ public class ScriptWorldMapInvSlotButton : MonoBehaviour {
                 SceneControlWorldMap._inst.SetMoveTarget(CardinalDirections.East);
                 break;
             case Type.DrinkWaterFromInventory:
+                    PlayerScript.RemoveFirstWaterEncounter(DataManager.playerData.dicOfItems);
                     waitForOverlayGenericAction = true;
                     ScriptWorldMapTownView.ShowOverlayCooldownedText("DRINKING WATER...", 3);
                 break;
             case Type.EatFoodFromInventory:
+                    PlayerScript.RemoveFirstFoodEncounter(DataManager.playerData.dicOfItems);
                     waitForOverlayGenericAction = true;
                     ScriptWorldMapTownView.ShowOverlayCooldownedText("EATING FOOD...", 3);
                 break;

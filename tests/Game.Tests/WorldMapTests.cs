@@ -320,26 +320,30 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void DrinkingAndEatingFromTheInventoryWaitForTheOverlayThenAddTwentyAndUseOneItem()
+        public void DrinkingAndEatingFromTheInventoryWaitForTheOverlayThenAddTwentyAndTheRowGoesWithTheLastItem()
         {
             var run = NewRun(d =>
             {
                 Calm(d);
-                d.stat_thirst = 90;
+                d.stat_thirst = 50;
                 d.stat_hunger = 50;
                 SetRows(d, Opt(RowType.YouFeelLikeMovingOn));
             });
 
-            string output = run.Play(Map, "click Option1#2", "show", "wait 3.2", "click Option1#3", "show", "wait 3.2", "show");
+            // two bottles and two rations: the second drink takes the drink row away, so the second meal is row 2
+            string output = run.Play(Map, "click Option1#2", "show", "wait 3.2", "click Option1#3", "show", "wait 3.2", "show",
+                "click Option1#2", "wait 3.2", "show", "click Option1#2", "wait 3.2", "show");
 
             string[] shows = output.Split("scene: ");
             Assert.Contains(Gui + "OverlayCooldowned/Message: DRINKING WATER...", shows[1]);
             Assert.Contains(Gui + "OverlayCooldowned/Message: EATING FOOD...", shows[2]);
             Assert.Contains("2: You drank some water.", shows[2]);
             Assert.Contains("3: You ate some food.", shows[3]);
+            Assert.Equal(new[] { "Move On", "Eat" }, Values(shows[4], RowPath + "Option1/Text"));
+            Assert.Equal(new[] { "Move On" }, Values(shows[5], RowPath + "Option1/Text"));
             PlayerData d = Saves.Read(run.DataDir);
-            Assert.Equal((100, 70), (d.stat_thirst, d.stat_hunger));
-            Assert.Equal((1, 1), (d.dicOfItems["Water Bottle"], d.dicOfItems["Raw Fish"]));
+            Assert.Equal((90, 90), (d.stat_thirst, d.stat_hunger));
+            Assert.False(d.dicOfItems.ContainsKey("Water Bottle") || d.dicOfItems.ContainsKey("Raw Fish"));
         }
 
         // ---- conditions, bars, heart beat, gold, hint, log
@@ -521,6 +525,8 @@ namespace Game.Tests
 
             PlayerData d = Saves.Read(run.DataDir);
             Assert.Equal(5000 - price + sellPrice, d.dicOfItems["Gold"]);
+            Assert.Contains(Gui + "Coins: x" + (5000 - price), shows[2]);
+            Assert.Contains(Gui + "Coins: x" + d.dicOfItems["Gold"], shows[4]);
             Assert.Equal(1, d.dicOfItems[bought]);
             Assert.Equal(9, d.dicOfItems[Pistol]);
         }
