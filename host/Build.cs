@@ -1,5 +1,5 @@
 // The start (host): small helpers shared by the scene and prefab builders (which stand in for Unity's scene and
-// prefab files). Other helpers may add functions at the end of this class; do not change the existing ones.
+// prefab files).
 using System;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -128,8 +128,6 @@ namespace Host
             sfx.soundBip = Clip("soundBip");
             Object.DontDestroyOnLoad(sfxGo);
         }
-
-        // ---- added for the character-creation screens
 
         /// <summary>A character preview (CalcSysScript) on a new object: the human root with one SpriteRenderer per
         /// body part (SR_Weapon, SR_Helmet, SR_Accesory, SR_Face, SR_Body, SR_Legs) and the empty, inactive

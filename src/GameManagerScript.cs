@@ -21,7 +21,7 @@ public class GameManagerScript : MonoBehaviour
     public static string bigZoneToLoad = string.Empty;
     public static bool loadRandomDungeon = false;
     /// <summary>
-    /// -1 leaves the layout to the loader.
+    /// The layout a random dungeon (loadRandomDungeon) is built from, set by whoever loads one.
     /// </summary>
     public static int loadRandomDungeon_LayoutIDToLoad = -1;
     public static bool loadRandomDungeon_RandomlySortAllZonesBeforeAssign = false;
@@ -570,12 +570,9 @@ public class GameManagerScript : MonoBehaviour
         DataManager.SavePlayerData();
     }
 
+    // Shadows are off (GBalancingLibrary.SHADOWS_ENABLED), so there is nothing to refresh.
     public void RefreshShadows()
     {
-        if (!GBalancingLibrary.SHADOWS_ENABLED)
-        {
-            return;
-        }
     }
 
     public static void ChangeSpriteSortingLayer(SpriteRenderer spriteRenderer, string sortingLayerName)

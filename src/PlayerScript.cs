@@ -3311,8 +3311,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
         targetPlayerScript = target;
         fireBulletTarget = new Vector2(worldSpaceTargetX, worldSpaceTargetY);
         currentTurnAction = TurnsManagerScript.ScheduleGetTurn(this);
-        // A single-shot weapon fires one shot in each of its modes (Single, Burst and FATS); an
-        // uninitialised turn action would stay among the ongoing ones and stop every turn.
+        // A single-shot weapon fires one shot in each of its modes (Single, Burst and FATS).
         switch(weaponAttackMode)
         {
             case WeaponAttackMode.Single:

@@ -20,10 +20,10 @@ namespace Game.Tests
         {
             var run = new HostRun();
             string output = run.Play("scene_class_selection", "tap BtnClass_Erios", "show", "tap BtnContinue", "wait 2", "show");
-            string shown = output.Substring(0, output.IndexOf("scene:", output.IndexOf("scene:") + 1));
-            Assert.Contains("Erios", shown);
-            foreach (string v in new[] { "14", "4", "5", "8" })
-                Assert.Contains(": " + v, shown);
+            string[] shown = output.Substring(0, output.IndexOf("scene:", output.IndexOf("scene:") + 1)).Split('\n');
+            Assert.Contains("TxtClassTitle: Erios", shown);
+            foreach (string line in new[] { "STR: 14", "DEX: 14", "INT: 4", "RAD: 5", "LCK: 5", "SPD: 8" })
+                Assert.Contains("TxtAtt_" + line, shown);
             PlayerData data = Saves.Read(run.DataDir);
             Assert.Equal("WorldMap", data.gamePhaseAt);
             Assert.Equal(GClass.Erios, data.playerLinage);
@@ -38,7 +38,7 @@ namespace Game.Tests
         {
             var run = new HostRun();
             string output = run.Play("scene_perk_selection", "tap BtnPerk_Fire_Mage", "show", "tap BtnContinue", "wait 2");
-            Assert.Contains("Fire", output);
+            Assert.Contains("TxtPerkTitle: Fire Mage", output.Split('\n'));
             Assert.Equal(GPerk.Fire_Mage, Saves.Read(run.DataDir).gPerk1);
         }
 

@@ -288,6 +288,7 @@ namespace Game.Tests
                 Answer(1), "wait 5", "show",                          // "Who are you?"
                 Answer(2), "wait 4", "show",                          // "No, leave me alone."
                 "tree Main Camera/Root GUI/TopSpellBalls", "tree DoorLocked(Clone)(Clone)",
+                "tap 724 960", "wait 2", "tap 724 960", "wait 2", "tap 724 960", "wait 2", "tap 724 776", "wait 2", "tree MainPlayer",
             }).ToArray();
 
             string output = new HostRun().Play("scene_class_selection", commands);
@@ -298,6 +299,8 @@ namespace Game.Tests
             Assert.DoesNotContain("SkillEnabled", Subtrees(output, "TopSpellBalls").Single());
             Assert.Contains("Enemy have killed Enemy", Text(shows[1], Log));
             Assert.Contains("sprite=spr_custom_jailbar_1_open", Subtrees(output, "DoorLocked(Clone)(Clone)").Single());
+            // the hero walks out through the jail door (1007,995)
+            Assert.True(Pos(Roots(output, "MainPlayer").Single()).x / Tile > 1006.5f, output);
         }
 
         [Fact]

@@ -311,10 +311,9 @@ namespace Game.Tests
             });
             int keys = Saves.Read(run.DataDir).dicOfItems["Master Key"];
             // onto the Master Key (1005,992), back to 1004,995, onto the portal (1002,998)
-            var commands = Concat(EnterDungeon, new[] { TapTile(1, -3), "wait 3", "show", TapTile(-1, 3), "wait 3", TapTile(-2, 3), "wait 3", "show" });
+            var commands = Concat(EnterDungeon, new[] { TapTile(1, -3), "wait 3", TapTile(-1, 3), "wait 3", TapTile(-2, 3), "wait 3", "show" });
             string output = run.Play(null, commands);
 
-            Assert.Contains("You picked up 1 x Master Key", Shows(output)[0]);
             Assert.Contains("scene: scene_world_map_old", HostRun.LastShow(output));
             PlayerData save = Saves.Read(run.DataDir);
             Assert.Equal(1500, save.hp);

@@ -183,26 +183,6 @@ namespace Game.Tests
             Assert.Equal(walk.Items(walk.Before, "Raw Fish") + 1, walk.Items(walk.After, "Raw Fish"));
         }
 
-        /// <summary>A new run starts in the jail (begin_1): after the talk the saviour kills the Jail Guard and
-        /// its AI action "Open closed jail doors" opens the jail door, and the hero walks out past x 1006.</summary>
-        [Fact]
-        public void JailDoorsAreOpenedByTheSavioursAIAction()
-        {
-            var run = new HostRun();
-            string output = run.Play("scene_class_selection", 4,
-                "tap BtnClass_Erios", "tap BtnContinue", "wait 4", "tree DoorLocked(Clone)(Clone)",
-                "tap Main Camera/Root GUI/Dialogue/Panel/Answer1", "wait 6", "tap Main Camera/Root GUI/Dialogue/Panel/Answer2", "wait 12",
-                "tree DoorLocked(Clone)(Clone)", "show",
-                "tap 724 960", "wait 2", "tap 724 960", "wait 2", "tap 724 960", "wait 2", "tap 724 776", "wait 2", "tree MainPlayer");
-            List<string> blocks = HostRun.Blocks(output);
-            Assert.True(blocks.Count == 4, output);
-            Assert.Contains("Closed [tag=Untagged, layer=Default] (217.512, 214.92, -4) sprite=spr_custom_jailbar_1\n", blocks[0] + "\n");
-            Assert.Contains("Opened [tag=Untagged, layer=Default] (217.512, 214.92, -4) sprite=spr_custom_jailbar_1_open", blocks[1]);
-            Assert.DoesNotContain("Closed", blocks[1]);
-            Assert.Contains("have killed", Log(blocks[2]));
-            Assert.True(TileX(blocks[3]) > 1006, blocks[3]);
-        }
-
         // ---- reading the host's output
 
         /// <summary>The game log's text in a show block.</summary>
