@@ -383,7 +383,7 @@ namespace UnityEngine
             {
                 if (go.m_IsAsset)
                 {
-                    Debug.LogError("Destroying assets is not permitted to avoid data loss.");
+                    Debug.LogError("Destroy: '" + go.name + "' is an asset and stays.");
                     return;
                 }
                 DestroyGameObject(go);
@@ -391,7 +391,7 @@ namespace UnityEngine
             }
             if (obj is Transform)
             {
-                Debug.LogError("Can't destroy Transform component of '" + obj.name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead. Destroying the transform component is not allowed.");
+                Debug.LogError("Destroy: the Transform of '" + obj.name + "' goes only with its game object.");
                 return;
             }
             Component c = obj as Component;
@@ -399,7 +399,7 @@ namespace UnityEngine
             {
                 if (c.m_GameObject != null && c.m_GameObject.m_IsAsset)
                 {
-                    Debug.LogError("Destroying assets is not permitted to avoid data loss.");
+                    Debug.LogError("Destroy: '" + c.name + "' is on an asset and stays.");
                     return;
                 }
                 DestroyComponent(c);
@@ -495,7 +495,7 @@ namespace UnityEngine
 
         static void LogMissingScene(string name)
         {
-            Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
+            Debug.LogError("LoadScene: no scene '" + name + "' in this build.");
         }
 
         // The load happens at the end of the frame; an async one first counts its progress up to 0.9.

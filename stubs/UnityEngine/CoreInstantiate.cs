@@ -25,7 +25,7 @@ namespace UnityEngine
         internal static Object Instantiate(Object original, Transform parent, bool worldStays, bool setPose, Vector3 pos, Quaternion rot)
         {
             if (Object.IsNull(original))
-                throw new ArgumentException("The Object you want to instantiate is null.");
+                throw new ArgumentException("Instantiate: the original is null.");
             if (!ReferenceEquals(parent, null) && parent.m_Destroyed) parent = null;
 
             GameObject srcGo = original as GameObject;

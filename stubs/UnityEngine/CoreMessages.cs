@@ -95,7 +95,7 @@ namespace UnityEngine
             GameObject go = mb.m_GameObject;
             if (go == null || go.m_IsAsset || !go.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
+                Debug.LogError("StartCoroutine: '" + mb.name + "' is not active, so nothing runs.");
                 return null;
             }
             var co = new Coroutine { m_Owner = mb };

@@ -138,7 +138,7 @@ namespace UnityEngine
         internal static void ThrowIfDestroyed(Object o)
         {
             if (o.m_Destroyed)
-                throw new MissingReferenceException("The object of type '" + o.GetType().Name + "' has been destroyed but you are still trying to access it.");
+                throw new MissingReferenceException("'" + o.name + "' (" + o.GetType().Name + ") was destroyed and is used again.");
         }
     }
 }

@@ -35,7 +35,7 @@ namespace UnityEngine
             {
                 if (ReferenceEquals(t, this))
                 {
-                    Debug.LogError("Can't set the parent of '" + name + "' to one of its own children.");
+                    Debug.LogError("SetParent: '" + name + "' cannot go under its own child.");
                     return;
                 }
             }
@@ -80,7 +80,7 @@ namespace UnityEngine
 
         public Transform GetChild(int index)
         {
-            if (index < 0 || index >= m_Children.Count) throw new UnityException("Transform child out of bounds");
+            if (index < 0 || index >= m_Children.Count) throw new UnityException("GetChild: no child " + index + " under '" + name + "'.");
             return m_Children[index];
         }
 
