@@ -97,8 +97,8 @@ namespace Host
         /// ScriptPersistentMusic with its AudioSource. Every scene builder calls it first.</summary>
         public static void Persistent()
         {
-            // The music object goes with a new run (GoNewGame destroys it), and the next menu brings it back.
-            if (ScriptPersistentMusic._inst == null)
+            // Each scene holds the music object, as its scene file would; the one kept from an earlier scene
+            // destroys the new copy in Awake. It goes with a new run (GoNewGame destroys it).
             {
                 var musicGo = Go("ScriptPersistentMusic");
                 musicGo.AddComponent<AudioSource>();

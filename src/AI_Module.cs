@@ -137,7 +137,7 @@ public class AI_Module
                         if (!isWaitEnabled)
                         {
                             float val = 0;
-                            float.TryParse(list_nodes[module_current_index + 1].node_value, out val);
+                            float.TryParse(list_nodes[module_current_index + 1].node_value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out val);
                             timer.Reset(val);
                             isWaitEnabled = true;
                         }

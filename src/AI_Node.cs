@@ -32,10 +32,11 @@ public struct AI_Node
                 int param1_end = node_value.IndexOf("$P1E$");
                 int calculatedParamSize = param1_end - param1_start - 5;
                 param1_start = param1_start + 5;
-                param1 = float.Parse(node_value.Substring(param1_start, calculatedParamSize));
-                // The marker is removed by rebuilding it from the parsed float, so text that does
-                // not format back the same way, such as "1.50", stays in the action name.
-                node_value = node_value.Replace("$P1S$" + param1 + "$P1E$", string.Empty);
+                string param1_text = node_value.Substring(param1_start, calculatedParamSize);
+                param1 = float.Parse(param1_text, System.Globalization.CultureInfo.InvariantCulture);
+                // The marker is removed with the text as written, so "1.50" goes as well as "1.5";
+                // values are read with a dot whatever the machine's culture.
+                node_value = node_value.Replace("$P1S$" + param1_text + "$P1E$", string.Empty);
             }
 
             //Parse Param 2
@@ -46,8 +47,9 @@ public struct AI_Node
                 int param2_end = node_value.IndexOf("$P2E$");
                 int calculatedParamSize = param2_end - param2_start - 5;
                 param2_start = param2_start + 5;
-                param2 = float.Parse(node_value.Substring(param2_start, calculatedParamSize));
-                node_value = node_value.Replace("$P2S$" + param2 + "$P2E$", string.Empty);
+                string param2_text = node_value.Substring(param2_start, calculatedParamSize);
+                param2 = float.Parse(param2_text, System.Globalization.CultureInfo.InvariantCulture);
+                node_value = node_value.Replace("$P2S$" + param2_text + "$P2E$", string.Empty);
             }
 
             //Parse Param 3
@@ -57,8 +59,9 @@ public struct AI_Node
                 int param3_end = node_value.IndexOf("$P3E$");
                 int calculatedParamSize = param3_end - param3_start - 5;
                 param3_start = param3_start + 5;
-                param3 = float.Parse(node_value.Substring(param3_start, calculatedParamSize));
-                node_value = node_value.Replace("$P3S$" + param3+ "$P3E$", string.Empty);
+                string param3_text = node_value.Substring(param3_start, calculatedParamSize);
+                param3 = float.Parse(param3_text, System.Globalization.CultureInfo.InvariantCulture);
+                node_value = node_value.Replace("$P3S$" + param3_text + "$P3E$", string.Empty);
             }
 
             

@@ -18,9 +18,10 @@ public class DataManager
 	public static void SavePlayerData()
 	{
 		var bf = new BinaryFormatter();
-		var file = File.Open(GetPlayerDataFileName(), FileMode.OpenOrCreate);
-		bf.Serialize(file, playerData);
-		file.Close();
+		using (var file = File.Open(GetPlayerDataFileName(), FileMode.Create))
+		{
+			bf.Serialize(file, playerData);
+		}
 	}
 
 	public static bool ExistsSave()

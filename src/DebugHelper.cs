@@ -5,16 +5,16 @@ public class DebugHelper
 {
 	public static void DrawCross(float x, float y, float z, float scale, Color color)
 	{
-		Debug.DrawLine(new Vector3(x, y, z), new Vector3(x + 0.01f * scale, y, -1), color);
-		Debug.DrawLine(new Vector3(x, y, z), new Vector3(x - 0.01f * scale, y, -1), color);
-		Debug.DrawLine(new Vector3(x, y, z), new Vector3(x, y - 0.01f * scale, -1), color);
-		Debug.DrawLine(new Vector3(x, y, z), new Vector3(x, y + 0.01f * scale, -1), color);
+		Debug.DrawLine(new Vector3(x, y, z), new Vector3(x + 0.01f * scale, y, z), color);
+		Debug.DrawLine(new Vector3(x, y, z), new Vector3(x - 0.01f * scale, y, z), color);
+		Debug.DrawLine(new Vector3(x, y, z), new Vector3(x, y - 0.01f * scale, z), color);
+		Debug.DrawLine(new Vector3(x, y, z), new Vector3(x, y + 0.01f * scale, z), color);
 	}
 
 	static GameObject go1;
 	public static void PrintToastScreen(string msg)
 	{
-		if (go1 != null)
+		if (go1 != null && go1.activeSelf)
 		{
 			if (go1.GetComponent<ScriptGameToast>().txtToast.text == msg)
 			{

@@ -801,9 +801,9 @@ public class EnemyScript : PlayerScript, IAIHolder
             actionFinished = true;
             actionResult = false;
             bool turnRemoved = false;
-            for (int i = -1; i <= 1; i++)
+            for (int i = -1; i <= 1 && !turnRemoved; i++)
             {
-                for (int j = -1; j <= 1; j++)
+                for (int j = -1; j <= 1 && !turnRemoved; j++)
                 {
                     if(i == 0 && j == 0)
                     {
@@ -813,7 +813,7 @@ public class EnemyScript : PlayerScript, IAIHolder
                     var posv_id_check_cover_left = TileManagerScript.IsCover(this.VPosX + i, this.VPosY + j);
                     if(posv_id_check_cover_left)
                     {
-                        for (int k = -1; k <= 1; k++)
+                        for (int k = -1; k <= 1 && !turnRemoved; k++)
                         {
                             for (int l = -1; l <= 1; l++)
                             {
@@ -836,9 +836,9 @@ public class EnemyScript : PlayerScript, IAIHolder
                                 {                                    
                                     var posCoverCandidate = TileManagerScript.ConvertVirtualPosToWorldSpaceV2(tmpX, tmpY);
                                     var finalWorldPos = new Vector2(0.0f, 0.0f);
-                                    // Adds this enemy's world position to the converted tile
-                                    // position. The ray is therefore cast from that sum.
-                                    finalWorldPos = posCoverCandidate + new Vector2(this.transform.position.x, this.transform.position.y);
+                                    // The converted tile position is already in world space, so
+                                    // the ray is cast from the candidate tile itself.
+                                    finalWorldPos = posCoverCandidate;
 
                                     var isClearLeftNeg = this.IsRaycastClearToTarget(finalWorldPos, this.attackTarget.transform.position, this.attackTarget.gameObject);
                                     if (!isClearLeftNeg)
@@ -848,9 +848,8 @@ public class EnemyScript : PlayerScript, IAIHolder
                                         {
                                             actionResult = true;
                                             turnRemoved = true;
-                                            // Only exits the innermost loop, so later candidates
-                                            // can still schedule further moves; turnRemoved just
-                                            // records that at least one move was queued.
+                                            // turnRemoved also ends the outer loops, so only this
+                                            // one move is queued.
                                             break;
                                         }                                        
                                     }

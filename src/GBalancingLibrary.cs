@@ -65,7 +65,7 @@ public static class GBalancingLibrary
 
 	private const float BASE_CRIPLE_CHANCE = 0.5f;
 	private const float MAX_PROB_CRIPLE = 1f;
-	private const float MIN_PROB_CRIPLE = 1f;
+	private const float MIN_PROB_CRIPLE = 0f;
 	private const float PROB_CRIPPLE_PER_DEX = 0.01f;
 	private const float PROB_NOT_CRIPPLE_PER_STR = 0.01f;
 	public const float WHEN_CRIPPLED_EYE_MOD_RANGE = 0.50f;
@@ -540,9 +540,8 @@ public static class GBalancingLibrary
 	}
 	
 	/// <summary>
-	/// Because the min and max clamp bounds are both 1, the chance is always 100% whatever the DEX
-	/// versus STR difference. Before that clamp, the difference is limited to 0 or 1, so it could
-	/// add at most 1%.
+	/// A base 50% chance, clamped between MIN_PROB_CRIPLE and MAX_PROB_CRIPLE. Before that clamp,
+	/// the DEX versus STR difference is limited to 0 or 1, so it adds at most 1%.
 	/// </summary>
 	public static bool Calculate_WillCripple(PlayerScript player, PlayerScript target)
 	{
@@ -551,7 +550,7 @@ public static class GBalancingLibrary
 		float attVsDefAtt = Mathf.Clamp(dextery - strength, 0f, 1f);
 		float prob = attVsDefAtt * GBalancingLibrary.PROB_CRIPPLE_PER_DEX;
 		prob += GBalancingLibrary.BASE_CRIPLE_CHANCE;
-		prob = Mathf.Clamp(prob, GBalancingLibrary.MAX_PROB_CRIPLE, GBalancingLibrary.MIN_PROB_CRIPLE);
+		prob = Mathf.Clamp(prob, GBalancingLibrary.MIN_PROB_CRIPLE, GBalancingLibrary.MAX_PROB_CRIPLE);
 		bool d = RandomHelper.RandResult((int)(prob*100));
 		return d;
 	}
@@ -624,8 +623,8 @@ public static class GBalancingLibrary
 	}
 	
 	/// <summary>
-	/// Same pipeline as ranged, but STR drives the base; crit chance still comes from DEX.
-	/// DISABLE_MELEE_CRITICAL_HIT is not checked here.
+	/// Same pipeline as ranged, but STR drives the base; crit chance still comes from DEX, unless
+	/// DISABLE_MELEE_CRITICAL_HIT turns melee crits off.
 	/// </summary>
 	public static int CalculateMeleeFinalAttack(PlayerScript player, PlayerScript target, bool randMinMax, out bool isCriticalHit)
 	{
@@ -648,7 +647,11 @@ public static class GBalancingLibrary
 		}
 		atk += player.Level * GBalancingLibrary.EXTRA_ATK_PER_EXPERIENCE_LEVEL;
 
-		CalculateCriticalAttackChange(player, ref atk, attStat_Dex, out isCriticalHit);
+		isCriticalHit = false;
+		if (!GBalancingLibrary.DISABLE_MELEE_CRITICAL_HIT)
+		{
+			CalculateCriticalAttackChange(player, ref atk, attStat_Dex, out isCriticalHit);
+		}
 		
 		return (int)Mathf.Round(atk);
 	}
@@ -673,8 +676,8 @@ public static class GBalancingLibrary
 	}
 	
 	/// <summary>
-	/// At level 100, the next index is past the end of the table. The empty catch then leaves both
-	/// outputs at their 10000 defaults.
+	/// At the table's last level there is no next level: the total is that level's threshold and
+	/// nothing remains.
 	/// </summary>
 	public static void GetNextLevelInfo(int currentExperience, out int totalExpUntilNextLevel, out int expUntilNextLevel)
 	{
@@ -691,6 +694,12 @@ public static class GBalancingLibrary
 				if(currentExperience >= requiredExperience)
 				{
 					int indexNextLvl = i+1;
+					if (indexNextLvl >= sizeList)
+					{
+						totalExpUntilNextLevel = requiredExperience;
+						expUntilNextLevel = 0;
+						return;
+					}
 					int expForNextLevel = arrLevelsRequiredExp[indexNextLvl,1];
 					totalExpUntilNextLevel = expForNextLevel;
 					expUntilNextLevel = totalExpUntilNextLevel - currentExperience;

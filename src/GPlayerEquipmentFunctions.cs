@@ -77,7 +77,7 @@ public static class GPlayerEquipmentFunctions
             case GItemUniqueBehaviour.HealthPotion:
                 // Calc total heal
                 
-                Dictionary<int, int> attbs = GClassLibrary.GetClassAttributes[(int)DataManager.playerData.playerLinage];
+                Dictionary<int, int> attbs = GClassLibrary.GetClassAttributes[(int)player.playerLinage];
                 int atr_constitution = attbs[3];
 
                 float heal_base_value = itemInfo.itemUniqueBehaviour_Value_1;

@@ -152,14 +152,14 @@ public class GamePoolableManager : MonoBehaviour
         if (parent != null)
         {
             // New instances appear far off screen and inactive until taken from the pool.
-            var inst = Instantiate(go, _inst != null ? _inst.NonUsedSpaceForSpawns : new Vector3(), new Quaternion() { w = 0, x = 0, y = 0, z = 0 }, parent) as GameObject;
+            var inst = Instantiate(go, _inst != null ? _inst.NonUsedSpaceForSpawns : new Vector3(), Quaternion.identity, parent) as GameObject;
             DontDestroyOnLoad(inst);
             inst.SetActive(false);
             return inst;
 
         }
 
-        var inst1 = Instantiate(go, _inst != null ? _inst.NonUsedSpaceForSpawns : new Vector3(), new Quaternion() { w = 0, x = 0, y = 0, z = 0 }) as GameObject;
+        var inst1 = Instantiate(go, _inst != null ? _inst.NonUsedSpaceForSpawns : new Vector3(), Quaternion.identity) as GameObject;
         DontDestroyOnLoad(inst1);
         inst1.SetActive(false);
         return inst1;

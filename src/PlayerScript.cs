@@ -355,6 +355,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
 
     public GameObject goRootWoodCutHitVFX;
     public GameObject goRootPickStoneHitVFX;
+    private GameObject goDemonTransformFireVFX;
     private Timer timerFinishWoodcut = new Timer();
 
     private int qtySlayedTimes = 0;
@@ -506,10 +507,10 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
     private Timer timerSlayerAggroCD = new Timer();
     private Timer timerBeforeEndTurnAction = new Timer();
     /// <summary>
-    /// Static, so every instance shares one timer; PlayerMove resets it to 2 seconds per step, and
-    /// when it ticks during walking the character snaps to its tile.
+    /// One timer per character; PlayerMove resets it to 2 seconds per step, and when it ticks
+    /// during walking the character snaps to its tile.
     /// </summary>
-    private static Timer timerTimeSpentInSameVirtualPos = new Timer();
+    private Timer timerTimeSpentInSameVirtualPos = new Timer();
 
     public Dictionary<string, Transform> dicRootGunPoses = new Dictionary<string, Transform>();
     public Utilities.FastList<int, string> dicOfItems = new Utilities.FastList<int, string>();
@@ -689,9 +690,9 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                         case ActionName.FireArrow:
                         case ActionName.ThrowExplosiveObject:
                         case ActionName.DoMeleeHit2:
-                            // Only cd changes here, not maxCd, so ModifyCD will clamp later
-                            // increases against the old maximum.
-                            cd = 0.3f;
+                            // maxCd is set with cd, so ModifyCD does not clamp it to an older maximum.
+                            this.cd = 0.3f;
+                            this.maxCd = 0.3f;
                             break;
                     }
                 }
@@ -2127,12 +2128,14 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                         case ActionPhase.Starting:
                             int v1 = 0, v2 = 0;
                             bool found = false;
+                            bool anyCandidate = true;
 
                             // Keeps scanning the 5x5 square around the character, skipping each
                             // non-walkable tile with RandResult(70), until one is kept. If no tile
-                            // in the square is non-walkable this loop never ends.
-                            while (!found)
+                            // in the square is non-walkable, the turn ends without a jump.
+                            while (!found && anyCandidate)
                             {
+                                anyCandidate = false;
                                 for (int x = -2; x <= 2 && !found; x++)
                                 {
                                     for (int y = -2; y <= 2 && !found; y++)
@@ -2146,6 +2149,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
 
                                         if (!isWalkable)
                                         {
+                                            anyCandidate = true;
                                             if (RandomHelper.RandResult(70))
                                             {
                                                 continue;
@@ -2157,6 +2161,12 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                                         }
                                     }
                                 }
+                            }
+                            if (!found)
+                            {
+                                TurnsManagerScript.FinishActionTurn(currentTurnAction, 1);
+                                currentTurnAction = null;
+                                break;
                             }
 
                             jumpTarget = TileManagerScript.ConvertVirtualPosToWorldSpaceV2(v1, v2);
@@ -2203,11 +2213,13 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                         case ActionPhase.Starting:
                             int v1 = 0, v2 = 0;
                             bool found = false;
+                            bool anyCandidate = true;
 
                             // Same random scan, looking for walkable tiles; if none exist in the
-                            // 5x5 square the loop never ends.
-                            while (!found)
+                            // 5x5 square the turn ends without a jump.
+                            while (!found && anyCandidate)
                             {
+                                anyCandidate = false;
                                 for (int x = -2; x <= 2 && !found; x++)
                                 {
                                     for (int y = -2; y <= 2 && !found; y++)
@@ -2221,6 +2233,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
 
                                         if (isWalkable)
                                         {
+                                            anyCandidate = true;
                                             if (RandomHelper.RandResult(70))
                                             {
                                                 continue;
@@ -2232,6 +2245,12 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                                         }
                                     }
                                 }
+                            }
+                            if (!found)
+                            {
+                                TurnsManagerScript.FinishActionTurn(currentTurnAction, 1);
+                                currentTurnAction = null;
+                                break;
                             }
 
                             jumpTarget = TileManagerScript.ConvertVirtualPosToWorldSpaceV2(v1, v2);
@@ -2521,9 +2540,9 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
 
                             ScriptCamera.Shake(1f, 0.025f, 0.0216f);
 
-                            // Reuses the axe-effect field to hold the spawned fire effect, so
-                            // after this the woodcutting effect reference is replaced.
-                            goRootWoodCutHitVFX = GameManagerScript._inst.Spawn_VFX_FireEffect1(base.transform.position.x, base.transform.position.y);
+                            // The spawned fire effect has a field of its own, so the woodcutting
+                            // effect reference stays.
+                            goDemonTransformFireVFX = GameManagerScript._inst.Spawn_VFX_FireEffect1(base.transform.position.x, base.transform.position.y);
 
                             currentTurnAction.SetOnGoingPhase();
                             break;
@@ -2536,7 +2555,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                             CalcSys.SR_Accesory.transform.localEulerAngles = new Vector3(0, CalcSys.SR_Face.transform.localEulerAngles.y + TimeHelper.ConvertToTimedValue(baseUnitTimeAngleOffset), 0);
                             CalcSys.SR_Helmet.transform.localEulerAngles = new Vector3(0, CalcSys.SR_Face.transform.localEulerAngles.y + TimeHelper.ConvertToTimedValue(baseUnitTimeAngleOffset), 0);
 
-                            if(goRootWoodCutHitVFX.activeSelf)
+                            if(goDemonTransformFireVFX.activeSelf)
                             {
                                 return;
                             }
@@ -4623,9 +4642,6 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
         playerRace = DataManager.playerData.playerRace;
         playerLinage = DataManager.playerData.playerLinage;
         gPerk1 = DataManager.playerData.gPerk1;
-        // Clamped against MaxHP as it stands before the stats refresh at the end, so HP may be
-        // trimmed to an older maximum.
-        SetCurrentHP(DataManager.playerData.hp);
         cd = DataManager.playerData.cd;
         maxCd = DataManager.playerData.maxCd;        
         experience = DataManager.playerData.experience;
@@ -4661,6 +4677,8 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
             dicOfItems.Add(itemName, itemQty);
         }
         UpdateMaxHPBasedInStats();
+        // Clamped against MaxHP once the equipped items have raised it.
+        SetCurrentHP(DataManager.playerData.hp);
     }
     #endregion
     

@@ -3,20 +3,20 @@ using UnityEngine;
 public static class RandomHelper
 {
     /// <summary>
-    /// Range(0, 101) yields 0..100, so 0 still succeeds 1 time in 101 and 100 always succeeds.
+    /// Range(0, 100) yields 0..99, so 0 never succeeds, 50 succeeds on half the draws and 100 always.
     /// </summary>
     public static bool RandResult(int probabilityOK)
     {
-        int rand = UnityEngine.Random.Range(0, 101);
-        return rand <= probabilityOK;
+        int rand = UnityEngine.Random.Range(0, 100);
+        return rand < probabilityOK;
     }
     /// <summary>
-    /// Same rule on 0..1000: a value of 5 succeeds on 6 of 1001 draws.
+    /// Same rule on 0..999: a value of 5 succeeds on 5 of 1000 draws.
     /// </summary>
     public static bool RandResult1In1000(int probability1In1000OK)
     {
-        int rand = UnityEngine.Random.Range(0, 1001);
-        return rand <= probability1In1000OK;
+        int rand = UnityEngine.Random.Range(0, 1000);
+        return rand < probability1In1000OK;
     }
     /// <summary>
     /// Steps of 0.01 from 0 to 1 inclusive.

@@ -216,9 +216,9 @@ public class SceneControlWorldMap : MonoBehaviour
 		// afterwards.
 		goWorldMapTiles.transform.localScale = new Vector3(1, 1, 1);
 
-		// The lookup key uses worldMapPosY_StartForAllLevels, not worldMapPosY; the dictionary
-		// indexer throws if that key is absent.
-		PlayerData.VPos pVPos = new PlayerData.VPos(DataManager.playerData.worldMapPosX, DataManager.playerData.worldMapPosY_StartForAllLevels);
+		// The lookup key is the saved position; the dictionary indexer throws if that key is
+		// absent.
+		PlayerData.VPos pVPos = new PlayerData.VPos(DataManager.playerData.worldMapPosX, DataManager.playerData.worldMapPosY);
 		PlayerData.WorldMapTileSerializableData pSerializData = DataManager.playerData.dicWorldMapTiles[pVPos];
 		ScriptWorldMapTile.Spawn(goWorldMapTiles, DataManager.playerData.worldMapPosX, DataManager.playerData.worldMapPosY, pSerializData);
 		ScriptWorldMapTownView._inst.RefreshItemDicBasedInCurrentWorldMapTileInForEntityInventoryRoot();
@@ -437,9 +437,10 @@ public class SceneControlWorldMap : MonoBehaviour
 					ScriptWorldMapConditionsContainer.RemoveCondition(ScriptWorldMapConditionRow.ConditionType.Hidden);
 				}
 				
-				// Whatever the heading, the saved position always advances one tile in x before
-				// the world-map scene reloads.
-				DataManager.playerData.worldMapPosX++;
+				// The saved position becomes the chosen target tile before the world-map scene
+				// reloads.
+				DataManager.playerData.worldMapPosX = targetPosX;
+				DataManager.playerData.worldMapPosY = targetPosY;
 				DataManager.SavePlayerData();
 				timerMoveToNewWorldMapTileAfterStartedMoving.enabledFlag = false;
 				ScriptSceneLoaderControl.StartLoadScene_For3DWorldMap("scene_world_map_old");

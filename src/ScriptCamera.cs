@@ -117,10 +117,11 @@ public class ScriptCamera : MonoBehaviour {
     }
 
     /// <summary>
-    /// Leaves offsetCameraForShake as it is, so the last shake offset stays in the destination.
+    /// Clears offsetCameraForShake too, so no shake offset stays in the destination.
     /// </summary>
     public static void StopShake() {
         _inst.shakeEnabled = false;
+        _inst.offsetCameraForShake = new Vector3();
 
     }
 

@@ -31,9 +31,9 @@ public class ScriptEquippedWeaponInfo : MonoBehaviour
             GItemInfo itemInfo = GClassLibrary.GetItemInfo(weaponName);
             int itemCount = GameManagerScript._inst._MainPlayer.GetItemCount(weaponName);
             string val = "x" + itemCount;
-            // The icon is refreshed only when the count text changes, so swapping to a weapon with
-            // the same count keeps the old icon.
-            if (txtBullets.text != val)
+            // The icon is refreshed when the count text or the weapon's sprite changes, not every
+            // frame.
+            if (txtBullets.text != val || srIcon.sprite == null || srIcon.sprite.name != itemInfo.spriteName)
             {
                 txtBullets.text = val;
                 itemInfo.SetSpriteIcon(srIcon);

@@ -60,6 +60,8 @@ public class ScriptEvent : MonoBehaviour, IAIHolder
     {
         isFinished = false;
         hasSpawnedDemonSignContract = false;
+        isZoomingPlayer = false;
+        spawnRef = null;
 
         this.aiBehaviour = new AI_Behaviour(this, aiBehaviourName);
         this.dicFlags.Clear();

@@ -125,7 +125,7 @@ public class ScriptFATSGUI : MonoBehaviour
         this.srOverlay.color = new Color(this.overlayOriginalColor.r, this.overlayOriginalColor.g, this.overlayOriginalColor.b, deltaAlpha + this.srOverlay.color.a);
         ScreenManager.SetOrthoCamera(futureZoom);
         // Shadows fade out as the overlay fades in, reaching 0 on arrival.
-        GameManagerScript.shadowsOpacity = 1.0f - (deltaAlpha / 1.0f) * 1.0f;
+        GameManagerScript.shadowsOpacity = 1.0f - (this.srOverlay.color.a / 1.0f) * 1.0f;
 
         // Arrival snaps position, alpha, shadows and zoom to their final values so rounding in the
         // step math does not leave them short.

@@ -87,15 +87,11 @@ public class ScriptGameplayOrb : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        // Only non-main players are ignored; a collider with no PlayerScript still collects the
-        // orb.
+        // Only the main player collects the orb; any other collider is ignored.
         PlayerScript ps = collision.gameObject.GetComponent<PlayerScript>();
-        if (ps != null)
+        if (ps == null || !ps.isMainPlayer)
         {
-            if (!ps.isMainPlayer)
-            {
-                return;
-            }
+            return;
         }
 
         Color color = new Color();

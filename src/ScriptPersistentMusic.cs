@@ -7,12 +7,14 @@ public class ScriptPersistentMusic : MonoBehaviour {
 		private AudioSource audioSource;
 
 		/// <summary>
-		/// Set in the constructor as well as Awake, so _inst points at the newest instance created.
+		/// Set in the constructor only while no instance is kept, so _inst stays the first one.
 		/// </summary>
 		public static ScriptPersistentMusic _inst;
 
 		public ScriptPersistentMusic() {
-				_inst = this;
+				if (_inst == null) {
+						_inst = this;
+				}
 		}
 
 		void Awake() {

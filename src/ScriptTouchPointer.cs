@@ -26,7 +26,7 @@ public class ScriptTouchPointer : MonoBehaviour {
 
     void OnTriggerExit2D(Collider2D other)
     {
-        if (!this.gameObject.activeSelf) { return; }
+        // Also runs when the pointer has just been deactivated, so the overlap is dropped then too.
         if (ScriptTouchPointer.listGOColliding.Contains(other.gameObject))
         {
             ScriptTouchPointer.listGOColliding.Remove(other.gameObject);

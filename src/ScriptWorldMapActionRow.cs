@@ -310,7 +310,7 @@ public class ScriptWorldMapActionRow : MonoBehaviour
                     string textToShow = $"You found {itemsNames}";
 
                     ScriptWorldMapTownView.ShowNotice("ITEMS FOUND", textToShow);
-                    ScriptWorldMapGameLog.AddEntry($"You searched inside a pile of rubble for items and found {itemsNames}.");
+                    ScriptWorldMapGameLog.AddEntry($"You searched inside a pile of rubble for items and found {itemsNames}");
                     ScriptWorldMapGameActionContainer._inst.RefreshRows();
                     break;
                 }
@@ -386,9 +386,8 @@ public class ScriptWorldMapActionRow : MonoBehaviour
 
         GameManagerScript.useCustomTheme = true;
         GameManagerScript.enableBigZoneOverrideOfCustomTheme = true;
-        // The theme comes from the tile at the current X and the shared start Y, not from
-        // tileDataToLoad.
-        GameManagerScript.customTheme = DataManager.playerData.dicWorldMapTiles[new PlayerData.VPos(SceneControlWorldMap.vPosSetX, DataManager.playerData.worldMapPosY_StartForAllLevels)].themeToLoad;
+        // The theme comes from the tile the character stands on, not from tileDataToLoad.
+        GameManagerScript.customTheme = DataManager.playerData.dicWorldMapTiles[new PlayerData.VPos(SceneControlWorldMap.vPosSetX, SceneControlWorldMap.vPosSetY)].themeToLoad;
 
         ScriptSceneLoaderControl.StartLoadScene_For3DWorldMap("scene_gameplay");
     }

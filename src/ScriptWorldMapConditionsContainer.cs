@@ -91,9 +91,9 @@ public class ScriptWorldMapConditionsContainer : MonoBehaviour
 		dicActionRows.Clear();
 
 		int qtyOfKids = this.transRootForRows.transform.childCount;
-		// Destroys immediately so childCount and the indexes stay valid for the loop and no old
-		// row lingers for a frame.
-		for (int i = 0; i < qtyOfKids; i++)
+		// Destroys immediately, from the last child down so the indexes left stay valid, and no
+		// old row lingers for a frame.
+		for (int i = qtyOfKids - 1; i >= 0; i--)
 		{
 			Transform tr = this.transRootForRows.GetChild(i);
 			DestroyImmediate(tr.gameObject);

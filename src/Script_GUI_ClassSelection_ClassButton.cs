@@ -30,16 +30,14 @@ public class Script_GUI_ClassSelection_ClassButton : MonoBehaviour {
         goSelected = transform.Find("spr_selected").gameObject;
         goNotSelected = transform.Find("spr_notselected").gameObject;
 
-        // This reads selectedIndex before line 520 overwrites it, so the first card to start may
-        // show the old value.
+        // Each card's Start resets the selection to index 1 and LightCrawlers, so the screen
+        // always opens on that choice, and the card shows that selection, not an earlier visit's.
+        selectedIndex = 1;
+        selectedClass = GClass.LightCrawlers;
         goSelected.SetActive(selectedIndex == index);
         goNotSelected.gameObject.SetActive(!(selectedIndex == index));
 
         dicClassAtts = GClassLibrary.GetClassAttributes[(int)gClass];
-        // Each card's Start resets the selection to index 1 and LightCrawlers, so the screen
-        // always opens on that choice.
-        selectedIndex = 1;
-        selectedClass = GClass.LightCrawlers;
 
         srClassSprite = transform.Find("srClassSprite").GetComponent<SpriteRenderer>();
     }

@@ -225,7 +225,7 @@ public class Script_GUI_Gameplay_AgarraderaInicial : MonoBehaviour
             // flicker while the wheel spins.
             if (timerBolitasSpriteChange.Update())
             {
-                if (bolitaPreRueda_Above.transform.gameObject.activeSelf == true)
+                if (goRueda_Above_HiddenA.activeSelf == true)
                 {
                     goRueda_Above_HiddenA.SetActive(false);
                     goRueda_Above_HiddenB.SetActive(true);

@@ -152,18 +152,18 @@ public class Script_GUI_Menu_TouchManager : MonoBehaviour {
                             StartCoroutine(LoadYourAsyncScene_DirectoACreacionPersonaje());
                         }
                         
+                        loading = true;
                     }
                     else
                     {
-                        // A save in any phase other than "WorldMap" starts no load, yet the next
-                        // line still sets loading, blocking all later presses.
+                        // A save in any phase other than "WorldMap" starts no load, and loading
+                        // stays unset so later presses still count.
                         if(DataManager.playerData.gamePhaseAt == "WorldMap")
                         {
                             StartCoroutine(LoadYourAsyncScene_MapWorld());
+                            loading = true;
                         }
                     }
-
-                    loading = true;
                 }
             }
         }

@@ -67,14 +67,12 @@ public class Script_GUI_PerkSelection_PerkButton : MonoBehaviour {
         goSprNotSelected = transform.Find("spr_notselected").gameObject;
         classSprite = transform.Find("srClassSprite").GetComponent<SpriteRenderer>().sprite;
 
-        // The look is set from the selection as it was before this button's Start.
-        goSprSelected.SetActive(selectedIndex == index);
-        goSprNotSelected.SetActive(selectedIndex != index);
-
         // The default selection is index 1 with Necromancer, and each button's Start resets it to
-        // that, including one chosen earlier.
+        // that, including one chosen earlier; the look is set from that selection.
         selectedIndex = 1;
         selectedPerk = GPerk.Necromancer;
+        goSprSelected.SetActive(selectedIndex == index);
+        goSprNotSelected.SetActive(selectedIndex != index);
     }
 
     private void Update()

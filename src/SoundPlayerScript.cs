@@ -2,16 +2,19 @@ using UnityEngine;
 using UnityEngine.Audio;
 
 /// <summary>
-/// Pooled one-shot audio player. It returns itself to the pool in the first Update in which its
-/// source is not playing.
+/// Pooled audio player of one clip. It returns itself to the pool in the first Update in which its
+/// source is neither playing nor paused.
 /// </summary>
 public class SoundPlayerScript : MonoBehaviour {
 
 	public static SoundPlayerScript _inst;
 
+	// A paused player is not playing, yet it waits for Resume instead of going back to the pool.
+	bool isPaused;
+
 	void Update()
 	{
-		if (!audioSource.isPlaying)
+		if (!audioSource.isPlaying && !isPaused)
 		{
 			Kill();
 		}
@@ -38,8 +41,11 @@ public class SoundPlayerScript : MonoBehaviour {
 
 		transform.parent = null;
 		transform.position = new Vector3(posToPlace.x, posToPlace.y, posToPlace.z);
-		// PlayOneShot ignores the loop flag set after it, so shouldLoop does not repeat this clip.
-		audioSource.PlayOneShot(audioClip, volume);
+		// The clip is assigned and played, so shouldLoop repeats it and Resume continues it.
+		isPaused = false;
+		audioSource.clip = audioClip;
+		audioSource.volume = volume;
+		audioSource.Play();
 		audioSource.loop = shouldLoop;
 		audioSource.outputAudioMixerGroup = audioMixerGroup;
 	}
@@ -92,13 +98,15 @@ public class SoundPlayerScript : MonoBehaviour {
   public void Pause()
   {
     audioSource.Pause();
+    isPaused = true;
   }
 
   /// <summary>
-  /// Play restarts the source's assigned clip, not clips started with PlayOneShot.
+  /// Play on the paused source continues the clip that Init assigned.
   /// </summary>
   public void Resume()
   {
     audioSource.Play();
+    isPaused = false;
   }
 }

@@ -33,6 +33,8 @@ public class SpriteRendererDisappearScript : MonoBehaviour
 
     if (newAlpha > 1)
       newAlpha = 1;
+    if (newAlpha < 0)
+      newAlpha = 0;
 
     return newAlpha;
   }
@@ -49,8 +51,7 @@ public class SpriteRendererDisappearScript : MonoBehaviour
     {
       float newAlpha = CalcAlpha();
 
-      // Alpha goes negative after secondsDuration, so updates stop and the sprite keeps its last
-      // alpha.
+      // Alpha stops at 0 after secondsDuration, so the sprite ends fully transparent.
       if (newAlpha >= 0)
       {
         RefreshSpriteColor();

@@ -975,7 +975,7 @@ public class TouchManagerScript : MonoBehaviour {
 																sprRendBg.sortingLayerName = "GUI_Borders";
 																modCustomPutLayerOrderBackForSpriteAndBgInSlots = true;
 																sprRendSprite.sortingOrder = sprRendSprite.sortingOrder + 1;
-																sprRendBg.sortingOrder = sprRendSprite.sortingOrder + 1;
+																sprRendBg.sortingOrder = sprRendSprite.sortingOrder - 1;
 																audioSource.PlayOneShot(grabSound, 1f);
 															}
 														}

@@ -161,10 +161,12 @@ public class TurnsManagerScript : MonoBehaviour
 			}
 		}
 		// Sort is descending: the pool is consumed from the end, so the entry that compares lowest
-		// acts first. Weights 3, 2 and 1 sum sign-valued CompareTo results, so instance ID
-		// outweighs AGI and AGI outweighs the main-player flag; e.g. equal IDs, AGI x>y (+2), x
-		// main and y not (-1) gives +1, negated to -1, placing x earlier and so acting later.
-		TurnsManagerScript.listPlayerPoolTurns.Sort((PlayerScript x, PlayerScript y) => -1 * (3 * x.gameObject.GetInstanceID().CompareTo(y.gameObject.GetInstanceID()) + ((!x.isMainPlayer) ? 2 : 1).CompareTo((!y.isMainPlayer) ? 2 : 1) + 2 * x.GetTotalOfAttTakingIntoAccountItemsAndBaseStats(GAttribute.AGI).CompareTo(y.GetTotalOfAttTakingIntoAccountItemsAndBaseStats(GAttribute.AGI))));
+		// acts first. Weights 4, 2 and 1 sum sign-valued CompareTo results, so AGI outweighs the
+		// main-player flag and the flag outweighs the instance ID, and distinct characters never
+		// compare equal: the highest AGI acts first, then the main player, then the lower ID;
+		// e.g. AGI x>y (-4), x main and y not (-2), ID x>y (+1) gives -5, negated to +5, placing
+		// x later and so acting earlier.
+		TurnsManagerScript.listPlayerPoolTurns.Sort((PlayerScript x, PlayerScript y) => -1 * (1 * x.gameObject.GetInstanceID().CompareTo(y.gameObject.GetInstanceID()) + 2 * ((!x.isMainPlayer) ? 2 : 1).CompareTo((!y.isMainPlayer) ? 2 : 1) + 4 * y.GetTotalOfAttTakingIntoAccountItemsAndBaseStats(GAttribute.AGI).CompareTo(x.GetTotalOfAttTakingIntoAccountItemsAndBaseStats(GAttribute.AGI))));
 	}
 
 	public static void FinishAllTurnsAndAdvance()
@@ -209,13 +211,13 @@ public class TurnsManagerScript : MonoBehaviour
 				TurnsManagerScript.turnsPhase = TurnsExecutionPhase.WaitingToStart;
 			}
 			// Pending actions are promoted to ongoing and started in queue order; an ownerless
-			// action is recycled while still sitting in the ongoing list.
+			// action is recycled instead and never enters the ongoing list.
 			for (int i = 0; i < TurnsManagerScript.listPendingTurnActions.Count; i++)
 			{
 				TurnAction turnAction = TurnsManagerScript.listPendingTurnActions[i];
-				TurnsManagerScript.listOnGoingTurnActions.Add(turnAction);
 				if (turnAction.owner != null)
 				{
+					TurnsManagerScript.listOnGoingTurnActions.Add(turnAction);
 					turnAction.owner.NotifyTurnStart(turnAction);
 				}
 				else
@@ -370,15 +372,15 @@ public class TurnsManagerScript : MonoBehaviour
 		{
 			TurnAction turnAction = TurnsManagerScript.listOnGoingTurnActions[j];
 			PlayerScript owner = turnAction.owner.GetOwner();
-			// Only actions whose owner still holds a current action are recycled and removed;
-			// others stay in the ongoing list.
+			// The owner's current action is recycled and let go; every ongoing action is removed.
 			if (owner.currentTurnAction != null)
 			{
 				owner.currentTurnAction.actionName = ActionName.None;
 				owner.currentTurnAction.owner = null;
 				TurnsManagerScript.poolTurnAction.Recycle(owner.currentTurnAction);
-				TurnsManagerScript.listOnGoingTurnActions.RemoveAt(j);
+				owner.currentTurnAction = null;
 			}
+			TurnsManagerScript.listOnGoingTurnActions.RemoveAt(j);
 		}
 		// Leaves an empty pool so the following AdvanceTurn is allowed.
 		TurnsManagerScript.listPlayerPoolTurns.Clear();

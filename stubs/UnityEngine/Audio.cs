@@ -18,15 +18,26 @@ namespace UnityEngine
         public float length { get { return m_Length; } }
     }
 
-    // Plays nothing: "playing" lasts the PlayOneShot clip's length in game time. No clip is ever
-    // assigned, so Play only unpauses. Like Unity, it stops when disabled or deactivated.
+    // Plays nothing: "playing" lasts the clip's length in game time, for the assigned clip (over
+    // again while loop is set) and for PlayOneShot clips. Play on a paused source resumes it, else
+    // it starts the assigned clip. Like Unity, it stops when disabled or deactivated.
     public sealed class AudioSource : Behaviour, IEngineTicked
     {
         private EngineActivation m_Activation;
         private float m_OneShotLeft;   // the longest remaining PlayOneShot sound
+        private float m_ClipLeft;      // what remains of the assigned clip
         private bool m_Paused;
 
         public bool loop { get; set; }
+        public float volume { get; set; } = 1f;
+
+        // Assigning a clip stops the one playing.
+        public AudioClip clip
+        {
+            get { return m_Clip; }
+            set { m_Clip = value; m_ClipLeft = 0f; }
+        }
+        private AudioClip m_Clip;
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
 
         public bool isPlaying
@@ -34,14 +45,15 @@ namespace UnityEngine
             get
             {
                 if (!Sync(false)) return false;
-                return !m_Paused && m_OneShotLeft > 0f;
+                return !m_Paused && (m_OneShotLeft > 0f || m_ClipLeft > 0f);
             }
         }
 
         public void Play()
         {
             if (!Sync(false)) return;
-            m_Paused = false;
+            if (m_Paused) m_Paused = false;
+            else if (m_Clip != null) m_ClipLeft = m_Clip.length;
         }
 
         public void Pause()
@@ -66,6 +78,7 @@ namespace UnityEngine
         void StopAll()
         {
             m_OneShotLeft = 0f;
+            m_ClipLeft = 0f;
             m_Paused = false;
         }
 
@@ -85,6 +98,11 @@ namespace UnityEngine
         {
             if (!Sync(true) || m_Paused) return;
             if (m_OneShotLeft > 0f) m_OneShotLeft -= dt;
+            if (m_ClipLeft > 0f)
+            {
+                m_ClipLeft -= dt;
+                if (m_ClipLeft <= 0f && loop && m_Clip != null && m_Clip.length > 0f) m_ClipLeft += m_Clip.length;
+            }
         }
     }
 

@@ -69,13 +69,13 @@ namespace Game.Tests.ItemsFatsSpellsSlay
         }
     }
 
-    /// <summary>The opening fight with the pistol's FATS mode: a tap on an enemy two tiles right and three down zooms in,
-    /// Cancel closes, a second tap zooms in again and the hand button shoots.</summary>
+    /// <summary>The opening fight with the pistol's FATS mode (seed 6): a tap on an enemy two tiles right and three down
+    /// zooms in, Cancel closes, a second tap zooms in again and the hand button shoots.</summary>
     public sealed class FatsRun : StepRun
     {
         static readonly string[] Look = { "tree FATSGUI", SpellBalls, HpBar };
 
-        public FatsRun() : base("scene_menu", null,
+        public FatsRun() : base("scene_menu", 6,
             ("fats mode", Concat(OpeningFightWalk(), new[] { "wait 3", "tap BtnFATSSwitch", "wait 0.5", "show", "tree MainPlayer" }, Look, Enemies())),
             ("zoomed", Concat(new[] { "tap 909 407", "wait 2" }, Look)),
             ("cancelled", Concat(new[] { "tap BtnFATSCancel", "wait 2", "show" }, Look, Enemies())),
@@ -292,14 +292,18 @@ namespace Game.Tests.ItemsFatsSpellsSlay
         }
 
         /// <summary>A fresh opening fight where the foot button is used and three turns are ended: the crippled leg
-        /// costs the enemy turns.</summary>
+        /// costs the enemy turns (seed 6). A cripple is a chance, not a given: with seed 1 the same shot only hurts.</summary>
         [Fact]
         public void FootShotCripplesTheLegAndTheEnemyLosesTurns()
         {
             string[] c = StepRun.Concat(StepRun.OpeningFightWalk(),
                 new[] { "wait 3", "tap BtnFATSSwitch", "wait 0.5", "tap 909 407", "wait 2", "tap BtnFATSFoot", "wait 2", "show", "tree FATSGUI" },
                 new[] { "tap BtnEndTurn", "wait 2", "show", "tap BtnEndTurn", "wait 2", "show", "tap BtnEndTurn", "wait 2", "show" });
-            List<string> b = HostRun.Blocks(new HostRun().Play("scene_menu", c));
+            List<string> uncrippled = HostRun.Blocks(new HostRun().Play("scene_menu", 1, c));
+            Assert.Matches(@"^1: You shoots Enemy .*loses \d+ HP \.\.\.$", Ui.Log(uncrippled[0]));
+            Assert.DoesNotContain("crippled leg", string.Join("\n", uncrippled.Skip(2).Select(Ui.Log)));
+
+            List<string> b = HostRun.Blocks(new HostRun().Play("scene_menu", 6, c));
             Assert.True(b.Count == 5, string.Join("\n", b));
             Assert.Matches(@"^1: You shoots Enemy .*loses \d+ HP and cripples foot \.\.\.$", Ui.Log(b[0]));
             Assert.Contains("CRIPPLED", Ui.Toasts(b[0], "MiniGameToast"));

@@ -290,7 +290,7 @@ namespace Game.Tests
                 int had = before.dicOfItems.TryGetValue(group.Key, out int n) ? n : 0;
                 Assert.Equal(had + group.Sum(i => int.Parse(i.Groups[1].Value)), d.dicOfItems[group.Key]);
             }
-            Assert.Contains("2: You searched inside a pile of rubble for items and found " + m.Groups[1].Value + "..", d.listWorldMapGameLog);
+            Assert.Contains("2: You searched inside a pile of rubble for items and found " + m.Groups[1].Value + ".", d.listWorldMapGameLog);
             Assert.True(d.dicNamedVariables.ContainsKey("500-500-1-DEL"));
         }
 
@@ -589,7 +589,8 @@ namespace Game.Tests
             }
             commands.AddRange(new[] { "wait 2", "show", "tap TabInventory", "show", "tap TabStats", "show" });
 
-            string output = run.Play(Map, commands.ToArray());
+            // With seed 4 the fight is won within the taps.
+            string output = run.Play(Map, 4, commands.ToArray());
 
             string[] shows = output.Split("scene: ").Skip(1).ToArray();
             Assert.StartsWith(Map, shows[0]);

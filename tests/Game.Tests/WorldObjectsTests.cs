@@ -9,7 +9,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// One walk through the first dungeon of a fixed run (class selection with seed 4, then the world map's
-    /// third "Enter" with seed 2), played once and shared by the world-object tests. The entrance room holds
+    /// third "Enter" with seed 9), played once and shared by the world-object tests. The entrance room holds
     /// every world object of the level: a Master Key on the floor (1005,992), a bush (1006,993), a locked
     /// wooden door (1008,992), a waste barrel (1009,991), a waste floor (1009,993), a wooden barrel (1006,997),
     /// a tree (1006,999), a stone (1008,999), a chest (1009,998) and a fishing spot (1009,997). The hero starts
@@ -59,7 +59,7 @@ namespace Game.Tests
             var run = new HostRun();
             run.Play("scene_class_selection", 4, "tap BtnClass_Erios", "tap BtnContinue", "wait 1");
             Before = Saves.Read(run.DataDir);
-            Output = run.Play("scene_menu", 2, Walk.SelectMany(s => s.Commands).ToArray());
+            Output = run.Play("scene_menu", 9, Walk.SelectMany(s => s.Commands).ToArray());
             After = Saves.Read(run.DataDir);
 
             printed = HostRun.BlocksPerStep(Output, Walk);
