@@ -64,7 +64,8 @@ public struct AI_Node
                 node_value = node_value.Replace("$P3S$" + param3_text + "$P3E$", string.Empty);
             }
 
-            
+            // The action name without its markers is what the holder is given.
+            this.node_value = node_value;
         }
 
 

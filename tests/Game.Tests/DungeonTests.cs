@@ -304,10 +304,13 @@ namespace Game.Tests
         [Fact]
         public void HeroOnTheExitReturnsToTheWorldMapWithHpItemsAndExperienceSaved()
         {
+            // 2400 HP is above the class's own 2000 and within the 2600 that the armor's STR raises it to
             var run = Dungeon(d =>
             {
-                d.hp = 1500;
+                d.hp = 2400;
                 d.experience = 30;
+                d.dicOfItems["Commander Armor"] = 1;
+                d.dicEquippedItems[(int)CalcSysBodyType.Body] = "Commander Armor";
             });
             int keys = Saves.Read(run.DataDir).dicOfItems["Master Key"];
             // onto the Master Key (1005,992), back to 1004,995, onto the portal (1002,998)
@@ -316,7 +319,7 @@ namespace Game.Tests
 
             Assert.Contains("scene: scene_world_map_old", HostRun.LastShow(output));
             PlayerData save = Saves.Read(run.DataDir);
-            Assert.Equal(1500, save.hp);
+            Assert.Equal(2400, save.hp);
             Assert.Equal(30, save.experience);
             Assert.Equal(keys + 1, save.dicOfItems["Master Key"]);
             Assert.Equal(10, save.dicOfItems[Pistol]);

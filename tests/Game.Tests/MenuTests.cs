@@ -38,6 +38,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ContinueWithASaveOutsideTheWorldMapLoadsNothingAndTheMenuStillAnswers()
+        {
+            var run = new HostRun();
+            Saves.WriteWorldMapSave(run.DataDir);
+            Saves.Edit(run.DataDir, d => d.gamePhaseAt = null);
+            string output = run.Play(null, "tap BtnNewGame", "wait 1", "show", "tap BtnDeleteGame", "show");
+            Assert.Contains("scene: scene_menu", HostRun.LastShow(output));
+            Assert.Contains(": Deleted", HostRun.LastShow(output));
+            Assert.False(File.Exists(run.SavePath));
+        }
+
+        [Fact]
         public void SpaceDeletesTheSave()
         {
             var run = new HostRun();
@@ -69,11 +81,13 @@ namespace Game.Tests
         {
             var run = new HostRun();
             Saves.WriteWorldMapSave(run.DataDir);
-            string output = run.Play("scene_gameover", "show", "tap BtnBackToMenu", "wait 0.5", "show");
+            string output = run.Play("scene_gameover", "show", "tap BtnBackToMenu", "wait 0.5", "show", "tree ScriptPersistentMusic#2");
             Assert.False(File.Exists(run.SavePath));
             Assert.Contains("scene: scene_gameover", output);
             Assert.Contains("scene: scene_menu", HostRun.LastShow(output));
             Assert.Contains("new game", HostRun.LastShow(output));
+            // the menu's music object goes, as the one kept from the game-over screen plays on
+            Assert.Contains("error: no object ScriptPersistentMusic#2", output);
         }
     }
 }

@@ -125,6 +125,39 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheUpArrowTakesTheCharacterToTheTileNorthAndShowsThatTile()
+        {
+            var north = new PlayerData.VPos(500, 501);
+            var run = NewRun(d =>
+            {
+                SetRows(d, north, Opt(RowType.YouThinkYouCanHide));
+                var tile = d.dicWorldMapTiles[north];
+                tile.themeToLoad = d.dicWorldMapTiles[new PlayerData.VPos(500, 500)].themeToLoad == TileScript.Theme.Desert ? TileScript.Theme.Whitey : TileScript.Theme.Desert;
+                d.dicWorldMapTiles[north] = tile;
+            });
+
+            string output = run.Play(Map, "tap MoveUp", "wait 1.5", "show", "tree WorldMapTiles");
+
+            PlayerData d = Saves.Read(run.DataDir);
+            Assert.Equal((500, 501), (d.worldMapPosX, d.worldMapPosY));
+            Assert.Contains(RowPath + "Description: You think you can hide in this place.", HostRun.LastShow(output));
+            Assert.Matches("Floor \\[.*sprite=t_tile_theme" + (int)d.dicWorldMapTiles[north].themeToLoad + "_floor_regular", output);
+        }
+
+        [Fact]
+        public void TheMapMusicLoopsPastTheEndOfItsClip()
+        {
+            var run = NewRun(Calm);
+
+            string output = run.Play(Map, "wait 0.5", "tree", "show", "wait 61", "tree");
+
+            // the music of the map and the dungeon music of the sound manager, each a 60 s clip
+            int[] players = output.Split("scene: ").Select(part => Regex.Matches(part, @"^SoundPlayer\(Clone\)\(Clone\) \[", RegexOptions.Multiline).Count).ToArray();
+            Assert.Equal(2, players[0]);
+            Assert.Equal(2, players[1]);
+        }
+
+        [Fact]
         public void MovingOnCostsSixtyStaminaAndWithoutItSaysNotEnoughStamina()
         {
             var run = NewRun(d =>
