@@ -304,10 +304,11 @@ namespace Game.Tests
         [Fact]
         public void HeroOnTheExitReturnsToTheWorldMapWithHpItemsAndExperienceSaved()
         {
-            // 2400 HP is above the class's own 2000 and within the 2600 that the armor's STR raises it to
+            // 3200 HP is above an Erios's own 2800 and within the 3400 that the armor's STR raises it to
             var run = Dungeon(d =>
             {
-                d.hp = 2400;
+                d.playerLinage = GClass.Erios;
+                d.hp = 3200;
                 d.experience = 30;
                 d.dicOfItems["Commander Armor"] = 1;
                 d.dicEquippedItems[(int)CalcSysBodyType.Body] = "Commander Armor";
@@ -319,7 +320,7 @@ namespace Game.Tests
 
             Assert.Contains("scene: scene_world_map_old", HostRun.LastShow(output));
             PlayerData save = Saves.Read(run.DataDir);
-            Assert.Equal(2400, save.hp);
+            Assert.Equal(3200, save.hp);
             Assert.Equal(30, save.experience);
             Assert.Equal(keys + 1, save.dicOfItems["Master Key"]);
             Assert.Equal(10, save.dicOfItems[Pistol]);
