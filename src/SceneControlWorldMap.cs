@@ -216,9 +216,9 @@ public class SceneControlWorldMap : MonoBehaviour
 		// afterwards.
 		goWorldMapTiles.transform.localScale = new Vector3(1, 1, 1);
 
-		// The lookup key is the saved position; the dictionary indexer throws if that key is
-		// absent.
-		PlayerData.VPos pVPos = new PlayerData.VPos(DataManager.playerData.worldMapPosX, DataManager.playerData.worldMapPosY);
+		// The lookup key uses worldMapPosY_StartForAllLevels, not worldMapPosY; the dictionary
+		// indexer throws if that key is absent.
+		PlayerData.VPos pVPos = new PlayerData.VPos(DataManager.playerData.worldMapPosX, DataManager.playerData.worldMapPosY_StartForAllLevels);
 		PlayerData.WorldMapTileSerializableData pSerializData = DataManager.playerData.dicWorldMapTiles[pVPos];
 		ScriptWorldMapTile.Spawn(goWorldMapTiles, DataManager.playerData.worldMapPosX, DataManager.playerData.worldMapPosY, pSerializData);
 		ScriptWorldMapTownView._inst.RefreshItemDicBasedInCurrentWorldMapTileInForEntityInventoryRoot();
@@ -437,10 +437,13 @@ public class SceneControlWorldMap : MonoBehaviour
 					ScriptWorldMapConditionsContainer.RemoveCondition(ScriptWorldMapConditionRow.ConditionType.Hidden);
 				}
 				
-				// The saved position becomes the chosen target tile before the world-map scene
-				// reloads.
-				DataManager.playerData.worldMapPosX = targetPosX;
-				DataManager.playerData.worldMapPosY = targetPosY;
+				// The saved position takes the chosen target's x before the world-map scene reloads;
+				// the row stays, as the map's tiles are read on it and the tiles north of it hold
+				// the dungeons' data. Past the map's edge there is no tile, and the character stays.
+				if (DataManager.playerData.dicWorldMapTiles.ContainsKey(new PlayerData.VPos(targetPosX, DataManager.playerData.worldMapPosY)))
+				{
+					DataManager.playerData.worldMapPosX = targetPosX;
+				}
 				DataManager.SavePlayerData();
 				timerMoveToNewWorldMapTileAfterStartedMoving.enabledFlag = false;
 				ScriptSceneLoaderControl.StartLoadScene_For3DWorldMap("scene_world_map_old");

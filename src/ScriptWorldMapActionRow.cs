@@ -386,8 +386,9 @@ public class ScriptWorldMapActionRow : MonoBehaviour
 
         GameManagerScript.useCustomTheme = true;
         GameManagerScript.enableBigZoneOverrideOfCustomTheme = true;
-        // The theme comes from the tile the character stands on, not from tileDataToLoad.
-        GameManagerScript.customTheme = DataManager.playerData.dicWorldMapTiles[new PlayerData.VPos(SceneControlWorldMap.vPosSetX, SceneControlWorldMap.vPosSetY)].themeToLoad;
+        // The theme comes from the tile at the current X and the shared start Y, not from
+        // tileDataToLoad.
+        GameManagerScript.customTheme = DataManager.playerData.dicWorldMapTiles[new PlayerData.VPos(SceneControlWorldMap.vPosSetX, DataManager.playerData.worldMapPosY_StartForAllLevels)].themeToLoad;
 
         ScriptSceneLoaderControl.StartLoadScene_For3DWorldMap("scene_gameplay");
     }

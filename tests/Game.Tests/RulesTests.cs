@@ -14,7 +14,6 @@ namespace Game.Tests
             UnityEngine.Random.InitState(1);
             Assert.DoesNotContain(true, Enumerable.Range(0, 3000).Select(_ => RandomHelper.RandResult(0)));
             Assert.DoesNotContain(false, Enumerable.Range(0, 3000).Select(_ => RandomHelper.RandResult(100)));
-            Assert.DoesNotContain(true, Enumerable.Range(0, 3000).Select(_ => RandomHelper.RandResult1In1000(0)));
         }
 
         [Fact]

@@ -125,23 +125,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheUpArrowTakesTheCharacterToTheTileNorthAndShowsThatTile()
+        public void TheLeftArrowTakesTheCharacterToTheTileWestAndAtTheMapsEdgeHeStays()
         {
-            var north = new PlayerData.VPos(500, 501);
             var run = NewRun(d =>
             {
-                SetRows(d, north, Opt(RowType.YouThinkYouCanHide));
-                var tile = d.dicWorldMapTiles[north];
-                tile.themeToLoad = d.dicWorldMapTiles[new PlayerData.VPos(500, 500)].themeToLoad == TileScript.Theme.Desert ? TileScript.Theme.Whitey : TileScript.Theme.Desert;
-                d.dicWorldMapTiles[north] = tile;
+                d.worldMapPosX = 501;
+                SetRows(d, new PlayerData.VPos(500, 500), Opt(RowType.YouThinkYouCanHide));
             });
 
-            string output = run.Play(Map, "tap MoveUp", "wait 1.5", "show", "tree WorldMapTiles");
+            string output = run.Play(Map, "tap MoveLeft", "wait 1.5", "show", "tap MoveLeft", "wait 1.5", "show");
 
-            PlayerData d = Saves.Read(run.DataDir);
-            Assert.Equal((500, 501), (d.worldMapPosX, d.worldMapPosY));
             Assert.Contains(RowPath + "Description: You think you can hide in this place.", HostRun.LastShow(output));
-            Assert.Matches("Floor \\[.*sprite=t_tile_theme" + (int)d.dicWorldMapTiles[north].themeToLoad + "_floor_regular", output);
+            Assert.DoesNotContain("Exception", output);
+            PlayerData d = Saves.Read(run.DataDir);
+            Assert.Equal((500, 500), (d.worldMapPosX, d.worldMapPosY));
         }
 
         [Fact]
