@@ -241,6 +241,30 @@ namespace Game.Tests
             Assert.StartsWith("error", big[2]);
         }
 
+        [Fact]
+        public void WeaponIconFollowsASwapToAnotherWeaponOfTheSameCount()
+        {
+            // the pistol equipped and ten of an M16 in the bag: the wheel opened, turned twice to the M16 and its top slot
+            // dropped on the hero, so the count under the icon stays x10
+            var run = Dungeon(d =>
+            {
+                d.dicOfItems["M16A4 - Common"] = 10;
+                d.dicEquippedItems[(int)CalcSysBodyType.Weapon] = Pistol;
+                d.weaponAttackMode = WeaponAttackMode.Single;
+                d.weaponAttackMode_Slot = 1;
+            });
+            const string WeaponInfo = "tree " + Gui + "BottomGUI/EquippedWeaponInfo";
+            var commands = Concat(EnterDungeon, new[] { WeaponInfo, "drag 540 64 540 700", "wait 1" }, Repeat(2, "drag 700 500 400 500", "wait 1"),
+                new[] { "drag 540 678 540 960 0.3", "wait 1", "show", WeaponInfo });
+            string output = run.Play(null, commands);
+
+            string shown = HostRun.LastShow(output);
+            Assert.Contains("Equipped M16A4 - Common", shown);
+            Assert.Contains(Bullets + "x10", shown);
+            Assert.Equal(new[] { "spr_items_calc_sys_wep_3", "spr_items_calc_sys_wep_1" },
+                Regex.Matches(output, "^    Icon .* sprite=(\\w+)$", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray());
+        }
+
         // ---- buttons
 
         [Fact]
@@ -388,6 +412,40 @@ namespace Game.Tests
             var expBar = BarLengths(output, "ExperienceBar");
             Assert.Equal(2, expBar.Length);
             Assert.True(expBar[1] > expBar[0] + 0.001f, "no experience: " + expBar[0] + " -> " + expBar[1]);
+        }
+
+        [Fact]
+        public void PunchIsNeverACriticalHit()
+        {
+            // a level-1 LightCrawlers punches for 4 x his STR of 10, cut at random to 70-100%, plus 3 for his level: 31 to
+            // 43 HP; with --seed 16 the crit draw would pass and make the punch on the first rat 2.5 times that
+            var run = Dungeon(d => d.playerLinage = GClass.LightCrawlers);
+            var commands = Concat(EnterDungeon, ToTheOpening, Repeat(12, EndTurn, "wait 2"), new[] { "tap " + FirstRat, "wait 2", "show" });
+            string output = run.Play(null, 16, commands);
+
+            string punched = HostRun.LastShow(output);
+            Match hit = Regex.Match(punched, "You hits Enemy +and loses ([0-9]+) HP");
+            Assert.True(hit.Success, punched);
+            Assert.InRange(int.Parse(hit.Groups[1].Value, Inv), 31, 43);
+        }
+
+        [Fact]
+        public void HpOrbIsTakenOnlyByTheHero()
+        {
+            // with --seed 3 the punched rat leaves an HP orb next to the hero; with the item wheel open a tap on the orb
+            // walks nowhere, so the finger's pointer is all that touches it
+            var run = Dungeon();
+            const string Orb = "GameplayOrb(Clone)(Clone)";
+            var commands = Concat(EnterDungeon, ToTheOpening, Repeat(12, EndTurn, "wait 2"),
+                new[] { "tap " + FirstRat, "wait 2", "tree " + Orb, "tree " + Gui + "HPBar", "drag 540 64 540 700", "wait 1",
+                    "tap " + Orb, "wait 2", "tree " + Orb, "tree MainPlayer", "tree " + Gui + "HPBar" });
+            string output = run.Play(null, 3, commands);
+
+            Assert.Equal(2, All(output, Orb).Count);
+            Assert.Equal((1009, 995), TileOf(Last(output, "MainPlayer")));
+            var bar = BarLengths(output, "HPBar");
+            Assert.Equal(2, bar.Length);
+            Assert.Equal(bar[0], bar[1], 3);
         }
 
         // ---- helpers
