@@ -213,6 +213,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void QuickerMonsterActsBeforeTheHero()
+        {
+            // seed 8000 gives the first room zone 4: a Calaco (an Erios, AGI 8) at 1018,994, the 5th EnemyPlayer; the
+            // hero is a Metaphobos (AGI 6). The step to 1013,995 brings it on screen, and it comes two tiles before he goes on
+            var run = Dungeon(d =>
+            {
+                d.playerLinage = GClass.Metaphobos;
+                d.dicWorldMapTiles[new PlayerData.VPos(d.worldMapPosX, d.worldMapPosY + 1)].listIntSeeds[1] = 8000;
+            });
+            const string Calaco = "EnemyPlayer(Clone)(Clone)#5";
+            var commands = Concat(EnterDungeon, new[] { "tree " + Calaco }, Repeat(5, TapTile(2, 0), "wait 2"), new[] { "tree MainPlayer", "tree " + Calaco });
+            string output = run.Play(null, commands);
+
+            var calaco = All(output, "EnemyPlayer(Clone)(Clone)").Select(TileOf).ToList();
+            Assert.Equal((1018, 994), calaco[0]);
+            Assert.Equal((1013, 995), TileOf(Last(output, "MainPlayer")));
+            Assert.Equal((1016, 994), calaco[1]);
+        }
+
+        [Fact]
         public void TopOfTheGuiShowsHpGoldAndSlainAndTheMinimapOpensTheBigMap()
         {
             var run = Dungeon(d =>

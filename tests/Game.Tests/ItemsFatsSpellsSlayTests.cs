@@ -96,7 +96,7 @@ namespace Game.Tests.ItemsFatsSpellsSlay
             ("pact", Concat(new[] { "tap BtnClass_Erios", "tap BtnContinue", "wait 3", Answer1, "wait 6", Answer1, "wait 10", Answer1, "wait 14",
                 Answer1, "wait 15", "tap 909 960", "wait 2", "tap 909 960", "wait 2" }, Look)),
             ("runes drawn", Concat(DrawRunes, new[] { "show", "tree BtnClose" })),
-            ("closed", new[] { "tap BtnClose", "wait 0.5", "show", "tree BtnClose" }),
+            ("closed", new[] { "tap BtnClose", "wait 0.5", "show", "tree BtnClose", "tree MainPlayer", "tree Main Camera" }),
             ("saviour tapped after close", Concat(new[] { "tap 909 963", "wait 3", "show" }, Look)),
             ("cast", Concat(DrawRunes, new[] { "show", "tap 724 963", "wait 3", "show", "tree BtnClose" }, Look)),
             ("20 s later", new[] { "wait 20", SpellBalls }))
@@ -370,6 +370,8 @@ namespace Game.Tests.ItemsFatsSpellsSlay
             List<string> closed = run.At("closed");
             Assert.DoesNotContain("SELECT TARGET", closed[0]);
             Assert.StartsWith("error:", closed[1]);
+            // the runes' shake stopped with them: the camera is back right on the hero
+            Assert.Equal(Ui.Position(closed[2]).Take(2), Ui.Position(closed[3]).Take(2));
 
             // a tap on the Saviour two tiles away now only walks towards it: no cast, no point spent
             List<string> pact = run.At("pact");
