@@ -60,7 +60,12 @@ public class ScriptEvent : MonoBehaviour, IAIHolder
     {
         isFinished = false;
         hasSpawnedDemonSignContract = false;
-        isZoomingPlayer = false;
+        // A zoom the previous event left on is turned off as "Disable smooth zoom to player" does.
+        if (isZoomingPlayer)
+        {
+            GameManagerScript.ENABLE_CAMERA_SMOOTH_ZOOM_BASED_ON_CURRENT_ZONE = true;
+            isZoomingPlayer = false;
+        }
         spawnRef = null;
 
         this.aiBehaviour = new AI_Behaviour(this, aiBehaviourName);

@@ -31,11 +31,11 @@ namespace UnityEngine
         public bool loop { get; set; }
         public float volume { get; set; } = 1f;
 
-        // Assigning a clip stops the one playing.
+        // Assigning a clip stops the one playing, paused or not.
         public AudioClip clip
         {
             get { return m_Clip; }
-            set { m_Clip = value; m_ClipLeft = 0f; }
+            set { m_Clip = value; m_ClipLeft = 0f; m_Paused = false; }
         }
         private AudioClip m_Clip;
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
