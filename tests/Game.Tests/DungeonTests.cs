@@ -437,9 +437,9 @@ namespace Game.Tests
         [Fact]
         public void PunchIsNeverACriticalHit()
         {
-            // a level-1 LightCrawlers punches for 4 x his STR of 10, cut at random to 70-100%, plus 3 for his level: 31 to
-            // 43 HP; with --seed 16 the crit draw would pass and make the punch on the first rat 2.5 times that
-            var run = Dungeon(d => d.playerLinage = GClass.LightCrawlers);
+            // the new run's level-1 LightCrawlers punches for 4 x his STR of 10, cut at random to 70-100%, plus 3 for his
+            // level: 31 to 43 HP; with --seed 16 the crit draw would pass and make the punch on the first rat 2.5 times that
+            var run = Dungeon();
             var commands = Concat(EnterDungeon, ToTheOpening, Repeat(12, EndTurn, "wait 2"), new[] { "tap " + FirstRat, "wait 2", "show" });
             string output = run.Play(null, 16, commands);
 
