@@ -109,11 +109,11 @@ public class CalcSysScript : MonoBehaviour
 	/// </summary>
 	public void SetAllConfsToOne()
 	{
-		dicCalcBodySysConfs.Add(1, 1);
-		dicCalcBodySysConfs.Add(2, 1);
-		dicCalcBodySysConfs.Add(3, 1);
-		dicCalcBodySysConfs.Add(4, 1);
-		dicCalcBodySysConfs.Add(5, 1);
+		dicCalcBodySysConfs.Add((int)CalcSysBodyType.Hair, 1);
+		dicCalcBodySysConfs.Add((int)CalcSysBodyType.Face, 1);
+		dicCalcBodySysConfs.Add((int)CalcSysBodyType.FaceAccesory, 1);
+		dicCalcBodySysConfs.Add((int)CalcSysBodyType.Body, 1);
+		dicCalcBodySysConfs.Add((int)CalcSysBodyType.Legs, 1);
 	}
 
 	/// <summary>
@@ -254,34 +254,34 @@ public class CalcSysScript : MonoBehaviour
 
 		if (setValuesAt1AndWeaponAt0WhereThereIsNoConfBeforeInit)
 		{
-			if (!dicCalcBodySysConfs.ContainsKey(1))
+			if (!dicCalcBodySysConfs.ContainsKey((int)CalcSysBodyType.Hair))
 			{
-				dicCalcBodySysConfs.Add(1, 1);
+				dicCalcBodySysConfs.Add((int)CalcSysBodyType.Hair, 1);
 			}
 
-			if (!dicCalcBodySysConfs.ContainsKey(2))
+			if (!dicCalcBodySysConfs.ContainsKey((int)CalcSysBodyType.Face))
 			{
-				dicCalcBodySysConfs.Add(2, 1);
+				dicCalcBodySysConfs.Add((int)CalcSysBodyType.Face, 1);
 			}
 
-			if (!dicCalcBodySysConfs.ContainsKey(3))
+			if (!dicCalcBodySysConfs.ContainsKey((int)CalcSysBodyType.FaceAccesory))
 			{
-				dicCalcBodySysConfs.Add(3, 1);
+				dicCalcBodySysConfs.Add((int)CalcSysBodyType.FaceAccesory, 1);
 			}
 
-			if (!dicCalcBodySysConfs.ContainsKey(4))
+			if (!dicCalcBodySysConfs.ContainsKey((int)CalcSysBodyType.Body))
 			{
-				dicCalcBodySysConfs.Add(4, 1);
+				dicCalcBodySysConfs.Add((int)CalcSysBodyType.Body, 1);
 			}
 
-			if (!dicCalcBodySysConfs.ContainsKey(5))
+			if (!dicCalcBodySysConfs.ContainsKey((int)CalcSysBodyType.Legs))
 			{
-				dicCalcBodySysConfs.Add(5, 1);
+				dicCalcBodySysConfs.Add((int)CalcSysBodyType.Legs, 1);
 			}
 
-			if (!dicCalcBodySysConfs.ContainsKey(6))
+			if (!dicCalcBodySysConfs.ContainsKey((int)CalcSysBodyType.Weapon))
 			{
-				dicCalcBodySysConfs.Add(6, 0);
+				dicCalcBodySysConfs.Add((int)CalcSysBodyType.Weapon, 0);
 			}
 		}
 

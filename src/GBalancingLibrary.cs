@@ -340,7 +340,7 @@ public static class GBalancingLibrary
 				// Example: AGI 10 removes 0.05s, leaving 0.15s.
 				float maxCdRedParc_Move = 0.1f;
 				float result_Move = 0f;
-				float cdRed_Move = attStat_Agi * 0.025f;
+				float cdRed_Move = attStat_Agi * GBalancingLibrary.AGI_COOLDOWN_REDUCTION_PER_UNIT;
 				float minimumSeconds_Move = cdRed_Move * GBalancingLibrary.ACTION_MOVE_COOLDOWN_BASE;
 				result_Move += minimumSeconds_Move;
 				result_Move = Mathf.Clamp(result_Move, 0, maxCdRedParc_Move);
@@ -353,12 +353,11 @@ public static class GBalancingLibrary
 				// Assumes a weapon is equipped and that its info lookup succeeds, because
 				// useCooldownSeconds is read without a check.
 				GItemInfo gii = GClassLibrary.GetItemInfo(nameItemEquipped);
-				// The cap reuses the AGI constant even though DEX drives this branch; at most half
-				// the weapon's cooldown can be removed. Example: a 1s weapon with DEX 30 would
-				// remove 0.75s, which is clamped to 0.5s.
-				float maxCdRedParc_Gun = gii.useCooldownSeconds * GBalancingLibrary.AGI_MAX_COOLDOWN_REDUCTION_PARC;
+				// At most half the weapon's cooldown can be removed. Example: a 1s weapon with DEX
+				// 30 would remove 0.75s, which is clamped to 0.5s.
+				float maxCdRedParc_Gun = gii.useCooldownSeconds * GBalancingLibrary.DEX_MAX_COOLDOWN_REDUCTION_PARC;
 				float result_Gun = 0f;
-				float cdRed_Gun = attStat_Dex * 0.025f;
+				float cdRed_Gun = attStat_Dex * GBalancingLibrary.DEX_COOLDOWN_REDUCTION_PER_UNIT;
 				float minimumSeconds_Gun = cdRed_Gun * gii.useCooldownSeconds;
 				result_Gun += minimumSeconds_Gun;
 				result_Gun = Mathf.Clamp(result_Gun, 0, maxCdRedParc_Gun);
@@ -367,9 +366,9 @@ public static class GBalancingLibrary
 			case GAttackType.Melee:
 				// STR shortens melee cooldown by 2.5% per point, at most half of the 1s base. STR
 				// 20 reaches that cap.
-				float maxCdRedParc_Melee = GBalancingLibrary.AGI_MAX_COOLDOWN_REDUCTION_PARC * GBalancingLibrary.ACTION_MELEE_COOLDOWN_BASE;
+				float maxCdRedParc_Melee = GBalancingLibrary.STR_MAX_COOLDOWN_REDUCTION_PARC * GBalancingLibrary.ACTION_MELEE_COOLDOWN_BASE;
 				float result_Melee = 0f;
-				float cdRed_Melee = attStat_Str * 0.025f;
+				float cdRed_Melee = attStat_Str * GBalancingLibrary.STR_COOLDOWN_REDUCTION_PER_UNIT;
 				float minimumSeconds_Melee = cdRed_Melee * GBalancingLibrary.ACTION_MELEE_COOLDOWN_BASE;
 				result_Melee += minimumSeconds_Melee;
 				result_Melee = Mathf.Clamp(result_Melee, 0, maxCdRedParc_Melee);
@@ -396,9 +395,9 @@ public static class GBalancingLibrary
 		int attStat_Dex = dicClass[(int)GAttribute.DEX];
 		attStat_Dex += player.GetTotalAttributeAdditionByEquippedItems(GAttribute.DEX);
 
-		float maxCdRedParc_Gun = throwableBaseCDInSeconds * GBalancingLibrary.AGI_MAX_COOLDOWN_REDUCTION_PARC;
+		float maxCdRedParc_Gun = throwableBaseCDInSeconds * GBalancingLibrary.DEX_MAX_COOLDOWN_REDUCTION_PARC;
 		float result_Gun = 0f;
-		float cdRed_Gun = attStat_Dex * 0.025f;
+		float cdRed_Gun = attStat_Dex * GBalancingLibrary.DEX_COOLDOWN_REDUCTION_PER_UNIT;
 		float minimumSeconds_Gun = cdRed_Gun * throwableBaseCDInSeconds;
 		result_Gun += minimumSeconds_Gun;
 		result_Gun = Mathf.Clamp(result_Gun, 0, maxCdRedParc_Gun);

@@ -78,14 +78,14 @@ public static class GPlayerEquipmentFunctions
                 // Calc total heal
                 
                 Dictionary<int, int> attbs = GClassLibrary.GetClassAttributes[(int)player.playerLinage];
-                int atr_constitution = attbs[3];
+                int atr_intelligence = attbs[(int)GAttribute.INT];
 
                 float heal_base_value = itemInfo.itemUniqueBehaviour_Value_1;
 
-                // Heal is base plus one percent of base per constitution point: base 50 with
-                // constitution 10 gives 50 + 10 * 0.5 = 55.
+                // Heal is base plus one percent of base per INT point: base 50 with INT 10 gives
+                // 50 + 10 * 0.5 = 55.
                 float u_res = heal_base_value * 0.01f;
-                float bonus_up = ((int)atr_constitution) * u_res;
+                float bonus_up = atr_intelligence * u_res;
                 float totalHeal = heal_base_value + bonus_up;
 
                 // The target must carry a PlayerScript; the heal is truncated to int before it is

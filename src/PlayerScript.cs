@@ -309,11 +309,11 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
         switch (weaponAttackMode)
         {
             case WeaponAttackMode.Single:
-                return 1;
+                return GBalancingLibrary.REQUIRED_TURNS_FOR_ATKMODE_SINGLE;
             case WeaponAttackMode.Burst:
-                return 2;
+                return GBalancingLibrary.REQUIRED_TURNS_FOR_ATKMODE_BURST;
             case WeaponAttackMode.FATS:
-                return 2;
+                return GBalancingLibrary.REQUIRED_TURNS_FOR_ATKMODE_FATS;
             case WeaponAttackMode.Punch:
                 return 1;
             default:
@@ -541,7 +541,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
         // Muzzle children are expected to be named wep_calcsys_1 to wep_calcsys_19;
         // GetEquippedWeaponBulletStartPosition searches this dictionary by that name and throws on
         // a miss.
-        for (int i = 1; i <= 19; i++)
+        for (int i = 1; i <= GBalancingLibrary.QTY_OF_WEAPONS_ON_CALC_SYS_FOR_PLAYER_POS_GUN_START_CACHE_FOREACH; i++)
         {
             string nameOfGun = "wep_calcsys_" + i;
             Transform gunPos = transform.Find("RootBody").Find("RootGun").Find(nameOfGun);
@@ -691,8 +691,8 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                         case ActionName.ThrowExplosiveObject:
                         case ActionName.DoMeleeHit2:
                             // maxCd is set with cd, so ModifyCD does not clamp it to an older maximum.
-                            this.cd = 0.3f;
-                            this.maxCd = 0.3f;
+                            this.cd = GBalancingLibrary.SECS_CD_WHEN_ACTION_GUNS_NOBODY_AT_SCREEN;
+                            this.maxCd = GBalancingLibrary.SECS_CD_WHEN_ACTION_GUNS_NOBODY_AT_SCREEN;
                             break;
                     }
                 }
@@ -1008,7 +1008,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
             // finishing, so results stay readable.
             if(currentTurnAction.actionPhase == ActionPhase.Starting)
             {
-                timerBeforeEndTurnAction.Reset(0.25f);
+                timerBeforeEndTurnAction.Reset(GBalancingLibrary.PLAYER_ACTIONTURN_END_DELAY_SECONDS);
             }
             else if(currentTurnAction.actionPhase == ActionPhase.Ending)
             {
@@ -1381,7 +1381,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                                 Vector2 moveDir = to - from;
                                 moveDir.Normalize();
 
-                                moveDir = moveDir * TimeHelper.ConvertToTimedValue(playerSpeedPerFrame) * 0.8f;
+                                moveDir = moveDir * TimeHelper.ConvertToTimedValue(playerSpeedPerFrame) * GBalancingLibrary.MELEE_ATTACK_SPEED_MULTIPLIER;
 
                                 CardinalDirections distCardinal = VectorHelper.CalculateDirection(from, to);
 
@@ -1606,48 +1606,39 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                             string itemWepId = GetEquippedItem(CalcSysBodyType.Weapon);
                             GItemInfo wepInfo = GClassLibrary.GetItemInfo(itemWepId);
 
-                            string prodWeaponId = GetEquippedItem(CalcSysBodyType.Weapon);
+                            float flameDurationSeconds = GBalancingLibrary.FLAMETHROWER_INTERVAL_BASE_DURATION;
 
-                            float AddSizeParc = 1f;
-                            const float TriggerMaxTimes = 0.2f;
-
-                            // Larger flames for stronger weapons: effectiveness 3 gives a size
-                            // factor of 1 + 1.5 = 2.5. Effectiveness of 1 or less keeps 1.
+                            // Longer flames for stronger weapons: effectiveness 3 gives a duration
+                            // of 1 + 1.5 = 2.5 seconds. Effectiveness of 1 or less keeps 1.
                             if (wepInfo.itemEffectiveness > 1)
                             {
-                                float create;
-                                float dif;
-
-                                create = wepInfo.itemEffectiveness * 0.5f;
-                                dif = create;
-
-                                AddSizeParc += dif;
+                                flameDurationSeconds += wepInfo.itemEffectiveness * GBalancingLibrary.FLAMETHROWER_INTERVAL_BASE_DURATION_INCREASE_PER_EFFECTIVENESS;
                             }
 
                             projectileBaseCooldownSeconds = GBalancingLibrary.GetCooldown(this, GAttackType.AoE_Weapon);
 
-                            flameThrowerScript.Init(AddSizeParc, finalAttack, TriggerMaxTimes, isCriticalHit);
+                            flameThrowerScript.Init(flameDurationSeconds, finalAttack, GBalancingLibrary.FLAMETHROWER_INTERVAL_BASE_INTERVAL_ATTACK_SECONDS, isCriticalHit);
 
                             float angle = VectorHelper.GetAngle(transform.position, fireBulletTarget);
                             flameThrowerScript.transform.parent.localEulerAngles = new Vector3(flameThrowerScript.transform.parent.localEulerAngles.x, 
                                 flameThrowerScript.transform.parent.localEulerAngles.y, angle);
 
                             // Fix finalXY
-                            Vector2 multArtifact = GetEquippedWeaponBulletStartPositionAsOffset();
+                            Vector2 muzzleOffset = GetEquippedWeaponBulletStartPositionAsOffset();
                             // The muzzle offset is mirrored on x when the sprite faces west so the
                             // flame leaves from the visible barrel.
                             if(spriteRenderer.flipX)
                             {
-                                multArtifact = new Vector2(multArtifact.x * -1, multArtifact.y);
+                                muzzleOffset = new Vector2(muzzleOffset.x * -1, muzzleOffset.y);
                             }
-                            flameThrowerScript.transform.parent.localPosition = multArtifact;
+                            flameThrowerScript.transform.parent.localPosition = muzzleOffset;
                             
                             // End Fix final xy
 
                             currentTurnAction.actionPhase = ActionPhase.OnGoing;
 
                             // One fuel unit is used per trigger, after the flame has been set up.
-                            RemoveSingleItem(prodWeaponId);
+                            RemoveSingleItem(itemWepId);
                             isShooting = true;
                             break;
                         case ActionPhase.OnGoing:
@@ -1806,7 +1797,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                                         PlayMeleeHitSound();
 
                                         qtySlayedTimes++;
-                                        if (qtySlayedTimes >= 5)
+                                        if (qtySlayedTimes >= GBalancingLibrary.HITS_TO_DO_IN_SLAY_TARGET)
                                         {
                                             currentTurnAction.SetEndPhase();
                                             break;
@@ -1824,7 +1815,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                                     Vector2 moveDir = to - from;
                                     moveDir.Normalize();
 
-                                    moveDir = moveDir * TimeHelper.ConvertToTimedValue(playerSpeedPerFrame) * 1;
+                                    moveDir = moveDir * TimeHelper.ConvertToTimedValue(playerSpeedPerFrame) * GBalancingLibrary.SLAYER_MELEE_ATTACK_SPEED_MULTIPLIER;
 
                                     CardinalDirections distCardinal = VectorHelper.CalculateDirection(from, to);
 
@@ -1848,13 +1839,13 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
 
                             // Stops the next slay for 20 seconds, through isSlayingInCD counted
                             // down by the main player.
-                            timerSlayerAggroCD.Reset(20f);
+                            timerSlayerAggroCD.Reset(GBalancingLibrary.SECS_TO_COOLDOWN_TO_USE_AGAIN_SLAYER);
                             isSlayingInCD = true;
                             GameManagerScript.ENABLE_CAMERA_SMOOTH_ZOOM_BASED_ON_CURRENT_ZONE = true;
 
                             ScriptCamera.updatePosToMainPlayer = true;
 
-                            SetCD(0.2f);
+                            SetCD(GBalancingLibrary.SLAYER_CD_SECS);
                             colliderNonTrigger.isTrigger = false;
 
                             // Kill recycles the target, but its transform is still read below for
@@ -1927,7 +1918,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                                         PlayMeleeHitSound();
 
                                         qtySlayedTimes++;
-                                        if (qtySlayedTimes >= 5)
+                                        if (qtySlayedTimes >= GBalancingLibrary.HITS_TO_DO_IN_SLAY_TARGET)
                                         {
                                             currentTurnAction.SetEndPhase();
                                             break;
@@ -1945,7 +1936,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                                     Vector2 moveDir = to - from;
                                     moveDir.Normalize();
 
-                                    moveDir = moveDir * TimeHelper.ConvertToTimedValue(playerSpeedPerFrame) * 1;
+                                    moveDir = moveDir * TimeHelper.ConvertToTimedValue(playerSpeedPerFrame) * GBalancingLibrary.SLAYER_MELEE_ATTACK_SPEED_MULTIPLIER;
 
                                     CardinalDirections distCardinal = VectorHelper.CalculateDirection(from, to);
 
@@ -1965,13 +1956,13 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                             ScriptCamera.updatePostoTarget_Target = null;
                             ScriptCamera.StopShake();
 
-                            timerSlayerAggroCD.Reset(20f);
+                            timerSlayerAggroCD.Reset(GBalancingLibrary.SECS_TO_COOLDOWN_TO_USE_AGAIN_SLAYER);
                             isSlayingInCD = true;
                             GameManagerScript.ENABLE_CAMERA_SMOOTH_ZOOM_BASED_ON_CURRENT_ZONE = true;
 
                             ScriptCamera.updatePosToMainPlayer = true;
 
-                            SetCD(0.2f);
+                            SetCD(GBalancingLibrary.SLAYER_CD_SECS);
                             colliderNonTrigger.isTrigger = false;
 
                             targetPlayerScript.Kill(true);
@@ -2020,16 +2011,16 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
 
                             break;
                         case ActionPhase.Ending:
-                            SetCD(0.25f);
+                            SetCD(GBalancingLibrary.FISHING_CD_SECS);
                             goRootFishingRod.SetActive(false);
                             if (IsEquipmentSlotOccupied(CalcSysBodyType.Weapon))
                             {
                                 calcSys.SR_Weapon.enabled = true;
                             }
 
-                            // Passes 100 to RandomHelper.RandResult, then adds one raw fish and
+                            // Rolls PROB_FISH_SUCCESS with RandomHelper.RandResult, then adds one raw fish and
                             // redraws the equipment sprites.
-                            if (RandomHelper.RandResult(100))
+                            if (RandomHelper.RandResult(GBalancingLibrary.PROB_FISH_SUCCESS))
                             {
                                 SoundPlayerScript.Spawn_SoundPlayer_AsSFX(ScriptSFXManager._inst.soundWin, this.transform.position, 1f);
                                 AddItemAndRecount("Raw Fish", 1);
@@ -2111,7 +2102,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
 
                             gorootVFX.SetActive(false);
                             targetPlayerScript.GetComponent<ScriptWoodTree>().Chop();
-                            SetCD(0.25f);
+                            SetCD(GBalancingLibrary.WOODCUT_CD_SECS);
 
                             TurnsManagerScript.FinishActionTurn(currentTurnAction, 1);
                             currentTurnAction = null;
@@ -2198,7 +2189,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                             }
 
                             isInWallState = true;
-                            SetCD(0.25f);
+                            SetCD(GBalancingLibrary.JUMP_TO_WALL_CD_SECS);
                             TurnsManagerScript.FinishActionTurn(currentTurnAction, 1);
                             currentTurnAction = null;
                             break;
@@ -3012,7 +3003,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
 
         // Missile speed grows with weapon effectiveness: effectiveness 5 gives 0.004 per frame
         // before time scaling.
-        float newMoveSpeed = wepInfo.itemEffectiveness* 1 * 0.0008f;
+        float newMoveSpeed = wepInfo.itemEffectiveness * GBalancingLibrary.MISSILE_SPEED_MULTIPLIER_FOR_EFFECTIVENESS * GBalancingLibrary.MISSILE_BASE_SPEED;
         newMoveSpeed = TimeHelper.ConvertToTimedValue(newMoveSpeed);
 
         projectileOnGoing = GameManagerScript._inst.SpawnMissile(this, bulletStartPos, targetWorldPos + bulletDissapearFallOffset, newMoveSpeed,
@@ -3040,7 +3031,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
 
         // Arrows fly at twice the missile rate per effectiveness point, and unlike missiles they
         // are always spawned and use ammo on a miss too.
-        float newMoveSpeed = wepInfo.itemEffectiveness * 1 * 0.0016f;
+        float newMoveSpeed = wepInfo.itemEffectiveness * GBalancingLibrary.ARROW_SPEED_MULTIPLIER_FOR_EFFECTIVENESS * GBalancingLibrary.ARROW_BASE_SPEED;
         newMoveSpeed = TimeHelper.ConvertToTimedValue(newMoveSpeed);
 
         bool willHit = GBalancingLibrary.CalculateBulletAccuracyHit_ResultIsWillHit(this);
@@ -3256,12 +3247,10 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
         string prodWeaponId = GetEquippedItem(CalcSysBodyType.Weapon);
         GItemInfo wepInfo = GClassLibrary.GetItemInfo(prodWeaponId);
 
-        int treeY = 1;
         // Burst length equals the weapon's effectiveness; for example 4 gives four shots 0.15
         // seconds apart.
-        int resultFire = (int)treeY * wepInfo.itemEffectiveness;
-        weapon_FireIntervalInSeconds = 0.15f;
-        weapon_FireTimesMax = resultFire;
+        weapon_FireIntervalInSeconds = GBalancingLibrary.ASSAULTRIFLE_BASE_SPEED_INTERVAL_PER_BULLET;
+        weapon_FireTimesMax = GBalancingLibrary.ASSAULTRIFLE_QTYOFSHOTS_PER_EFFECTIVENESS * wepInfo.itemEffectiveness;
 
         targetPlayerScript = target;
         fireBulletTarget = new Vector2(worldSpace_Target_AfterCalculationsFinalDest_X, worldSpace_Target_AfterCalculationsFinalDest_Y);
@@ -3287,10 +3276,8 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
         string prodWeaponId = GetEquippedItem(CalcSysBodyType.Weapon);
         GItemInfo wepInfo = GClassLibrary.GetItemInfo(prodWeaponId);
 
-        int treeY = 1;
-        int resultFire = (int)treeY * wepInfo.itemEffectiveness;
-        weapon_FireIntervalInSeconds = 0.1f;
-        weapon_FireTimesMax = resultFire;
+        weapon_FireIntervalInSeconds = GBalancingLibrary.SMG_BASE_SPEED_INTERVAL_PER_BULLET;
+        weapon_FireTimesMax = GBalancingLibrary.SMG_QTYOFSHOTS_PER_EFFECTIVENESS * wepInfo.itemEffectiveness;
 
         targetPlayerScript = target;
         fireBulletTarget = new Vector2(worldSpace_Target_AfterCalculationsFinalDest_X, worldSpace_Target_AfterCalculationsFinalDest_Y);
@@ -3524,7 +3511,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
     public void TriggerAggro()
     {
         hasAggro = true;
-        timerAggro.Reset(500);
+        timerAggro.Reset(GBalancingLibrary.PLAYER_AGGRO_TIMER_SECS_OFF);
     }
     /// <summary>
     /// Applies an incoming attack: checks immunity and evasion, logs it, shows toasts, takes HP,

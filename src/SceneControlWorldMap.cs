@@ -141,7 +141,7 @@ public class SceneControlWorldMap : MonoBehaviour
 		targetPosX = vPosX;
 		targetPosY = vPosY;
 		isMoving = true;
-		timerDelayPostMove.Reset(0.5f);
+		timerDelayPostMove.Reset(GBalancingLibrary.WORLD_MAP_SECONDS_DELAY_UNTIL_ABLE_TO_MOVE_TO_ANOTHER_TILE);
 		// After one second of walking, FixedUpdate leaves for the next map tile.
 		timerMoveToNewWorldMapTileAfterStartedMoving.Reset(1f);
 	}
@@ -238,9 +238,9 @@ public class SceneControlWorldMap : MonoBehaviour
 		goWorldMapTiles.transform.localScale = new Vector3(100, 100, 100);
 
 
-		timerUpdateStatsConsumption.Reset(0.5f);
-		timerUpdateFoodConsumption.Reset(0.5f);
-		timerUpdateWaterConsumption.Reset(0.5f);
+		timerUpdateStatsConsumption.Reset(GBalancingLibrary.STATS_CONSUMPTION_TIME_CHECK);
+		timerUpdateFoodConsumption.Reset(GBalancingLibrary.STATS_CONSUMPTION_TIME_CHECK);
+		timerUpdateWaterConsumption.Reset(GBalancingLibrary.STATS_CONSUMPTION_TIME_CHECK);
 
 		SoundPlayerScript.Spawn_SoundPlayer_AsMusic(SoundHelper.GetAudioClip("music/Factory"), Camera.main.transform.position, 1, true);
 
@@ -295,7 +295,7 @@ public class SceneControlWorldMap : MonoBehaviour
 			}
 			else
 			{
-				DataManager.playerData.checkTicks_Temperature = 14;
+				DataManager.playerData.checkTicks_Temperature = GBalancingLibrary.STATS_TICKS_FOR_TEMPERATURE;
 
 				ScriptWorldMapTile 	pCurrentMapTile = CurrentWorldMapTileIn;
 				{
@@ -310,9 +310,9 @@ public class SceneControlWorldMap : MonoBehaviour
 			}
 			else
 			{
-				DataManager.playerData.checkTicks_Rest = 10;
+				DataManager.playerData.checkTicks_Rest = GBalancingLibrary.STATS_TICKS_FOR_REST;
 
-				DataManager.playerData.stat_rest -= 5;
+				DataManager.playerData.stat_rest -= GBalancingLibrary.STATS_REMOVE_EACH_REST;
 				
 			}
 
@@ -322,9 +322,9 @@ public class SceneControlWorldMap : MonoBehaviour
 			}
 			else
 			{
-				DataManager.playerData.checkTicks_Stamina = 4;
+				DataManager.playerData.checkTicks_Stamina = GBalancingLibrary.STATS_TICKS_FOR_STAMINA;
 
-				DataManager.playerData.stat_stamina += 10;
+				DataManager.playerData.stat_stamina += GBalancingLibrary.STATS_ADD_EACH_STAMINA;
 				DataManager.playerData.stat_stamina = (int)Mathf.Clamp(DataManager.playerData.stat_stamina, 0, 100);	
 			}
 
@@ -341,10 +341,10 @@ public class SceneControlWorldMap : MonoBehaviour
 				}
 				else
 				{
-					DataManager.playerData.checkTicks_HP_Hurt = 20;
+					DataManager.playerData.checkTicks_HP_Hurt = GBalancingLibrary.STATS_TICKS_FOR_HP_HURT;
 
 					int pMaxHP = GBalancingLibrary.CalculateMaxHP(DataManager.playerData.playerLinage, DataManager.playerData.dicEquippedItems, true);
-					int pMinusHP = (int)(pMaxHP * 0.05f);
+					int pMinusHP = (int)(pMaxHP * GBalancingLibrary.STATS_HP_PARC_TO_LOSE_FROM_MAX_HP_CUZ_OF_STATS);
 
 					DataManager.playerData.hp -= pMinusHP;
 					// Clamping keeps hp from going negative.
@@ -365,9 +365,9 @@ public class SceneControlWorldMap : MonoBehaviour
 			}
 			else
 			{
-				DataManager.playerData.checkWaterTicks = 14;
+				DataManager.playerData.checkWaterTicks = GBalancingLibrary.STATS_TICKS_FOR_WATER;
 
-				DataManager.playerData.stat_thirst -= 5;
+				DataManager.playerData.stat_thirst -= GBalancingLibrary.STATS_REMOVE_EACH_WATER;
 
 			}
 		}
@@ -380,9 +380,9 @@ public class SceneControlWorldMap : MonoBehaviour
 			}
 			else
 			{
-				DataManager.playerData.checkFoodTicks = 18;
+				DataManager.playerData.checkFoodTicks = GBalancingLibrary.STATS_TICKS_FOR_FOOD;
 
-				DataManager.playerData.stat_hunger -= 5;
+				DataManager.playerData.stat_hunger -= GBalancingLibrary.STATS_REMOVE_EACH_FOOD;
 				
 			}
 		}

@@ -322,7 +322,7 @@ public class ScriptDialogue : MonoBehaviour
         status = DialogueStatus.OnGoingText;
         txtDialogue.text = string.Empty;
         indexShowing = 0;
-        timerShowNextLetter.Reset(0.04f);
+        timerShowNextLetter.Reset(GBalancingLibrary.DIALOG_LETTER_SPEED);
 
         goRootAnswer1.SetActive(( false));
         goRootAnswer2.SetActive(( false));

@@ -26,7 +26,7 @@ public class ScriptWasteBarrel : MonoBehaviour {
 		// The list and timer are reset because pooled instances are reused and may still hold
 		// earlier targets.
 		this.listPlayersToAffect.Clear();
-		this.timerAffectTargets.Reset(0.5f);
+		this.timerAffectTargets.Reset(GBalancingLibrary.WASTEBARREL_AFFECT_INTERVAL_SECS);
 	}
 
 	private void Update () {

@@ -187,7 +187,7 @@ public class ScriptWorldMapActionRow : MonoBehaviour
             case ActionButtonType.TryTalk:
                 {
                     // 25% chance the talk fails and turns into a fight with the same group size.
-                    if(RandomHelper.RandResult(25))
+                    if(RandomHelper.RandResult(GBalancingLibrary.PROB_PARC_TO_FAIL_PACIFIC_APPROACH_TALK))
                     {
                         ScriptEvent.enableSayMsg_PacificApproachAfterSpawnEncounters_Fail = true;
                         ScriptWorldMapGameLog.AddEntry("You tried to talk but failed, getting into a direct conflict.");
@@ -225,7 +225,7 @@ public class ScriptWorldMapActionRow : MonoBehaviour
                     if (!DataManager.playerData.dicNamedVariables.ContainsKey(KeyForStorageInfo_DontPutAnymore))
                         DataManager.playerData.dicNamedVariables.Add(KeyForStorageInfo_DontPutAnymore, "1");
 
-                    if (RandomHelper.RandResult(25))
+                    if (RandomHelper.RandResult(GBalancingLibrary.PROB_PARC_TO_FAIL_PACIFIC_APPROACH_TRADE))
                     {
                         ScriptEvent.enableSayMsg_PacificApproachAfterSpawnEncounters_Fail = true;
                         ScriptWorldMapGameLog.AddEntry("You tried to trade but failed, getting into a direct conflict.");
@@ -328,14 +328,14 @@ public class ScriptWorldMapActionRow : MonoBehaviour
                 {
                     // Moving on costs 60 stamina; below 60 nothing is spent and the handler
                     // returns without refreshing rows.
-                    if(DataManager.playerData.stat_stamina < 60)
+                    if(DataManager.playerData.stat_stamina < GBalancingLibrary.REMOVE_STAMINA_FOR_EACH_WORLDMAP_MOVEON)
                     {
                         ScriptWorldMapTownView.ShowNotice("NOT ENOUGH STAMINA", "You are too tired. Wait until you have more stamina.");
                         return;
                     }
                     else
                     {
-                        DataManager.playerData.stat_stamina -= 60;
+                        DataManager.playerData.stat_stamina -= GBalancingLibrary.REMOVE_STAMINA_FOR_EACH_WORLDMAP_MOVEON;
                     }
 
                     SceneControlWorldMap.dicButtonsServices[ScriptWorldMapInvSlotButton.Type.MoveOnIntoANewWorldMapTile].OnMouseDown();

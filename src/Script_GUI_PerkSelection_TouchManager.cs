@@ -317,11 +317,11 @@ public class Script_GUI_PerkSelection_TouchManager : MonoBehaviour
             DataManager.playerData.dicWorldMapTiles.Add(new PlayerData.VPos(500 + px, 500 + py), wmTd); // add random layout
 		}
 
-		DataManager.playerData.checkFoodTicks = 18;
-		DataManager.playerData.checkWaterTicks = 14;
-		DataManager.playerData.checkTicks_Temperature = 14;
-		DataManager.playerData.checkTicks_Rest = 10;
-		DataManager.playerData.checkTicks_HP_Hurt = 20;
+		DataManager.playerData.checkFoodTicks = GBalancingLibrary.STATS_TICKS_FOR_FOOD;
+		DataManager.playerData.checkWaterTicks = GBalancingLibrary.STATS_TICKS_FOR_WATER;
+		DataManager.playerData.checkTicks_Temperature = GBalancingLibrary.STATS_TICKS_FOR_TEMPERATURE;
+		DataManager.playerData.checkTicks_Rest = GBalancingLibrary.STATS_TICKS_FOR_REST;
+		DataManager.playerData.checkTicks_HP_Hurt = GBalancingLibrary.STATS_TICKS_FOR_HP_HURT;
 			
 		// SAVE TO DISK ___ !!!!
 		DataManager.SavePlayerData();
