@@ -30,7 +30,7 @@ public class ScriptCamera : MonoBehaviour {
     void Start () {
         // Target is portrait 9:16. On a 1080x1920 screen scaleheight is 1 and nothing is cut; on
         // 1080x2400 it is 0.9, giving a bar of 0.05 above and below.
-        float targetaspect = 9.0f / 16.0f;
+        float targetaspect = ScreenManager.SCREEN_ASPECT_RATIO_X / ScreenManager.SCREEN_ASPECT_RATIO_Y;
         // determine the game window's current aspect ratio
         float windowaspect = (float)Screen.width / (float)Screen.height;
         // current viewport height should be scaled by this amount
@@ -133,7 +133,7 @@ public class ScriptCamera : MonoBehaviour {
         Vector2 posDest = new Vector2(destPosX, destPosY);
 
         float distance = Vector2.Distance(posNow, posDest);
-        float speed = .10f;
+        float speed = GBalancingLibrary.CAMERA_FOLLOWUPDATETO_SPEED_PER_FRAME;
 
         // Within two steps of the target the camera snaps, so a fixed step cannot overshoot back
         // and forth.

@@ -22,7 +22,7 @@ public class ScriptCameraSimple : MonoBehaviour {
             originalPositionY = transform.localPosition.y;
         }
 
-        float targetaspect = 9.0f / 16.0f;
+        float targetaspect = ScreenManager.SCREEN_ASPECT_RATIO_X / ScreenManager.SCREEN_ASPECT_RATIO_Y;
         // determine the game window's current aspect ratio
         float windowaspect = (float)Screen.width / (float)Screen.height;
         // current viewport height should be scaled by this amount

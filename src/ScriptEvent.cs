@@ -37,7 +37,7 @@ public class ScriptEvent : MonoBehaviour, IAIHolder
     {
         // Enemy counts are polled every half second instead of every frame, because each poll runs
         // a tag search over the scene.
-        this.timerCheckEnemies.Reset((0.500000f));
+        this.timerCheckEnemies.Reset(0.5f);
     }
 
     private void Update()
@@ -48,7 +48,7 @@ public class ScriptEvent : MonoBehaviour, IAIHolder
         // smooth zoom is switched off meanwhile so the two do not fight.
         if (isZoomingPlayer)
         {
-            ScreenManager.SetOrthoCameraInOrthoSizeRangeSmooth(0.425000f);
+            ScreenManager.SetOrthoCameraInOrthoSizeRangeSmooth(0.425f);
         }
     }
 
@@ -220,7 +220,7 @@ public class ScriptEvent : MonoBehaviour, IAIHolder
                         GameManagerScript.StopAllAudios();
                         ScriptSFXManager._inst.goMusic = SoundPlayerScript.Spawn_SoundPlayer_AsMusic(ScriptSFXManager._inst.soundMusicWarIntroSong,
                             Camera.main.transform.position,
-                            0.600000f,
+                            0.6f,
                             true);
                         actionFinished = true;
                     }
@@ -269,7 +269,7 @@ public class ScriptEvent : MonoBehaviour, IAIHolder
                     break;
                 case "Start black screen slowly":
                     {
-                        ScriptBlackScreen.Init(4.000000f);
+                        ScriptBlackScreen.Init(4f);
                         actionFinished = true;
                     }
                     break;
@@ -292,7 +292,7 @@ public class ScriptEvent : MonoBehaviour, IAIHolder
                             EnemyScript es = GameManagerScript._inst.SpawnEnemy("Demon Sign", testXPos, testYPos);
                             es.FaceToTarget(GameManagerScript._inst._MainPlayer.transform.position);
                             SoundPlayerScript.Spawn_SoundPlayer_AsSFX(ScriptSFXManager._inst.soundFreakout,
-                            (Vector2)GameManagerScript._inst._MainPlayer.transform.position, 1.000000f);
+                            (Vector2)GameManagerScript._inst._MainPlayer.transform.position, 1f);
                             hasSpawnedDemonSignContract = true;
                             this.goDemonSignContract = es.gameObject;
                             actionFinished = true;
@@ -513,14 +513,14 @@ public class ScriptEvent : MonoBehaviour, IAIHolder
                             GameManagerScript._inst.SpawnGameToast("Pacific Approach success",
                                Color.green,
                                false,
-                               2.000000f);
+                               2f);
                         }
                         if (enableSayMsg_PacificApproachAfterSpawnEncounters_Fail)
                         {
                             GameManagerScript._inst.SpawnGameToast("Pacific approach failed",
                                Color.red,
                                false,
-                               2.000000f);
+                               2f);
                         }
                         // The toast flags are one-shot and are cleared so a later spawn does not
                         // repeat them.

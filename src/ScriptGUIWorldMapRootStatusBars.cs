@@ -6,7 +6,7 @@ public class ScriptGUIWorldMapRootStatusBars : MonoBehaviour
 
     void Start()
     {
-        this.timerUpdateStatusBars.Reset(0.100000f);
+        this.timerUpdateStatusBars.Reset(0.1f);
     }
 
     void Update()
@@ -25,11 +25,11 @@ public class ScriptGUIWorldMapRootStatusBars : MonoBehaviour
     {
         float parcial = currVal / maxVal;
         ScriptGUIWorldMapStatusBar.BarColor barColor = ScriptGUIWorldMapStatusBar.BarColor.Green;
-        if (parcial > 0.700000f)
+        if (parcial > 0.7f)
         {
             barColor = ScriptGUIWorldMapStatusBar.BarColor.Green;
         }
-        else if (parcial > 0.300000f)
+        else if (parcial > 0.3f)
         {
             barColor = ScriptGUIWorldMapStatusBar.BarColor.Yellow;
         }

@@ -100,7 +100,7 @@ public class ScriptGameplayOrb : MonoBehaviour
         {
             case Type.HP:
                 {
-                    color = new Color(1.000000f, 0.000000f, 0.000000f, 0.600000f);
+                    color = new Color(1f, 0f, 0f, 0.6f);
                 }
                 break;
             case Type.Stamina:

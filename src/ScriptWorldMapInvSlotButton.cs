@@ -55,13 +55,13 @@ public class ScriptWorldMapInvSlotButton : MonoBehaviour {
         case Type.Rest:
             break;
         case Type.Meal:
-                // Rolls once the overlay closes: with RandResult(30) and not already sick, adds
+                // Rolls once the overlay closes: with RandResult(PROB_TO_SICK_WITH_LEFTOVERS_NOTGOOD) and not already sick, adds
                 // Sick.
                 if (waitForOverlayLogToFinishToCheckSickChanceBecauseOfBadFoodEat)
                 {
                     if (!ScriptWorldMapTownView._inst.overlayCooldowned.gameObject.activeSelf)
                     {
-                        if (RandomHelper.RandResult(30) && !ScriptWorldMapConditionsContainer.HasCondition(ScriptWorldMapConditionRow.ConditionType.Sick))
+                        if (RandomHelper.RandResult(GBalancingLibrary.PROB_TO_SICK_WITH_LEFTOVERS_NOTGOOD) && !ScriptWorldMapConditionsContainer.HasCondition(ScriptWorldMapConditionRow.ConditionType.Sick))
                         {
                             ScriptWorldMapConditionsContainer.AddCondition(ScriptWorldMapConditionRow.ConditionType.Sick);
                             ScriptWorldMapGameLog.AddEntry("You got sick by eating leftovers.");
@@ -79,7 +79,7 @@ public class ScriptWorldMapInvSlotButton : MonoBehaviour {
                 {
                     if (!ScriptWorldMapTownView._inst.overlayCooldowned.gameObject.activeSelf)
                     {
-                        DataManager.playerData.stat_thirst += 20;
+                        DataManager.playerData.stat_thirst += GBalancingLibrary.STAT_INCREASE_PER_WATER_DRINK_FROM_INV;
                         DataManager.playerData.stat_thirst = Mathf.Clamp(DataManager.playerData.stat_thirst, 0, 100);
                         ScriptWorldMapGameLog.AddEntry("You drank some water.");
                         waitForOverlayGenericAction = false;
@@ -93,7 +93,7 @@ public class ScriptWorldMapInvSlotButton : MonoBehaviour {
                 {
                     if (!ScriptWorldMapTownView._inst.overlayCooldowned.gameObject.activeSelf)
                     {
-                        DataManager.playerData.stat_hunger += 20;
+                        DataManager.playerData.stat_hunger += GBalancingLibrary.STAT_INCREASE_PER_FOOD_EAT_FROM_INV;
                         DataManager.playerData.stat_hunger = Mathf.Clamp(DataManager.playerData.stat_hunger, 0, 100);
                         ScriptWorldMapGameLog.AddEntry("You ate some food.");
                         waitForOverlayGenericAction = false;
