@@ -149,16 +149,12 @@ public class SceneControlWorldMap : MonoBehaviour
 	public float CalcCharOffsetX(int posX)
 	{
 		// Tile 500 maps to offset 0; tile 502 maps to (502 - 500) * 0.461 = 0.922.
-		float f = (posX - 500f) * 0.461f;
-
-		return f;
+		return (posX - 500f) * 0.461f;
 	}
 
 	public float CalcCharOffsetY(int posY)
 	{
-		float f = (posY - 500f) * 0.461f;
-
-		return f;
+		return (posY - 500f) * 0.461f;
 	}
 
 	public void SetMoveTarget(CardinalDirections dir)
@@ -223,9 +219,8 @@ public class SceneControlWorldMap : MonoBehaviour
 		ScriptWorldMapTile.Spawn(goWorldMapTiles, DataManager.playerData.worldMapPosX, DataManager.playerData.worldMapPosY, pSerializData);
 		ScriptWorldMapTownView._inst.RefreshItemDicBasedInCurrentWorldMapTileInForEntityInventoryRoot();
 
-		Vector2 v2 = new Vector2(DataManager.playerData.worldMapPosX, DataManager.playerData.worldMapPosY);
-		vPosSetX = (int)v2.x;
-		vPosSetY = (int)v2.y;
+		vPosSetX = DataManager.playerData.worldMapPosX;
+		vPosSetY = DataManager.playerData.worldMapPosY;
 
 		goToMove.transform.localPosition = new Vector3(CalcCharOffsetX(vPosSetX), 0, CalcCharOffsetY(vPosSetY));
 
@@ -297,10 +292,9 @@ public class SceneControlWorldMap : MonoBehaviour
 			{
 				DataManager.playerData.checkTicks_Temperature = GBalancingLibrary.STATS_TICKS_FOR_TEMPERATURE;
 
-				ScriptWorldMapTile 	pCurrentMapTile = CurrentWorldMapTileIn;
 				{
 					DataManager.playerData.stat_temperature += 20;
-					DataManager.playerData.stat_temperature = (int)Mathf.Clamp(DataManager.playerData.stat_temperature, 0, 100);	
+					DataManager.playerData.stat_temperature = Mathf.Clamp(DataManager.playerData.stat_temperature, 0, 100);	
 				}
 			}
 
@@ -325,7 +319,7 @@ public class SceneControlWorldMap : MonoBehaviour
 				DataManager.playerData.checkTicks_Stamina = GBalancingLibrary.STATS_TICKS_FOR_STAMINA;
 
 				DataManager.playerData.stat_stamina += GBalancingLibrary.STATS_ADD_EACH_STAMINA;
-				DataManager.playerData.stat_stamina = (int)Mathf.Clamp(DataManager.playerData.stat_stamina, 0, 100);	
+				DataManager.playerData.stat_stamina = Mathf.Clamp(DataManager.playerData.stat_stamina, 0, 100);	
 			}
 
 			// While any survival stat is at or below 0, every 21st tick removes 5% of max HP,
@@ -348,7 +342,7 @@ public class SceneControlWorldMap : MonoBehaviour
 
 					DataManager.playerData.hp -= pMinusHP;
 					// Clamping keeps hp from going negative.
-					DataManager.playerData.hp = (int)Mathf.Clamp(DataManager.playerData.hp, 0, 100000);
+					DataManager.playerData.hp = Mathf.Clamp(DataManager.playerData.hp, 0, 100000);
 				}
 			}
 		}
@@ -401,10 +395,7 @@ public class SceneControlWorldMap : MonoBehaviour
 					audioSource_Steps.Stop();
 				}
 
-				float pVolume = 0;
-				pVolume = 0.05f;
-				
-				audioSource_Steps.PlayOneShot(soundStep, pVolume);
+				audioSource_Steps.PlayOneShot(soundStep, 0.05f);
 			}
 
 
@@ -516,9 +507,6 @@ public class SceneControlWorldMap : MonoBehaviour
 
 	private void ApproachNextWaypoint()
 	{
-		float xTemp = base.transform.position.x;
-		float yTemp = base.transform.position.z;
-
 		// A target of (0,0) counts as having no target and stops the walk.
 		if (targetPosX == 0 && targetPosY == 0)
 		{
@@ -526,16 +514,13 @@ public class SceneControlWorldMap : MonoBehaviour
 			return;
 		}
 
-		int pX = targetPosX;
-		int pY = targetPosY;
+		float xTarget = CalcCharOffsetX(targetPosX);
+		float yTarget = CalcCharOffsetY(targetPosY);
 
-		float xTarget = CalcCharOffsetX(pX);
-		float yTarget = CalcCharOffsetX(pY);
+		Vector2 currentPos = new Vector2(goToMove.transform.localPosition.x, goToMove.transform.localPosition.z);
+		Vector2 targetPos = new Vector2(xTarget, yTarget);
 
-		Vector2 vDist = new Vector2(goToMove.transform.localPosition.x, goToMove.transform.localPosition.z);
-		Vector2 vDistTarget = new Vector2(xTarget, yTarget);
-
-		float dist = Vector2.Distance(vDist, vDistTarget);
+		float dist = Vector2.Distance(currentPos, targetPos);
 
 
 		// Within two frames of travel of the target, no further step is taken; isMoving stays true
@@ -547,9 +532,7 @@ public class SceneControlWorldMap : MonoBehaviour
 		}
 
 
-		Vector2 v = vDistTarget - vDist;
-		float magnitude = v.magnitude;
-		Vector2 pNormal = v / magnitude;
+		Vector2 v = targetPos - currentPos;
 		v.Normalize();
 
 		// Each call moves a fixed distance scaled by TimeHelper, in the direction of the target.
@@ -557,7 +540,7 @@ public class SceneControlWorldMap : MonoBehaviour
 
 		goToMove.transform.localPosition = new Vector3(goToMove.transform.localPosition.x + v.x, 0, goToMove.transform.localPosition.z + v.y);
 
-		directionHeading = VectorHelper.CalculateDirection(vDist, vDistTarget);
+		directionHeading = VectorHelper.CalculateDirection(currentPos, targetPos);
 
 		isMoving = true;
 		ScriptGUIWorldMapActionButton.DisableAll();

@@ -44,14 +44,14 @@ public class ScriptGUIWorldMapRootStatusBars : MonoBehaviour
     {
         // Max HP is recomputed from lineage and equipment on every refresh, so equipment changes
         // show without extra wiring.
-        int hp = GBalancingLibrary.CalculateMaxHP(
+        int maxHp = GBalancingLibrary.CalculateMaxHP(
             DataManager.playerData.playerLinage
             , DataManager.playerData.dicEquippedItems
             , true);
 
         this.UpdateStatBar(
             ScriptGUIWorldMapStatusBar.BarType.HP
-            , hp
+            , maxHp
             , DataManager.playerData.hp);
 
         float maxHunger = 100;

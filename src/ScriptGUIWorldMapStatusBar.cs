@@ -77,7 +77,7 @@ public class ScriptGUIWorldMapStatusBar : MonoBehaviour
         {
             this.goRootBar.SetActive(true);
             // The value is a percentage: 45 scales the bar to 0.45, and 0 or below hides it.
-            float scale = val / (float)100;
+            float scale = val / 100f;
             this.goRootBar.transform.localScale = new Vector3(scale, 1, 1);
         }
     }
@@ -85,20 +85,20 @@ public class ScriptGUIWorldMapStatusBar : MonoBehaviour
     static public void SetBarValue(BarType type, int value, BarColor color)
     {
         // Throws KeyNotFoundException if a bar of that type has not run Start yet.
-        ScriptGUIWorldMapStatusBar sgu = ScriptGUIWorldMapStatusBar.dicBars[type];
-        if (sgu.barType == type)
+        ScriptGUIWorldMapStatusBar bar = ScriptGUIWorldMapStatusBar.dicBars[type];
+        if (bar.barType == type)
         {
-            sgu.barValue = value;
-            sgu.barColor = color;
-            sgu.RefreshVfx();
+            bar.barValue = value;
+            bar.barColor = color;
+            bar.RefreshVfx();
 
-            if (sgu.barColor == BarColor.Red)
+            if (bar.barColor == BarColor.Red)
             {
-                sgu.goSprRedArrow.SetActive(true);
+                bar.goSprRedArrow.SetActive(true);
             }
             else
             {
-                sgu.goSprRedArrow.SetActive(false);
+                bar.goSprRedArrow.SetActive(false);
             }
         }
     }
@@ -114,8 +114,8 @@ public class ScriptGUIWorldMapStatusBar : MonoBehaviour
     {
         foreach (KeyValuePair<BarType, ScriptGUIWorldMapStatusBar> kvp in ScriptGUIWorldMapStatusBar.dicBars)
         {
-            ScriptGUIWorldMapStatusBar sgu = kvp.Value;
-            sgu.RefreshVfx();
+            ScriptGUIWorldMapStatusBar bar = kvp.Value;
+            bar.RefreshVfx();
         }
     }
 

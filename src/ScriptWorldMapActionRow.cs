@@ -504,10 +504,9 @@ public class ScriptWorldMapActionRow : MonoBehaviour
 
                     // Indexes by the current tile plus the count of dungeons already put; the
                     // indexer throws if that position is missing from the tile map.
-                    var tileMAp = DataManager.playerData.dicWorldMapTiles[new PlayerData.VPos(
+                    tileDataToLoad = DataManager.playerData.dicWorldMapTiles[new PlayerData.VPos(
                         SceneControlWorldMap.vPosSetX, 
                         SceneControlWorldMap.vPosSetY + ScriptWorldMapGameActionContainer.qtyOfDungeonsPut)];
-                    tileDataToLoad = tileMAp;
                     break;
                 }
             case RowType.YouSeePeople:
@@ -541,10 +540,9 @@ public class ScriptWorldMapActionRow : MonoBehaviour
                     // Trade gets only the size; it never starts a dialogue encounter.
                     optionButtons[2].optionalParameter_Integer = optionData.param_int;
 
-                    var tileMAp = DataManager.playerData.dicWorldMapTiles[new PlayerData.VPos(
+                    tileDataToLoad = DataManager.playerData.dicWorldMapTiles[new PlayerData.VPos(
                         SceneControlWorldMap.vPosSetX,
                         SceneControlWorldMap.vPosSetY + ScriptWorldMapGameActionContainer.qtyOfDungeonsPut)];
-                    tileDataToLoad = tileMAp;
                     break;
                 }
             case RowType.YouSeeFood:

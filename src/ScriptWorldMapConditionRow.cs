@@ -33,24 +33,24 @@ public class ScriptWorldMapConditionRow : MonoBehaviour
 	/// </summary>
 	public void Init(ConditionType conditionType)
 	{
-		Text obj = null;
+		Text txtShown = null;
 		if (conditionType == ConditionType.Hidden)
 		{
 			txtCondition_Green.gameObject.SetActive(true);
 			txtCondition_Red.gameObject.SetActive(false);
-			obj = txtCondition_Green;
+			txtShown = txtCondition_Green;
 		}
 		else
 		{
 			txtCondition_Green.gameObject.SetActive(false);
 			txtCondition_Red.gameObject.SetActive(true);
-			obj = txtCondition_Red;
+			txtShown = txtCondition_Red;
 		}
 
 		this.conditionType = conditionType;
 		// The label is the enum name upper-cased with underscores turned to spaces, so Cripple_Eye
 		// shows as "CRIPPLE EYE"; renaming an enum member changes the on-screen text.
-		obj.text = conditionType.ToString().ToUpper().Replace("_", " ");
+		txtShown.text = conditionType.ToString().ToUpper().Replace("_", " ");
 	}
 
 

@@ -12,7 +12,7 @@ public class ScriptWorldMapConditionsContainer : MonoBehaviour
 	/// Static, so rows survive across instances; ClearRows in Start empties it so stale references
 	/// to destroyed rows are not kept.
 	/// </summary>
-	public static Dictionary<ScriptWorldMapConditionRow.ConditionType, ScriptWorldMapConditionRow> dicActionRows = new Dictionary<ScriptWorldMapConditionRow.ConditionType, ScriptWorldMapConditionRow>();
+	public static Dictionary<ScriptWorldMapConditionRow.ConditionType, ScriptWorldMapConditionRow> dicConditionRows = new Dictionary<ScriptWorldMapConditionRow.ConditionType, ScriptWorldMapConditionRow>();
 
 	Timer timerRefreshConditions = new Timer();
 
@@ -73,11 +73,11 @@ public class ScriptWorldMapConditionsContainer : MonoBehaviour
 		{
 			foreach (ScriptWorldMapConditionRow.ConditionType type in this.listConditionTypes)
 			{
-				if (HasCondition(type) && !dicActionRows.ContainsKey(type))
+				if (HasCondition(type) && !dicConditionRows.ContainsKey(type))
 				{
 					this.AddRow(type);
 				}
-				else if (!HasCondition(type) && dicActionRows.ContainsKey(type))
+				else if (!HasCondition(type) && dicConditionRows.ContainsKey(type))
 				{
 					this.RemoveRow(type);
 				}
@@ -88,12 +88,11 @@ public class ScriptWorldMapConditionsContainer : MonoBehaviour
 
 	void ClearRows()
 	{
-		dicActionRows.Clear();
+		dicConditionRows.Clear();
 
-		int qtyOfKids = this.transRootForRows.transform.childCount;
 		// Destroys immediately, from the last child down so the indexes left stay valid, and no
 		// old row lingers for a frame.
-		for (int i = qtyOfKids - 1; i >= 0; i--)
+		for (int i = this.transRootForRows.childCount - 1; i >= 0; i--)
 		{
 			Transform tr = this.transRootForRows.GetChild(i);
 			DestroyImmediate(tr.gameObject);
@@ -104,8 +103,7 @@ public class ScriptWorldMapConditionsContainer : MonoBehaviour
 	{
 		// Key looks like "WM_CT_Sick"; renaming an enum member orphans saved conditions under the
 		// old name.
-		string key = string.Format("WM_CT_{0}", conditionType);
-		return key;
+		return string.Format("WM_CT_{0}", conditionType);
 	}
 
 
@@ -117,24 +115,24 @@ public class ScriptWorldMapConditionsContainer : MonoBehaviour
 					new Vector3(),
 					new Quaternion(),
 					this.transRootForRows
-				) as GameObject;
+				);
 		goRow.transform.localPosition = new Vector3(goRow.transform.localPosition.x, goRow.transform.localPosition.y, 0);
 
-		ScriptWorldMapConditionRow myComp = goRow.GetComponent<ScriptWorldMapConditionRow>();
-		myComp.Init(conditionType);
+		ScriptWorldMapConditionRow row = goRow.GetComponent<ScriptWorldMapConditionRow>();
+		row.Init(conditionType);
 
 		// Keyed by type, so adding a row for a type already present throws; Update only adds when
 		// the type is absent.
-		dicActionRows.Add(myComp.conditionType, myComp);
+		dicConditionRows.Add(row.conditionType, row);
 	}
 
 	public void RemoveRow(ScriptWorldMapConditionRow.ConditionType conditionType)
 	{	
 		// Throws if no row exists for the type; callers check the dictionary first.
-		ScriptWorldMapConditionRow theRow = dicActionRows[conditionType];
+		ScriptWorldMapConditionRow theRow = dicConditionRows[conditionType];
 
 		DestroyImmediate(theRow.gameObject);
 
-		dicActionRows.Remove(conditionType);
+		dicConditionRows.Remove(conditionType);
 	}
 }

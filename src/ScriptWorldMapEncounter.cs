@@ -60,9 +60,9 @@ public class ScriptWorldMapEncounter : MonoBehaviour
 				// FixedUpdate through GoIntoCounter.
 				if (timerProbEncounter.enabledFlag && timerProbEncounter.Update())
 				{
-					bool probCalc = RandomHelper.RandResult1In1000(this.probEncounter1In1000);
+					bool encounterRolled = RandomHelper.RandResult1In1000(this.probEncounter1In1000);
 
-					if (probCalc)
+					if (encounterRolled)
 					{
 						
 						state = State.GoingIntoEncounter;

@@ -86,9 +86,9 @@ public class ScriptWorldMapGUIButtonChangeView : MonoBehaviour
 		// here.
 		for (int i = 0; i < this.transform.parent.childCount; i++)
 		{
-			ScriptWorldMapGUIButtonChangeView theScript = this.transform.parent.GetChild(i).gameObject.GetComponent<ScriptWorldMapGUIButtonChangeView>();
+			ScriptWorldMapGUIButtonChangeView siblingButton = this.transform.parent.GetChild(i).gameObject.GetComponent<ScriptWorldMapGUIButtonChangeView>();
 			
-			theScript.goSelectedBorder.SetActive(false);
+			siblingButton.goSelectedBorder.SetActive(false);
 		}
 	}
 

@@ -30,7 +30,7 @@ public class ScriptWorldMapGameActionContainer : MonoBehaviour
 	{
 		qtyOfDungeonsPut = 1;
 
-		int qtyOfKids = this.transRootForRows.transform.childCount;
+		int qtyOfKids = this.transRootForRows.childCount;
 		for (int i = 0; i < qtyOfKids; i++)
 		{
 			Transform tr = this.transRootForRows.GetChild(i);
@@ -47,7 +47,7 @@ public class ScriptWorldMapGameActionContainer : MonoBehaviour
 
 		// Running row number, starting at 1, shared by tile options and the extra water and food
 		// rows so numbering stays continuous.
-		int wtf1 = 1;
+		int rowNumber = 1;
 		foreach (PlayerData.WorldMapActionOption optionData in tileData.listOptionsToShow)
 		{
 			GameObject goRow = Instantiate
@@ -56,17 +56,17 @@ public class ScriptWorldMapGameActionContainer : MonoBehaviour
 				new Vector3(),
 				new Quaternion(),
 				this.transRootForRows
-			) as GameObject;
+			);
 			
-			ScriptWorldMapActionRow myComp = goRow.GetComponent<ScriptWorldMapActionRow>();
-			myComp.Init(wtf1, optionData);
+			ScriptWorldMapActionRow actionRow = goRow.GetComponent<ScriptWorldMapActionRow>();
+			actionRow.Init(rowNumber, optionData);
 			
-			wtf1++;
+			rowNumber++;
 		}
 
 		// Extra rows appear only when the inventory holds water or food, after all tile options.
-		int demQty = PlayerScript.GetQuantityOfWater(DataManager.playerData.dicOfItems);
-		if (demQty > 0)
+		int waterQty = PlayerScript.GetQuantityOfWater(DataManager.playerData.dicOfItems);
+		if (waterQty > 0)
 		{
 			GameObject goRow = Instantiate
 			(
@@ -74,17 +74,17 @@ public class ScriptWorldMapGameActionContainer : MonoBehaviour
 				new Vector3(),
 				new Quaternion(),
 				this.transRootForRows
-			) as GameObject;
+			);
 			
-			ScriptWorldMapActionRow myComp = goRow.GetComponent<ScriptWorldMapActionRow>();
-			myComp.Init(wtf1, new PlayerData.WorldMapActionOption() {rowType = ScriptWorldMapActionRow.RowType.YouHaveWaterInYourInventory});
+			ScriptWorldMapActionRow actionRow = goRow.GetComponent<ScriptWorldMapActionRow>();
+			actionRow.Init(rowNumber, new PlayerData.WorldMapActionOption() {rowType = ScriptWorldMapActionRow.RowType.YouHaveWaterInYourInventory});
 			
-			wtf1++;
+			rowNumber++;
 		}
 
 
-		int demQty2 = PlayerScript.GetQuantityOfFood(DataManager.playerData.dicOfItems);
-		if (demQty2 > 0)
+		int foodQty = PlayerScript.GetQuantityOfFood(DataManager.playerData.dicOfItems);
+		if (foodQty > 0)
 		{
 			GameObject goRow = Instantiate
 			(
@@ -92,12 +92,12 @@ public class ScriptWorldMapGameActionContainer : MonoBehaviour
 				new Vector3(),
 				new Quaternion(),
 				this.transRootForRows
-			) as GameObject;
+			);
 			
-			ScriptWorldMapActionRow myComp = goRow.GetComponent<ScriptWorldMapActionRow>();
-			myComp.Init(wtf1, new PlayerData.WorldMapActionOption() {rowType = ScriptWorldMapActionRow.RowType.YouHaveFoodInYourInventory});
+			ScriptWorldMapActionRow actionRow = goRow.GetComponent<ScriptWorldMapActionRow>();
+			actionRow.Init(rowNumber, new PlayerData.WorldMapActionOption() {rowType = ScriptWorldMapActionRow.RowType.YouHaveFoodInYourInventory});
 			
-			wtf1++;
+			rowNumber++;
 		}
 	}
 }

@@ -26,16 +26,16 @@ public class ScriptWorldMapGameLog : MonoBehaviour
         // scratch; this assumes the list only grows.
         if (this.timerUpdateGameLog.Update() && DataManager.playerData.listWorldMapGameLog.Count > this.qtyLinesWhenUpdated)
         {
-            int num = DataManager.playerData.listWorldMapGameLog.Count;
+            int lineCount = DataManager.playerData.listWorldMapGameLog.Count;
 
-            for (int i = this.qtyLinesWhenUpdated; i < num; i++)
+            for (int i = this.qtyLinesWhenUpdated; i < lineCount; i++)
             {
                 // A newline precedes every line except index 0, so the text never starts with a
                 // blank line.
-                this.strBuilder.Append(string.Format("{0}{1}", ((i != 0) ? global::System.Environment.NewLine : string.Empty), DataManager.playerData.listWorldMapGameLog[i]));
+                this.strBuilder.Append(string.Format("{0}{1}", ((i != 0) ? System.Environment.NewLine : string.Empty), DataManager.playerData.listWorldMapGameLog[i]));
             }
 
-            this.qtyLinesWhenUpdated = num;
+            this.qtyLinesWhenUpdated = lineCount;
             this.txtLog.text = this.strBuilder.ToString();
         }
     }

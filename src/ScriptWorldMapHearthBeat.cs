@@ -22,18 +22,18 @@ public class ScriptWorldMapHearthBeat : MonoBehaviour
     {
         // Throws if no HP bar is registered; the value is not otherwise used.
         ScriptGUIWorldMapStatusBar barHP = ScriptGUIWorldMapStatusBar.dicBars[ScriptGUIWorldMapStatusBar.BarType.HP];
-        bool flag = false;
+        bool isAnyBarRed = false;
         // The pulse runs while any bar is red, not just HP.
-        foreach (ScriptGUIWorldMapStatusBar current in ScriptGUIWorldMapStatusBar.dicBars.Values)
+        foreach (ScriptGUIWorldMapStatusBar bar in ScriptGUIWorldMapStatusBar.dicBars.Values)
         {
-            if (current.barColor == ScriptGUIWorldMapStatusBar.BarColor.Red)
+            if (bar.barColor == ScriptGUIWorldMapStatusBar.BarColor.Red)
             {
-                flag = true;
+                isAnyBarRed = true;
                 break;
             }
         }
 
-        if (flag && !this.timerBeat.enabledFlag)
+        if (isAnyBarRed && !this.timerBeat.enabledFlag)
         {
             // One-second cycle; the overlay starts fully transparent red so it fades in with the
             // curve.
@@ -43,7 +43,7 @@ public class ScriptWorldMapHearthBeat : MonoBehaviour
             this.goSprOverlay_SpriteRenderer.color = new Color(1f, 0f, 0f, 0f);
         }
 
-        if (!flag && this.timerBeat.enabledFlag)
+        if (!isAnyBarRed && this.timerBeat.enabledFlag)
         {
             this.goSprOverlay.SetActive(false);
             this.timerBeat.enabledFlag = false;
@@ -53,8 +53,8 @@ public class ScriptWorldMapHearthBeat : MonoBehaviour
         {
             this.timerBeat.Update();
             // Opacity follows the curve over the timer's progress from 0 to 1.
-            float num = this.acBeatOpacity.Evaluate(this.timerBeat.ParcentComplete);
-            this.goSprOverlay_SpriteRenderer.color = new Color(1f, 0f, 0f, num);
+            float alpha = this.acBeatOpacity.Evaluate(this.timerBeat.ParcentComplete);
+            this.goSprOverlay_SpriteRenderer.color = new Color(1f, 0f, 0f, alpha);
         }
     }
 }

@@ -65,11 +65,11 @@ public class ScriptWorldMapHint : MonoBehaviour
 		this.timer.Reset(this.secsToLast);
 
 		// set opacity at full opacity
-		this.txtDesc.color = new Color(this.colorTxtDescOriginal.r, this.colorTxtDescOriginal.g, this.colorTxtDescOriginal.b, this.colorTxtDescOriginal.a);
+		this.txtDesc.color = this.colorTxtDescOriginal;
 
 		foreach (SpriteRenderer tempSr in this.arrSrArrows)
 		{
-			tempSr.color = new Color(this.colorArrowOriginal.r, this.colorArrowOriginal.g, this.colorArrowOriginal.b, this.colorArrowOriginal.a);
+			tempSr.color = this.colorArrowOriginal;
 		}
 	}
 

@@ -139,34 +139,31 @@ public class ScriptWorldMapInvSlotButton : MonoBehaviour {
                     }
                 break;
             case Type.Unequip:
-                    var invSlotSelecteda = ScriptWorldMapInventorySlot.invSlotSelected;
-                    var itemInfoa = invSlotSelecteda.itemInfo;
-                    UnequipItem(itemInfoa);
+                    UnequipItem(ScriptWorldMapInventorySlot.invSlotSelected.itemInfo);
                 break;
             case Type.Use:
                 break;
             case Type.Drop:
-                    var invSlotSelectedb = ScriptWorldMapInventorySlot.invSlotSelected;
-                    var itemInfob = invSlotSelectedb.itemInfo;
+                    var droppedItem = ScriptWorldMapInventorySlot.invSlotSelected.itemInfo;
                     // Unequips only when dropping the last copy that is also the equipped one.
-                    if ((DataManager.playerData.dicOfItems[itemInfob.name] == 1) && //is equipped
-                        DataManager.playerData.dicEquippedItems.ContainsKey((int)itemInfob.wearType) && DataManager.playerData.dicEquippedItems[(int)itemInfob.wearType] == itemInfob.name)
+                    if ((DataManager.playerData.dicOfItems[droppedItem.name] == 1) && //is equipped
+                        DataManager.playerData.dicEquippedItems.ContainsKey((int)droppedItem.wearType) && DataManager.playerData.dicEquippedItems[(int)droppedItem.wearType] == droppedItem.name)
                     {
-                        UnequipItem(itemInfob);
+                        UnequipItem(droppedItem);
                     }
-                    PlayerScript.ModItemInDataManager(itemInfob.name, -1);
+                    PlayerScript.ModItemInDataManager(droppedItem.name, -1);
                     var prevSelectedName2 = ScriptWorldMapInventorySlot.invSlotSelected.itemInfo.name;
                     ScriptWorldMapInventorySlot.invSlotSelected.invRootParent.OnDisable();
                     ScriptWorldMapInventorySlot.invSlotSelected.invRootParent.Init(ScriptWorldMapInventoryRoot._instPlayerItems.navCurrentPage);
                     // Reselects only when copies remain; when the last one is dropped nothing
                     // stays selected.
-                    if (DataManager.playerData.dicOfItems.ContainsKey(itemInfob.name))
+                    if (DataManager.playerData.dicOfItems.ContainsKey(droppedItem.name))
                     {
-                        foreach (var invSlotc in ScriptWorldMapInventorySlot.invSlotSelected.invRootParent.listInventorySlots)
+                        foreach (var invSlot in ScriptWorldMapInventorySlot.invSlotSelected.invRootParent.listInventorySlots)
                         {
-                            if (invSlotc.itemInfo.name == prevSelectedName2)
+                            if (invSlot.itemInfo.name == prevSelectedName2)
                             {
-                                invSlotc.Select();
+                                invSlot.Select();
                                 break;
                             }
                         }
@@ -185,11 +182,11 @@ public class ScriptWorldMapInvSlotButton : MonoBehaviour {
                 }
                 else
                 {
-                    var itemInfob2 = ScriptWorldMapInventorySlot.invSlotSelected.itemInfo;
+                    var boughtItem = ScriptWorldMapInventorySlot.invSlotSelected.itemInfo;
                     // Stock moves from the current tile's shop to the player, and the full base
                     // price is paid.
-                    PlayerScript.ModItemInNormalDictionary(SceneControlWorldMap.CurrentWorldMapTileIn.dicRandItems, itemInfob2.name, -1);
-                    PlayerScript.ModItemInDataManager(itemInfob2.name, 1);
+                    PlayerScript.ModItemInNormalDictionary(SceneControlWorldMap.CurrentWorldMapTileIn.dicRandItems, boughtItem.name, -1);
+                    PlayerScript.ModItemInDataManager(boughtItem.name, 1);
                     PlayerScript.ModItemInDataManager("Gold", -price);
                     var prevSelectedName3 = ScriptWorldMapInventorySlot.invSlotSelected.itemInfo.name;
                     // Shop dictionary is refreshed before both grids are rebuilt so counts match
@@ -201,13 +198,13 @@ public class ScriptWorldMapInvSlotButton : MonoBehaviour {
                     ScriptWorldMapInventoryRoot._instPlayerItems.Init(ScriptWorldMapInventoryRoot._instPlayerItems.navCurrentPage);
 
                     // Reselects only while the tile still has the item in stock.
-                    if (SceneControlWorldMap.CurrentWorldMapTileIn.dicRandItems.ContainsKey(itemInfob2.name))
+                    if (SceneControlWorldMap.CurrentWorldMapTileIn.dicRandItems.ContainsKey(boughtItem.name))
                     {
-                        foreach (var invSlotc in ScriptWorldMapInventorySlot.invSlotSelected.invRootParent.listInventorySlots)
+                        foreach (var invSlot in ScriptWorldMapInventorySlot.invSlotSelected.invRootParent.listInventorySlots)
                         {
-                            if (invSlotc.itemInfo.name == prevSelectedName3)
+                            if (invSlot.itemInfo.name == prevSelectedName3)
                             {
-                                invSlotc.Select();
+                                invSlot.Select();
                                 break;
                             }
                         }
@@ -215,14 +212,13 @@ public class ScriptWorldMapInvSlotButton : MonoBehaviour {
                 }
                 break;
             case Type.Sell:
-                var price2 = ScriptWorldMapInventorySlot.invSlotSelected.itemInfo.basePrice;
-                var realPrice = price2;
+                var sellBasePrice = ScriptWorldMapInventorySlot.invSlotSelected.itemInfo.basePrice;
                 // Sells for a tenth of base price with integer division, so 95 gives 9 and
                 // anything under 10 gives 0.
-                var returnPrice = realPrice / 10;
-                var itemInfob3 = ScriptWorldMapInventorySlot.invSlotSelected.itemInfo;
-                PlayerScript.ModItemInNormalDictionary(SceneControlWorldMap.CurrentWorldMapTileIn.dicRandItems, itemInfob3.name, 1);
-                PlayerScript.ModItemInDataManager(itemInfob3.name, -1);
+                var returnPrice = sellBasePrice / 10;
+                var soldItem = ScriptWorldMapInventorySlot.invSlotSelected.itemInfo;
+                PlayerScript.ModItemInNormalDictionary(SceneControlWorldMap.CurrentWorldMapTileIn.dicRandItems, soldItem.name, 1);
+                PlayerScript.ModItemInDataManager(soldItem.name, -1);
                 PlayerScript.ModItemInDataManager("Gold", returnPrice);
                 var prevSelectedName4 = ScriptWorldMapInventorySlot.invSlotSelected.itemInfo.name;
                 ScriptWorldMapTownView._inst.RefreshItemDicBasedInCurrentWorldMapTileInForEntityInventoryRoot();
@@ -231,13 +227,13 @@ public class ScriptWorldMapInvSlotButton : MonoBehaviour {
                 ScriptWorldMapInventoryRoot._instPlayerItems.OnDisable();
                 ScriptWorldMapInventoryRoot._instPlayerItems.Init(ScriptWorldMapInventoryRoot._instPlayerItems.navCurrentPage);
 
-                if (SceneControlWorldMap.CurrentWorldMapTileIn.dicRandItems.ContainsKey(itemInfob3.name))
+                if (SceneControlWorldMap.CurrentWorldMapTileIn.dicRandItems.ContainsKey(soldItem.name))
                 {
-                    foreach (var invSlotc in ScriptWorldMapInventorySlot.invSlotSelected.invRootParent.listInventorySlots)
+                    foreach (var invSlot in ScriptWorldMapInventorySlot.invSlotSelected.invRootParent.listInventorySlots)
                     {
-                        if (invSlotc.itemInfo.name == prevSelectedName4)
+                        if (invSlot.itemInfo.name == prevSelectedName4)
                         {
-                            invSlotc.Select();
+                            invSlot.Select();
                             break;
                         }
                     }
@@ -249,7 +245,7 @@ public class ScriptWorldMapInvSlotButton : MonoBehaviour {
                     DataManager.playerData.stat_rest = 100;
                     // Resting warms by 30 capped at 100 and restores HP to the computed maximum.
                     DataManager.playerData.stat_temperature += 30;
-                    DataManager.playerData.stat_temperature = (int)Mathf.Clamp(DataManager.playerData.stat_temperature, 0, 100);
+                    DataManager.playerData.stat_temperature = Mathf.Clamp(DataManager.playerData.stat_temperature, 0, 100);
                     DataManager.playerData.hp = GBalancingLibrary.CalculateMaxHP(DataManager.playerData.playerLinage, DataManager.playerData.dicEquippedItems, true);
                     ScriptWorldMapGameLog.AddEntry("You stopped to rest in a suitable place.");
 
@@ -258,8 +254,8 @@ public class ScriptWorldMapInvSlotButton : MonoBehaviour {
                     ScriptWorldMapTownView.ShowOverlayCooldownedText("EATING...", 3);
                     DataManager.playerData.stat_hunger = 100;
                     DataManager.playerData.stat_thirst = 100;
-                    DataManager.playerData.stat_hunger = (int)Mathf.Clamp(DataManager.playerData.stat_hunger, 0, 100);
-                    DataManager.playerData.stat_thirst = (int)Mathf.Clamp(DataManager.playerData.stat_thirst, 0, 100);
+                    DataManager.playerData.stat_hunger = Mathf.Clamp(DataManager.playerData.stat_hunger, 0, 100);
+                    DataManager.playerData.stat_thirst = Mathf.Clamp(DataManager.playerData.stat_thirst, 0, 100);
                     // Eating fully restores hunger and thirst; the sickness chance is rolled later
                     // in Update.
                     waitForOverlayLogToFinishToCheckSickChanceBecauseOfBadFoodEat = true;

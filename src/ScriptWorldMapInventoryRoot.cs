@@ -105,35 +105,35 @@ public class ScriptWorldMapInventoryRoot : MonoBehaviour
 
     IEnumerable<string> ListOfItems_Player(int startFrom)
     {
-        int kountCtr = 0;
+        int index = 0;
 
         foreach (var dicEntry in DataManager.playerData.dicOfItems)
         {
-            if (kountCtr < startFrom)
+            if (index < startFrom)
             {
-                kountCtr++;
+                index++;
                 continue;
             }
 
             yield return dicEntry.Key;
-            kountCtr++;
+            index++;
         }
     }
 
     IEnumerable<string> ListOfItems_Entity(int startFrom)
     {
-        int kountCtr = 0;
+        int index = 0;
 
         foreach (var dicEntry in this.customDicItems)
         {
-            if (kountCtr < startFrom)
+            if (index < startFrom)
             {
-                kountCtr++;
+                index++;
                 continue;
             }
 
             yield return dicEntry.Key;
-            kountCtr++;
+            index++;
         }
     }
 
@@ -145,7 +145,7 @@ public class ScriptWorldMapInventoryRoot : MonoBehaviour
         
         this.navCurrentPage = fromPage;
 
-        //'initialize variables
+        //initialize variables
         int i = 0;
         int j = 0;
         int k = 0;
@@ -157,17 +157,17 @@ public class ScriptWorldMapInventoryRoot : MonoBehaviour
 
         // Counts items beyond the current page; with 8 per page, page 2 looks from index 16, so
         // the next-page button shows only when there are more items.
-        int startFrom_Plus1 = (this.navCurrentPage * this.slotsPerPage);
+        int startOfNextPage = (this.navCurrentPage * this.slotsPerPage);
 
-        int mem_counter = 0;
-        foreach (string item_key in this.ListOfItems(startFrom_Plus1))
+        int itemsBeyondPage = 0;
+        foreach (string item_key in this.ListOfItems(startOfNextPage))
         {
 
-            mem_counter += 1;
+            itemsBeyondPage += 1;
 
         }
 
-        if (mem_counter == 0)
+        if (itemsBeyondPage == 0)
         {
             this.goNextPageButton.SetActive(false);
         }
@@ -185,7 +185,7 @@ public class ScriptWorldMapInventoryRoot : MonoBehaviour
 			this.calcSysInventory.RefreshSpritesBasedInDataManagerEquippedItems();
 		}
 
-        //'Make as many window as neccessary to fill up all the slots
+        //Make as many window as neccessary to fill up all the slots
         foreach (string item_key in this.ListOfItems(startFrom))
         {
             ScriptWorldMapInventorySlot invSlot = ScriptWorldMapInventorySlot.Spawn();
@@ -206,17 +206,17 @@ public class ScriptWorldMapInventoryRoot : MonoBehaviour
             // Stops after a full page even if more items follow.
             if (k >= this.slotsPerPage)
             {
-                //'window number is approaching more than # of windowspages
+                //window number is approaching more than # of windowspages
                 break;
             }
         }
 
-        //'fill up remaining windows
+        //fill up remaining windows
         if (k < this.slotsPerPage)
         {
-            int qtyToEmuntate = this.slotsPerPage - k;
+            int emptySlotsToFill = this.slotsPerPage - k;
 
-            for (int ii = 0; ii < qtyToEmuntate; ii++)
+            for (int ii = 0; ii < emptySlotsToFill; ii++)
             {
                 ScriptWorldMapInventorySlot invSlot = ScriptWorldMapInventorySlot.Spawn();
                 invSlot.Init(this, i, j, string.Empty);
@@ -234,7 +234,7 @@ public class ScriptWorldMapInventoryRoot : MonoBehaviour
 
                 if (k >= this.slotsPerPage)
                 {
-                    //'window number is approaching more than # of windowspages
+                    //window number is approaching more than # of windowspages
                     break;
                 }                
             }
@@ -275,7 +275,7 @@ public class ScriptWorldMapInventoryRoot : MonoBehaviour
             goSellButton.SetActive(enableSell);
             goStatsButton.SetActive(enableStats);
             
-        //'Selected item content
+        //Selected item content
         txtItemTitle.text = itemTitle;
         txtItemDescription.text = itemDesc;
 
@@ -294,7 +294,7 @@ public class ScriptWorldMapInventoryRoot : MonoBehaviour
     {
         goSelectedItemContent.SetActive(true);
 
-        //'Selected item content
+        //Selected item content
         txtItemTitle.text = itemTitle;
         txtItemDescription.text = itemDesc;
         

@@ -22,7 +22,7 @@ public class ScriptWorldMapInventorySlot : MonoBehaviour
     public Text txtQty;
 
 
-    static int debugnn = 0;
+    static int slotNameCounter = 0;
     // Use this for initialization
     void Start()
     {
@@ -37,8 +37,7 @@ public class ScriptWorldMapInventorySlot : MonoBehaviour
 
     public static ScriptWorldMapInventorySlot Spawn()
     {
-        var goSlot = GamePoolableManager.Spawn<ScriptWorldMapInventorySlot>(GamePoolableObjects.WorldMapInvSlot);
-        return goSlot;
+        return GamePoolableManager.Spawn<ScriptWorldMapInventorySlot>(GamePoolableObjects.WorldMapInvSlot);
     }
 
     /// <summary>
@@ -47,7 +46,7 @@ public class ScriptWorldMapInventorySlot : MonoBehaviour
     public void Init(ScriptWorldMapInventoryRoot invRootParent, int posX, int posY, string itemName)
     {
         // Gives each spawned slot a distinct name from a counter shared by all slots.
-        gameObject.name = (debugnn++).ToString();
+        gameObject.name = (slotNameCounter++).ToString();
         this.invRootParent = invRootParent;
         transform.parent = invRootParent.transToSpawnInvSlotsAt;
         float distBetweenSlots = 1.91f;
@@ -172,7 +171,6 @@ public class ScriptWorldMapInventorySlot : MonoBehaviour
     }
     public void Select()
     {
-        const bool yes = true;
         invSlotSelected = this;
         goSpriteSelectedBorder.SetActive(true);
         if (invRootParent.IsShop)
@@ -181,12 +179,12 @@ public class ScriptWorldMapInventorySlot : MonoBehaviour
         }
         else
         {
-            // Arguments are: a flag that is always true, can-equip, can-unequip and is-equipable.
+            // Arguments are: enableDrop (always true), can-equip, can-unequip and is-equipable.
             invRootParent.ShowItemContent(itemInfo.name,
                                           itemInfo.description,
-                                          yes,
+                                          true,
                                           itemInfo.dragSelfBehaviour == GDragSelfBehaviour.Equip && !IsItemEquipped(itemInfo.name),
-                                          itemInfo.dragSelfBehaviour == GDragSelfBehaviour.Equip && IsItemEquipped(itemInfo.name) == yes,
+                                          itemInfo.dragSelfBehaviour == GDragSelfBehaviour.Equip && IsItemEquipped(itemInfo.name),
                                           itemInfo.dragSelfBehaviour == GDragSelfBehaviour.Equip
                                          );
         }

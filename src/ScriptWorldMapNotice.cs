@@ -13,7 +13,7 @@ public class ScriptWorldMapNotice : MonoBehaviour
     /// </summary>
     public void Show(string title, string content)
     {
-        goCloseDel.onMouseDownCicDel += new ScriptMouseDownDel.OnMouseDownDel(this.CloseButtonClic);
+        goCloseDel.onMouseDownCicDel += CloseButtonClic;
         gameObject.SetActive(true);
         txtTile.text = title;
         txtContent.text = content;
@@ -22,7 +22,7 @@ public class ScriptWorldMapNotice : MonoBehaviour
 
     public void Unshow()
     {
-        goCloseDel.onMouseDownCicDel -= new ScriptMouseDownDel.OnMouseDownDel(this.CloseButtonClic);
+        goCloseDel.onMouseDownCicDel -= CloseButtonClic;
         gameObject.SetActive(false);
     }
 

@@ -14,12 +14,12 @@ public class ScriptWorldMapOverlayCooldownedText : MonoBehaviour
     [HideInInspector]
     public float duration;
     public bool isFinished = false;
-    Timer timerToMoveToScene = new Timer();
+    Timer timerFade = new Timer();
     // Use this for initialization
     void OnEnable()
     {
         // duration must be set before enabling, since the timer is reset here.
-        timerToMoveToScene.Reset(duration);
+        timerFade.Reset(duration);
         var colorOrig = srFadeInEffect.color;
         srFadeInEffect.color = new Color(colorOrig.r, colorOrig.g, colorOrig.b, 0);
         
@@ -34,9 +34,9 @@ public class ScriptWorldMapOverlayCooldownedText : MonoBehaviour
     {
         // Once the timer completes the object deactivates, which Update handlers use as the
         // finished signal.
-        if (!timerToMoveToScene.Update())
+        if (!timerFade.Update())
         {
-            float value = acFadeInEffect.Evaluate(timerToMoveToScene.ParcentComplete);
+            float value = acFadeInEffect.Evaluate(timerFade.ParcentComplete);
             var color = srFadeInEffect.color;
             srFadeInEffect.color = new Color(color.r, color.g, color.b, value);
             var colorText = txtMessage.color;

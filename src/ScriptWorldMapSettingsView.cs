@@ -35,7 +35,7 @@ public class ScriptWorldMapSettingsView : MonoBehaviour
 
     void OnDisable()
     {
-        delMouseClose.onMouseDownCicDel -= new ScriptMouseDownDel.OnMouseDownDel(this.OnCloseButtonView);
+        delMouseClose.onMouseDownCicDel -= this.OnCloseButtonView;
         goMonedasGUI.SetActive(true);
     }
     /// <summary>
@@ -44,7 +44,7 @@ public class ScriptWorldMapSettingsView : MonoBehaviour
     void OnEnable()
     {
         goMonedasGUI.SetActive(false);
-        delMouseClose.onMouseDownCicDel += new ScriptMouseDownDel.OnMouseDownDel(this.OnCloseButtonView);
+        delMouseClose.onMouseDownCicDel += this.OnCloseButtonView;
         toggleMusic.isOn = DataManager.playerData.setting_EnableMusic;
         toggleSound.isOn = DataManager.playerData.setting_EnableSound;
         ScriptSFXManager.CheckEnableDisableSoundsBasedOnSettings();

@@ -102,13 +102,13 @@ public class ScriptWorldMapTownView : MonoBehaviour {
 	public static void ShowOverlayCooldownedText(string text, float duration) 
 	{
 		// Turned off first so the SetActive(true) below raises a fresh OnEnable.
-		if(((Component)_inst.overlayCooldowned).gameObject.activeSelf) {
-			((Component)_inst.overlayCooldowned).gameObject.SetActive(false);
+		if(_inst.overlayCooldowned.gameObject.activeSelf) {
+			_inst.overlayCooldowned.gameObject.SetActive(false);
 		}
 
 		_inst.overlayCooldowned.duration = duration;
 		_inst.overlayCooldowned.textToShow = text;
-		((Component)_inst.overlayCooldowned).gameObject.SetActive(true);
+		_inst.overlayCooldowned.gameObject.SetActive(true);
 	}
 
 	#endregion

@@ -27,14 +27,14 @@ public class ScriptWorldMapViewItemStats : MonoBehaviour {
 	public void Show(string itemToShow) 
 	{
 		goCloseDel.onMouseDownCicDel += CloseButtonClic;
-		((Component)this).gameObject.SetActive(true);
+		gameObject.SetActive(true);
 
 		// Sets the name before Refresh so the stats show this item.
 		stats.itemStatViewerName = itemToShow;
 		stats.Refresh();
 
 		GItemInfo itemInfo = GClassLibrary.GetItemInfo(itemToShow);
-		(itemInfo).SetSpriteIcon(srSprite);
+		itemInfo.SetSpriteIcon(srSprite);
 
 		txtItemTitle.text = itemInfo.name;
 	}
@@ -42,7 +42,7 @@ public class ScriptWorldMapViewItemStats : MonoBehaviour {
 	public void Unshow() 
 	{
 		goCloseDel.onMouseDownCicDel -= CloseButtonClic;
-		((Component)this).gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	void CloseButtonClic() {
