@@ -16,8 +16,8 @@ public class ScriptDialogue : MonoBehaviour
     public enum DialogueStatus {Idle, OnGoingText, WaitingForAnswer, ProcessCurrentDialogueBehaviourWithDelay}
     public Text txtDialogue;
     public AudioSource audioSource;
-    bool cacheWeaponEnabled_1;
-    bool cacheWeaponEnabled_2;
+    bool cacheWeaponEnabled_Partner;
+    bool cacheWeaponEnabled_MainPlayer;
 
 	public GameObject goRootGUI;
     public DialogueStatus status;
@@ -50,7 +50,7 @@ public class ScriptDialogue : MonoBehaviour
 
     Timer timerEndShowDialogueWhenNoAnswers = new Timer();
     Timer timerShowNextLetter = new Timer();
-    bool acceleratingTest;
+    bool isTextAccelerated;
 
     /// <summary>
     /// The instance registers itself in the constructor, so _inst points at the last ScriptDialogue
@@ -81,10 +81,10 @@ public class ScriptDialogue : MonoBehaviour
     /// </summary>
     public void AccelerateText()
     {
-        if (acceleratingTest != true)
+        if (isTextAccelerated != true)
         {
             timerShowNextLetter.Reset(timerShowNextLetter.SecondsToTick * 0.4f);
-            acceleratingTest = true;
+            isTextAccelerated = true;
         }
     }
 
@@ -114,11 +114,11 @@ public class ScriptDialogue : MonoBehaviour
         if (inited == true)
         {
             // Calc offset in order to have the camera focus in a nice place when in dialogue.
-            int posXAxis = enemyDialoguingWith.VPosX - GameManagerScript._inst._MainPlayer.VPosX;
-            int posYAxis = enemyDialoguingWith.VPosY - GameManagerScript._inst._MainPlayer.VPosY;
+            int tileDeltaX = enemyDialoguingWith.VPosX - GameManagerScript._inst._MainPlayer.VPosX;
+            int tileDeltaY = enemyDialoguingWith.VPosY - GameManagerScript._inst._MainPlayer.VPosY;
             // Each tile of distance moves the camera offset by 0.116 (0.216 - 0.1), plus a fixed
             // -0.22 on Y. A partner 2 tiles right gives an X offset of 0.232.
-            ScriptCamera._inst.offsetCameraForShake = new Vector3(posXAxis * 0.216f - posXAxis * 0.1f, -0.22f + posYAxis * 0.216f - posYAxis * 0.1f, 0.0f);
+            ScriptCamera._inst.offsetCameraForShake = new Vector3(tileDeltaX * 0.216f - tileDeltaX * 0.1f, -0.22f + tileDeltaY * 0.216f - tileDeltaY * 0.1f, 0.0f);
             UpdateOpacity();
             ScreenManager.SetOrthoCameraInOrthoSizeRangeSmooth(0.425f);
         }
@@ -196,16 +196,16 @@ public class ScriptDialogue : MonoBehaviour
     }
 
     /// <summary>
-    /// num is a zero-based answer slot; out-of-range slots are ignored, which also covers slots
+    /// answerIndex is a zero-based answer slot; out-of-range slots are ignored, which also covers slots
     /// that were never shown.
     /// </summary>
-    public void TouchAnswer(int num)
+    public void TouchAnswer(int answerIndex)
     {
-        if (num >= currentDialogueNode.listDialogueAnswers.Count)
+        if (answerIndex >= currentDialogueNode.listDialogueAnswers.Count)
         {
             return;
         }
-        DialogueAnswer daAnsw = currentDialogueNode.listDialogueAnswers[num];
+        DialogueAnswer daAnsw = currentDialogueNode.listDialogueAnswers[answerIndex];
         ProcessEndBehaviour(daAnsw.EndBehaviour);
     }
 
@@ -292,8 +292,8 @@ public class ScriptDialogue : MonoBehaviour
 
         enemyDialoguingWith.FaceToTarget(GameManagerScript._inst._MainPlayer.transform.position);
         GameManagerScript._inst._MainPlayer.FaceToTarget(enemyDialoguingWith.transform.position);
-        cacheWeaponEnabled_1 = enemyDialoguingWith.CalcSys.SR_Weapon.gameObject.activeSelf;
-        cacheWeaponEnabled_2 = GameManagerScript._inst._MainPlayer.CalcSys.SR_Weapon.gameObject.activeSelf;
+        cacheWeaponEnabled_Partner = enemyDialoguingWith.CalcSys.SR_Weapon.gameObject.activeSelf;
+        cacheWeaponEnabled_MainPlayer = GameManagerScript._inst._MainPlayer.CalcSys.SR_Weapon.gameObject.activeSelf;
 
         // Throws if dialogueName is not in the library. If no node is of type FIRST, no text
         // starts although inited is still set.
@@ -318,7 +318,7 @@ public class ScriptDialogue : MonoBehaviour
     /// </summary>
     void RestartDialogueShowOffText()
     {
-        acceleratingTest = false;
+        isTextAccelerated = false;
         status = DialogueStatus.OnGoingText;
         txtDialogue.text = string.Empty;
         indexShowing = 0;
@@ -349,9 +349,8 @@ public class ScriptDialogue : MonoBehaviour
         string otherCommand = null;
         if (endBehaviour.Contains(DialogueLibrary.OTHER_COMMANDS_WHEN_ENDING_DIALOGUE_INDICATOR) == true)
         {
-            int val = (endBehaviour.IndexOf(DialogueLibrary.OTHER_COMMANDS_WHEN_ENDING_DIALOGUE_INDICATOR) + DialogueLibrary.OTHER_COMMANDS_WHEN_ENDING_DIALOGUE_INDICATOR.Length);
-            string otherCommandRonda = endBehaviour.Substring(val, endBehaviour.Length - val);
-            otherCommand = otherCommandRonda;
+            int commandStart = (endBehaviour.IndexOf(DialogueLibrary.OTHER_COMMANDS_WHEN_ENDING_DIALOGUE_INDICATOR) + DialogueLibrary.OTHER_COMMANDS_WHEN_ENDING_DIALOGUE_INDICATOR.Length);
+            otherCommand = endBehaviour.Substring(commandStart, endBehaviour.Length - commandStart);
             // From here on endBehaviour holds only the text before the indicator.
             endBehaviour = endBehaviour.Substring(0, endBehaviour.IndexOf(DialogueLibrary.OTHER_COMMANDS_WHEN_ENDING_DIALOGUE_INDICATOR));
         }
@@ -425,17 +424,17 @@ public class ScriptDialogue : MonoBehaviour
                 case "give_and_equip_shotgun_mainplayer":
                     GameManagerScript._inst._MainPlayer.ModItem("Shotgun", 10);
 
-                    bool auxOut2;
-                    string txtOut2;
-                    GPlayerEquipmentFunctions.EquipItem("Shotgun", GameManagerScript._inst._MainPlayer, out auxOut2, out txtOut2);
+                    bool equipSuccess;
+                    string equipMessage;
+                    GPlayerEquipmentFunctions.EquipItem("Shotgun", GameManagerScript._inst._MainPlayer, out equipSuccess, out equipMessage);
                     Script_GUI_Gameplay_AgarraderaInicial._inst.RefreshItemsSprites();
                     SoundPlayerScript.Spawn_SoundPlayer_AsSFX(ScriptSFXManager._inst.soundGrab, Camera.main.transform.position, 1.5f);
                     break;
 
                 case "jailtime_explode_saviour_and_drop_its_initial_loot":
-                    foreach (var kvpEnemy in ScreenManager.listEnemiesInScreen.ToArray())
+                    foreach (var enemyInScreen in ScreenManager.listEnemiesInScreen.ToArray())
                     {
-                        EnemyScript esRonda = kvpEnemy.GetComponent<EnemyScript>();
+                        EnemyScript esRonda = enemyInScreen.GetComponent<EnemyScript>();
 
                         if (esRonda == null || esRonda.enemyName == null)
                         {

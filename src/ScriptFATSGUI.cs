@@ -102,36 +102,33 @@ public class ScriptFATSGUI : MonoBehaviour
     {
         Transform tCam = Camera.main.transform;
 
-        float xC = tCam.position.x;
-        float yC = tCam.position.y;
-        Vector2 posC = new Vector2(xC, yC);
+        Vector2 posC = tCam.position;
 
         Vector2 posT = target.transform.position;
-        posT = new Vector2(posT.x, posT.y);
 
         float distBetweenTargetPos = Vector2.Distance(posC, posT);
         float distAbsolut = Mathf.Abs(distBetweenTargetPos);
-        // velocity is the number of steps left until arrival; alpha and zoom each close the
-        // remaining gap by 1/velocity so all three finish together.
-        float velocity = distAbsolut / TimeHelper.ConvertToTimedValue(ZOOMIN_SPEED);
+        // stepsLeft is the number of steps left until arrival; alpha and zoom each close the
+        // remaining gap by 1/stepsLeft so all three finish together.
+        float stepsLeft = distAbsolut / TimeHelper.ConvertToTimedValue(ZOOMIN_SPEED);
         float remainingAlpha = 1.0f - this.srOverlay.color.a;
-        float deltaAlpha = (remainingAlpha / velocity);
+        float deltaAlpha = (remainingAlpha / stepsLeft);
 
         float remainingZoom = 1.5f * MULTIPLIER_FORORTHO_MAX_ZOOM - Camera.main.orthographicSize;
-        float deltaZoom = (remainingZoom / velocity);
-        float deltaZoomModified = TimeHelper.ConvertToTimedValue(deltaZoom / (velocity / 3) * 7);
+        float deltaZoom = (remainingZoom / stepsLeft);
+        float deltaZoomModified = TimeHelper.ConvertToTimedValue(deltaZoom / (stepsLeft / 3) * 7);
         float futureZoom = deltaZoomModified + Camera.main.orthographicSize;
 
         this.srOverlay.color = new Color(this.overlayOriginalColor.r, this.overlayOriginalColor.g, this.overlayOriginalColor.b, deltaAlpha + this.srOverlay.color.a);
         ScreenManager.SetOrthoCamera(futureZoom);
         // Shadows fade out as the overlay fades in, reaching 0 on arrival.
-        GameManagerScript.shadowsOpacity = 1.0f - (this.srOverlay.color.a / 1.0f) * 1.0f;
+        GameManagerScript.shadowsOpacity = 1.0f - this.srOverlay.color.a;
 
         // Arrival snaps position, alpha, shadows and zoom to their final values so rounding in the
         // step math does not leave them short.
         if (Mathf.Abs(distBetweenTargetPos) <= TimeHelper.ConvertToTimedValue(0.022680001f))
         {
-            tCam.position = new Vector3(target.transform.position.x, target.transform.position.y, tCam.transform.position.z);
+            tCam.position = new Vector3(target.transform.position.x, target.transform.position.y, tCam.position.z);
             this.srOverlay.color = new Color(this.overlayOriginalColor.r, this.overlayOriginalColor.g, this.overlayOriginalColor.b, 1);
             GameManagerScript.shadowsOpacity = 0.0f;
 
@@ -146,8 +143,7 @@ public class ScriptFATSGUI : MonoBehaviour
         }
         else
         {
-            Vector2 targetPosRonda = posT;
-            Vector2 directionNormal = targetPosRonda - posC;
+            Vector2 directionNormal = posT - posC;
             directionNormal.Normalize();
             directionNormal *= TimeHelper.ConvertToTimedValue(ZOOMIN_SPEED);
             tCam.position += new Vector3(directionNormal.x, directionNormal.y, 0.0f);

@@ -41,9 +41,6 @@ public class ScriptTouchManager : MonoBehaviour {
 
 		//MOUSE
 		mouseIsDown = false;
-		touchDeltaX = 0;
-		touchDeltaY = 0;
-		touchDeltaZ = 0;
 
 		if(Input.GetMouseButton(0)) {
 			mouseIsDown = true;
@@ -87,16 +84,16 @@ public class ScriptTouchManager : MonoBehaviour {
 			Vector3 touchPosScreenVector = new Vector3(touchPosX, touchPosY, touchPosZ);
 			// For an orthographic camera, mouse z of 0 gives a point on the camera plane, which is
 			// enough for 2D overlap tests.
-			Vector3 touchPosWorldVector = Camera.main.ScreenToWorldPoint(new Vector3(touchPosX, touchPosY, touchPosZ));
+			Vector3 touchPosWorldVector = Camera.main.ScreenToWorldPoint(touchPosScreenVector);
 
 			//Check for Touchables with 2d
 			if(enable2DCheck) {
 				// Every overlapping collider counts, so stacked touchables all get the touch.
-				Collider2D[] arrOutput = Physics2D.OverlapPointAll(touchPosWorldVector, layerTouchable);
+				Collider2D[] hitColliders = Physics2D.OverlapPointAll(touchPosWorldVector, layerTouchable);
 
-				foreach (Collider2D col2d in arrOutput) {
-					if(col2d != null && (((Component)col2d).gameObject != null)) {
-						ScriptTouchable scriptTouchableHitted = ((Component)col2d).gameObject.GetComponent<ScriptTouchable>();
+				foreach (Collider2D col2d in hitColliders) {
+					if(col2d != null && (col2d.gameObject != null)) {
+						ScriptTouchable scriptTouchableHitted = col2d.gameObject.GetComponent<ScriptTouchable>();
 						if(scriptTouchableHitted != null) {
 							// The screen position is passed, not the world one, so drag fractions
 							// compare pixels with Screen.width and Screen.height.
@@ -114,11 +111,9 @@ public class ScriptTouchManager : MonoBehaviour {
 					Debug.DrawLine(ray.origin, ray.origin + (ray.direction * raycast3DLength), Color.red, 10000);
 				}
 
-				int qtyOfRaycastHitted = 0; 
-
 				// Fills the shared 30-entry buffer without allocating; hits beyond 30 are dropped
 				// and their order is not sorted.
-				qtyOfRaycastHitted = Physics.RaycastNonAlloc(ray, arrUtilityRaycastHit,
+				int qtyOfRaycastHitted = Physics.RaycastNonAlloc(ray, arrUtilityRaycastHit,
 					raycast3DLength, layerTouchable);
 
 				if (qtyOfRaycastHitted > 0) {
@@ -127,8 +122,8 @@ public class ScriptTouchManager : MonoBehaviour {
 						RaycastHit raycastHit = arrUtilityRaycastHit[i];
 
 						//Check for scripts
-						if(((Component)raycastHit.collider).gameObject != null) {
-							ScriptTouchable scriptTouchableHitted = ((Component)raycastHit.collider).gameObject.GetComponent<ScriptTouchable>();
+						if(raycastHit.collider.gameObject != null) {
+							ScriptTouchable scriptTouchableHitted = raycastHit.collider.gameObject.GetComponent<ScriptTouchable>();
 
 							if(scriptTouchableHitted != null) {
 								ProcessTouchable(scriptTouchableHitted, touchPosScreenVector);
@@ -172,7 +167,7 @@ public class ScriptTouchManager : MonoBehaviour {
 	/// The first contact raises OnClic and joins the active list; later frames update the position
 	/// and may raise OnDragging.
 	/// </summary>
-	private static void ProcessTouchable(ScriptTouchable scriptTouchable, Vector3 touchWorldPos) 
+	private static void ProcessTouchable(ScriptTouchable scriptTouchable, Vector3 touchScreenPos) 
 	{
 		//Control: Max qty of touchables active check in unity editor
 		if(scriptTouchable.MaxQtyOfTouchablesActiveToWorkWith == 0 || (scriptTouchable.MaxQtyOfTouchablesActiveToWorkWith > ScriptTouchManager.QtyOfActiveTouchables)) {
@@ -182,8 +177,8 @@ public class ScriptTouchManager : MonoBehaviour {
 				scriptTouchable.isTouched = true;
 
 				//Flags
-				scriptTouchable.firstClicWorldPos = touchWorldPos;
-				scriptTouchable.currentClicWorldPos = touchWorldPos;
+				scriptTouchable.firstClicWorldPos = touchScreenPos;
+				scriptTouchable.currentClicWorldPos = touchScreenPos;
 
 				//Clic
 				scriptTouchable.dateFirstClic = System.DateTime.Now;
@@ -198,7 +193,7 @@ public class ScriptTouchManager : MonoBehaviour {
 			//Touching continues - OnDragging Event
 			else 
 			{
-				scriptTouchable.currentClicWorldPos = touchWorldPos;
+				scriptTouchable.currentClicWorldPos = touchScreenPos;
 				scriptTouchable.dateLastClic = System.DateTime.Now;
 
 				//Raise OnDragging event only if distance is far enough

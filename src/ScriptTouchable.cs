@@ -61,10 +61,10 @@ public class ScriptTouchable : MonoBehaviour {
 	public Vector2 GetDraggingDeltaInParcToScreen() 
 	{
 		Vector3 vectorDist = currentClicWorldPos - firstClicWorldPos;
-		float parcMoveFrag1 = vectorDist.x / Screen.width;
-		float parcMoveFrag2 = vectorDist.y / Screen.height;
+		float parcX = vectorDist.x / Screen.width;
+		float parcY = vectorDist.y / Screen.height;
 
-		return new Vector2(parcMoveFrag1, parcMoveFrag2);
+		return new Vector2(parcX, parcY);
 	}
 
 

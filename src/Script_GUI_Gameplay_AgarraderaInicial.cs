@@ -155,10 +155,10 @@ public class Script_GUI_Gameplay_AgarraderaInicial : MonoBehaviour
                 // snaps exactly onto it and records the open or closed state.
                 if (!TouchManagerScript.IsDragging && !TouchManagerScript.IsTouching)
                 {
-                    float parent1distUp = Mathf.Abs(transform.parent.parent.position.y - transformParentStart.transform.position.y);
-                    float parent2distDown = Mathf.Abs(transform.parent.parent.position.y - transformParentEnd.transform.position.y);
+                    float distToStart = Mathf.Abs(transform.parent.parent.position.y - transformParentStart.transform.position.y);
+                    float distToEnd = Mathf.Abs(transform.parent.parent.position.y - transformParentEnd.transform.position.y);
 
-                    if (parent1distUp < parent2distDown)
+                    if (distToStart < distToEnd)
                     {
                         if (transform.parent.parent.position.y > transformParentStart.transform.position.y)
                         {
@@ -190,7 +190,7 @@ public class Script_GUI_Gameplay_AgarraderaInicial : MonoBehaviour
                             reachedQuickStart = false;
                             extraY = 0;
                             transform.parent.parent.position = transformParentEnd.transform.position;
-                            goArrowDown.gameObject.SetActive(true);
+                            goArrowDown.SetActive(true);
                             reachedEnd = true;
                             isUp = true;
                         }
@@ -198,11 +198,11 @@ public class Script_GUI_Gameplay_AgarraderaInicial : MonoBehaviour
                 }
                 else
                 {
-                    Vector2 tt = TouchManagerScript.CurrentTouchWorldPos;
+                    Vector2 touchPos = TouchManagerScript.CurrentTouchWorldPos;
                     // The handle follows the touch height plus extraY but is clamped so it never
                     // passes the end marker.
-                    transform.parent.parent.position = new Vector3(transformParentStart.transform.position.x, tt.y + extraY > transformParentEnd.transform.position.y ? transformParentEnd.transform.position.y
-                        : tt.y + extraY, transformParentStart.transform.position.z);
+                    transform.parent.parent.position = new Vector3(transformParentStart.transform.position.x, touchPos.y + extraY > transformParentEnd.transform.position.y ? transformParentEnd.transform.position.y
+                        : touchPos.y + extraY, transformParentStart.transform.position.z);
 
                     // Below the quick-start bar extraY grows by 0.001 per frame, pushing the
                     // handle ahead of the finger until position plus extraY reaches the bar; after
@@ -246,9 +246,9 @@ public class Script_GUI_Gameplay_AgarraderaInicial : MonoBehaviour
             if (rootItemsRotate.transform.localEulerAngles.z < 90 || rootItemsRotate.transform.localEulerAngles.z > 270)
             {
 
-                float zz = rootItemsRotate.transform.localEulerAngles.z + (TimeHelper.ConvertToTimedValue(rotateBallSpeed) * (moveBolitasGoForward ? 1 : -1));
+                float newAngleZ = rootItemsRotate.transform.localEulerAngles.z + (TimeHelper.ConvertToTimedValue(rotateBallSpeed) * (moveBolitasGoForward ? 1 : -1));
 
-                rootItemsRotate.transform.localEulerAngles = new Vector3(0, 0, zz);
+                rootItemsRotate.transform.localEulerAngles = new Vector3(0, 0, newAngleZ);
             }
             else
             {
@@ -279,7 +279,7 @@ public class Script_GUI_Gameplay_AgarraderaInicial : MonoBehaviour
                 reachedQuickStart = false;
                 extraY = 0;
                 transform.parent.parent.position = transformParentStart.transform.position;
-                goArrowDown.gameObject.SetActive(false);
+                goArrowDown.SetActive(false);
                 reachedEnd = false;
                 isUp = false;
                 state = AgarraderaState.Waiting;
@@ -355,18 +355,16 @@ public class Script_GUI_Gameplay_AgarraderaInicial : MonoBehaviour
         // The list is sorted before drawing, so keys by index follow the sorted order.
         GameManagerScript._inst._MainPlayer.SortListItems();
 
-        int qty = GameManagerScript._inst._MainPlayer.QtyItems;
         int startIndex = itemCursor;
-        int endIndex = itemCursor + qtySlots;
 
-        Utilities.FastList<int,string> dicO = GameManagerScript._inst._MainPlayer.dicOfItems;
-        int countO = dicO.Count;
+        Utilities.FastList<int,string> items = GameManagerScript._inst._MainPlayer.dicOfItems;
+        int itemCount = items.Count;
 
         itemLeft_Sprite.gameObject.SetActive(false);
         itemUp_Sprite.gameObject.SetActive(false);
         itemRight_Sprite.gameObject.SetActive(false);
 
-        if(countO == 0)
+        if(itemCount == 0)
         {
             itemLeft_Sprite_Bg.gameObject.SetActive(false);
             itemRight_Sprite_Bg.gameObject.SetActive(false);
@@ -374,7 +372,7 @@ public class Script_GUI_Gameplay_AgarraderaInicial : MonoBehaviour
             return;
         }
 
-        int half = 0;
+        int slotOffset = 0;
         int startHalf = 0;
         // At cursor -1 there is no item before the first one, so slot filling starts at the centre
         // slot instead of the left one.
@@ -387,45 +385,44 @@ public class Script_GUI_Gameplay_AgarraderaInicial : MonoBehaviour
         bool foundU = false;
         bool foundR = false;
 
-        for (int i = startIndex; i < countO; i++)
+        for (int i = startIndex; i < itemCount; i++)
         {
-            string kkey = dicO.GetKeyByIndex(i);
-            // An empty key (index -1) is skipped without advancing half; a "None" key takes its
+            string itemKey = items.GetKeyByIndex(i);
+            // An empty key (index -1) is skipped without advancing slotOffset; a "None" key takes its
             // slot and leaves it empty, so the centre slot shows the key at itemCursor + 1.
-            if (kkey == null || kkey.Contains("None"))
+            if (itemKey == null || itemKey.Contains("None"))
             {
-                if (kkey != null)
+                if (itemKey != null)
                 {
-                    half++;
+                    slotOffset++;
                 }
                 continue;
             }
 
-            GameObject goA = null;
             SpriteRenderer sr = null;
             SpriteRenderer srb = null;
 
-            // half + startHalf chooses left, centre, right; once three slots are filled later
+            // slotOffset + startHalf chooses left, centre, right; once three slots are filled later
             // entries hit default and are skipped.
-            switch (half + startHalf)
+            switch (slotOffset + startHalf)
             {
                 case 0:
-                    goA = itemLeft_GOHolder; sr = itemLeft_Sprite; srb = itemLeft_Sprite_Bg;
+                    sr = itemLeft_Sprite; srb = itemLeft_Sprite_Bg;
                     foundL = true;
                     break;
                 case 1:
-                    goA = itemUp_GOHolder; sr = itemUp_Sprite; srb = itemUp_Sprite_Bg;
+                    sr = itemUp_Sprite; srb = itemUp_Sprite_Bg;
                     foundU = true;
                     break;
                 case 2:
-                    goA = itemRight_GOHolder; sr = itemRight_Sprite; srb = itemRight_Sprite_Bg;
+                    sr = itemRight_Sprite; srb = itemRight_Sprite_Bg;
                     foundR = true;
                     break;
                 default:
                     continue;
             }
 
-            GItemInfo gInfo = GClassLibrary.GetItemInfo(kkey);
+            GItemInfo gInfo = GClassLibrary.GetItemInfo(itemKey);
 
             srb.gameObject.SetActive(true);
 
@@ -442,7 +439,7 @@ public class Script_GUI_Gameplay_AgarraderaInicial : MonoBehaviour
 
             gInfo.SetSpriteIcon(sr);
 
-            half++;
+            slotOffset++;
         }
 
         // A slot gets no item when the cursor is near either end of the list; its sprite and
@@ -570,8 +567,7 @@ public class Script_GUI_Gameplay_AgarraderaInicial : MonoBehaviour
     {
         // Uses the same cursor + 1 index as the wheel's centre slot.
         string name = GameManagerScript._inst._MainPlayer.dicOfItems.GetKeyByIndex(itemCursor + 1);
-        GItemInfo gInfo = GClassLibrary.GetItemInfo(name);
-        return gInfo;
+        return GClassLibrary.GetItemInfo(name);
     }
 
     public static void HideCurrentSlotText()

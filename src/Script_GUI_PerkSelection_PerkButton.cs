@@ -94,8 +94,8 @@ public class Script_GUI_PerkSelection_PerkButton : MonoBehaviour {
         else if(selectedIndex != index && isShowingSelected)
         {
             isShowingSelected = false;
-            goSprSelected.gameObject.SetActive(false);
-            goSprNotSelected.gameObject.SetActive(true);
+            goSprSelected.SetActive(false);
+            goSprNotSelected.SetActive(true);
         }
     }
 

@@ -72,11 +72,11 @@ public class Script_GUI_PerkSelection_TouchManager : MonoBehaviour
 
 		if ( hit != null && hit.gameObject != null )
 		{
-			Script_GUI_PerkSelection_PerkButton hrPerk = hit.GetComponent<Script_GUI_PerkSelection_PerkButton>();
+			Script_GUI_PerkSelection_PerkButton perkButton = hit.GetComponent<Script_GUI_PerkSelection_PerkButton>();
             
-			if ( hrPerk != null ) // PERK ------------
+			if ( perkButton != null ) // PERK ------------
 			{
-				hrPerk.cOnTouch();
+				perkButton.cOnTouch();
 			}
 			else  
 			{
@@ -227,8 +227,8 @@ public class Script_GUI_PerkSelection_TouchManager : MonoBehaviour
 			if ( RandomHelper.RandResult( 50 ) )
 			{
 				// Gives 1 to 3 dungeon options.
-				int limit1 = UnityEngine.Random.Range( 1, 4 );
-				for ( int iCd = 0; iCd < limit1; iCd++ )
+				int dungeonCount = UnityEngine.Random.Range( 1, 4 );
+				for ( int iCd = 0; iCd < dungeonCount; iCd++ )
 				{
 					listOptionsToShow.Add( new PlayerData.WorldMapActionOption() {
                         rowType = ScriptWorldMapActionRow.RowType.YouSeeADungeon
@@ -261,8 +261,8 @@ public class Script_GUI_PerkSelection_TouchManager : MonoBehaviour
 			if ( RandomHelper.RandResult( 30 ) )
 			{
 				// Random.Range(1, 2) always returns 1, so this loop runs once.
-				int limit1 = UnityEngine.Random.Range( 1, 2 );
-				for ( int iCd = 0; iCd < limit1; iCd++ )
+				int encounterCount = UnityEngine.Random.Range( 1, 2 );
+				for ( int iCd = 0; iCd < encounterCount; iCd++ )
 				{
 					int amountToSpawnPeople = 0;
 					if ( RandomHelper.RandResult( 10 ) )

@@ -17,7 +17,7 @@ public class Script_GUI_RaceSelection_RaceButton : MonoBehaviour
     /// Update indexes this by gRace, so every race assigned to a button needs an entry here,
     /// otherwise a KeyNotFoundException is thrown.
     /// </summary>
-    private static Dictionary<GRace, string> dicPerkDescriptions = new Dictionary<GRace, string>()
+    private static Dictionary<GRace, string> dicRaceDescriptions = new Dictionary<GRace, string>()
     {
         {GRace.Human, "Humans have been part of life in the world for many thousands of years, " +
             "now, after a battle, with the culmination of the demise of society as it was known, " +
@@ -113,7 +113,7 @@ public class Script_GUI_RaceSelection_RaceButton : MonoBehaviour
             calcSys.SetBodyTypeIndexAndRefresh (bodyType, index);
             // Enum names use underscores where spaces are shown.
             txtTitle.text = gRace.ToString ().Replace ("_", " ");
-            txtDescription.text = dicPerkDescriptions [gRace];
+            txtDescription.text = dicRaceDescriptions [gRace];
         }
         else if (selectedIndex != index && isShowingSelected)
         {

@@ -61,13 +61,13 @@ public class Script_GUI_RaceSelection_TouchManager : MonoBehaviour
 
         if ( hit != null && hit.gameObject != null )
         {
-    		Script_GUI_RaceSelection_RaceButton hrPerk = hit.GetComponent<Script_GUI_RaceSelection_RaceButton> ();
+    		Script_GUI_RaceSelection_RaceButton raceButton = hit.GetComponent<Script_GUI_RaceSelection_RaceButton> ();
     
-    		if (hrPerk != null) // RACE ------------
+    		if (raceButton != null) // RACE ------------
     		{
     			// goPaloma is turned on at the first race tap and is never turned off here.
     			goPaloma.SetActive (true);
-                hrPerk.cOnTouch ();
+                raceButton.cOnTouch ();
     		}
             else  
     		{

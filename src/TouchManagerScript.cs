@@ -88,8 +88,7 @@ public class TouchManagerScript : MonoBehaviour {
 
 	public static bool IsTouching {
 		get {
-			bool yeah = true;
-			return wasThereATouch == yeah;
+			return wasThereATouch;
 		}
 	}
 
@@ -115,8 +114,7 @@ public class TouchManagerScript : MonoBehaviour {
 	/// </summary>
 	public static Vector2 CurrentTouchWorldPos {
 		get {
-			Vector3 touchPos = UnityEngine.Camera.main.ScreenToWorldPoint(new Vector3(touchPosX, touchPosY));
-			return touchPos;
+			return UnityEngine.Camera.main.ScreenToWorldPoint(new Vector3(touchPosX, touchPosY));
 		}
 	}
 
@@ -166,7 +164,7 @@ public class TouchManagerScript : MonoBehaviour {
 	/// which Update handles on the next pass.
 	/// </summary>
 	public void SetStateForItemUse(TouchManagerState state, GItemUsageType stateUsageType) {
-		this.stateUsageType = (GItemUsageType)stateUsageType;
+		this.stateUsageType = stateUsageType;
 		switch (state) {
 		case TouchManagerState.UsingUsageType:
 			switch (this.stateUsageType) {
@@ -236,7 +234,6 @@ public class TouchManagerScript : MonoBehaviour {
 	/// or returns, so the later branches skip it.
 	/// </summary>
 	void Update() {
-		bool yeah = true;
 		if (ScriptSceneLoaderControl.isStarting) {
 			return;
 		}
@@ -248,8 +245,6 @@ public class TouchManagerScript : MonoBehaviour {
 		touchDeltaX = 0;
 		touchDeltaY = 0;
 
-		touchDeltaX = 0;
-		touchDeltaY = 0;
 		if (Input.GetMouseButton(0)) {
 			this.mouseIsDown = true;
 			Vector3 pos = Input.mousePosition;
@@ -275,10 +270,10 @@ public class TouchManagerScript : MonoBehaviour {
 				touchDeltaY = pos.y - initialMouseClicY;
 
 				// Divide them if you need to apply this to snap between -1 to 1
-				float one = (touchDeltaX / Screen.width);
-				float two = (touchDeltaY / Screen.height);
+				float parcX = (touchDeltaX / Screen.width);
+				float parcY = (touchDeltaY / Screen.height);
 
-				touchDeltaNotNormalized = new Vector2(Mathf.Clamp(one, -1, 1), Mathf.Clamp(two, -1, 1));
+				touchDeltaNotNormalized = new Vector2(Mathf.Clamp(parcX, -1, 1), Mathf.Clamp(parcY, -1, 1));
 
 		        // After normalising, touchDeltaX and touchDeltaY hold only the drag direction; the
 		        // distance survives only in touchDeltaNotNormalized. A zero delta stays zero.
@@ -329,7 +324,7 @@ public class TouchManagerScript : MonoBehaviour {
 		if (!wasThereATouch) {
 			if (goForDragging != null) {
 				if (enableCustomItemInvBallDragOffForSlot) {
-					bool impl = false;
+					bool isTargetMainPlayer = false;
 					bool isTheObjectInteractable = false;
 					bool isTargetAnEnemy = false;
 
@@ -339,7 +334,7 @@ public class TouchManagerScript : MonoBehaviour {
 					// Drop targets are checked in priority order: hero, then enemy, then
 					// interactable, then quick slot.
 					if (ScriptItemGrabbed.isTouchingMainPlayer) {
-						impl = true;
+						isTargetMainPlayer = true;
 					} else {
 						if (ScriptItemGrabbed.isTouchingAnEnemyPlayer) {
 							isTargetAnEnemy = true;
@@ -350,7 +345,7 @@ public class TouchManagerScript : MonoBehaviour {
 						}
 					}
 
-					if (impl) {
+					if (isTargetMainPlayer) {
 						if (sGrababbleObjectGItemInfo.dragSelfBehaviour == GDragSelfBehaviour.Equip) {
 							bool success;
 							string msg;
@@ -426,7 +421,7 @@ public class TouchManagerScript : MonoBehaviour {
 						// background is set relative to the sprite's new order, mirroring how it
 						// was raised.
 						sprRendSprite.sortingOrder = sprRendSprite.sortingOrder - 1;
-						sprRendBg.sortingOrder = sprRendSprite.sortingOrder - 1;;
+						sprRendBg.sortingOrder = sprRendSprite.sortingOrder - 1;
 					}
 				}
 				goForDragging = null;
@@ -518,9 +513,9 @@ public class TouchManagerScript : MonoBehaviour {
 				GameManagerScript._inst._MainPlayer.GetActionNameOnGoing() == ActionName.DoSpellSystem &&
 				!ScriptTouchPointer.WasATouchAknowledgedSinceUserIsTouching()) {
 				
-				Vector2 posss = CurrentTouchWorldPos;
+				Vector2 posSpellClose = CurrentTouchWorldPos;
 				int iLm = 1 << LayerMask.NameToLayer("GUI_Gameplay");
-				Collider2D[] arrC2Ds_iLM = Physics2D.OverlapPointAll(new Vector2(posss.x, posss.y), iLm);
+				Collider2D[] arrC2Ds_iLM = Physics2D.OverlapPointAll(new Vector2(posSpellClose.x, posSpellClose.y), iLm);
 				foreach (Collider2D collider in arrC2Ds_iLM) {
 					if (collider.CompareTag("GUI_Gameplay_Cerrar")) {
 						btnClose.SetActive(false);
@@ -606,21 +601,21 @@ public class TouchManagerScript : MonoBehaviour {
 			if (!goTouchPointer.activeSelf) {
 				goTouchPointer.SetActive(true);
 			}
-			Vector2 p2 = CurrentTouchWorldPos;
-			goTouchPointer.transform.position = new Vector3(p2.x, p2.y);
+			Vector2 pointerPos = CurrentTouchWorldPos;
+			goTouchPointer.transform.position = new Vector3(pointerPos.x, pointerPos.y);
 
 			// While UI is blocked or the dialogue has taken this touch, nothing below runs apart
 			// from the end of the frame.
 			if (blockUI || ScriptTouchPointer.IsAknowledged(ScriptDialogue._inst.gameObject)) {
 				// Nothing
 			} else {
-				bool attackNonPrincipalPlayer = false;
+				bool stopTouchLogic = false;
 				if (GameManagerScript._inst._MainPlayer.IsActionOnGoing()) {
 					// Nothing
 				} else {
-					Vector2 pos_6Dot70 = CurrentTouchWorldPos;
+					Vector2 posDialogueStart = CurrentTouchWorldPos;
 					int iLm_Dialogues = 1 << LayerMask.NameToLayer("GUI_Gameplay");
-					Collider2D[] arrC2Ds_Dialogues = Physics2D.OverlapPointAll(new Vector2(pos_6Dot70.x, pos_6Dot70.y), iLm_Dialogues);
+					Collider2D[] arrC2Ds_Dialogues = Physics2D.OverlapPointAll(new Vector2(posDialogueStart.x, posDialogueStart.y), iLm_Dialogues);
 					foreach (Collider2D collider in arrC2Ds_Dialogues) {
 						if (collider.gameObject != null && collider.gameObject.CompareTag("GUI_Gameplay_Start_Dialogue")) {
 							EnemyScript sEnemy = collider.GetComponent<ScriptEnemyBtnStartDialogue>().owner;
@@ -637,9 +632,9 @@ public class TouchManagerScript : MonoBehaviour {
 
 
 					if (ScriptDialogue._inst.status == ScriptDialogue.DialogueStatus.OnGoingText) {
-						Vector2 pos_7Dot20 = CurrentTouchWorldPos;
+						Vector2 posDialogueSpeedup = CurrentTouchWorldPos;
 						int iLm_Dialogues_Speedup = 1 << LayerMask.NameToLayer("GUI_Gameplay");
-						Collider2D[] arrC2Ds_Dialogues_Speedup = Physics2D.OverlapPointAll(new Vector2(pos_7Dot20.x, pos_7Dot20.y), iLm_Dialogues_Speedup);
+						Collider2D[] arrC2Ds_Dialogues_Speedup = Physics2D.OverlapPointAll(new Vector2(posDialogueSpeedup.x, posDialogueSpeedup.y), iLm_Dialogues_Speedup);
 						foreach (Collider2D collider in arrC2Ds_Dialogues_Speedup) {
 							if (collider.gameObject != null && collider.gameObject.CompareTag("GUI_Gameplay_dialogue_speedup") && 
 								!ScriptTouchPointer.WasATouchAknowledgedSinceUserIsTouching()) {
@@ -652,9 +647,9 @@ public class TouchManagerScript : MonoBehaviour {
 					// Taps on the answer buttons choose answers 0, 1 or 2; a tap on the blocking
 					// area behind them returns early, so it neither moves nor attacks the hero.
 					if (ScriptDialogue._inst.status == ScriptDialogue.DialogueStatus.WaitingForAnswer) {
-						Vector2 pos_7Dot25 = CurrentTouchWorldPos;
+						Vector2 posDialogueAnswer = CurrentTouchWorldPos;
 						int iLm_Dialogues_Answer = 1 << LayerMask.NameToLayer("GUI_Gameplay");
-						Collider2D[] arrC2Ds_Dialogues_Answer = Physics2D.OverlapPointAll(new Vector2(pos_7Dot25.x, pos_7Dot25.y), iLm_Dialogues_Answer);
+						Collider2D[] arrC2Ds_Dialogues_Answer = Physics2D.OverlapPointAll(new Vector2(posDialogueAnswer.x, posDialogueAnswer.y), iLm_Dialogues_Answer);
 						foreach (Collider2D collider in arrC2Ds_Dialogues_Answer) {
 							if (collider.gameObject != null && collider.gameObject.CompareTag("GUI_Gameplay_answer_1")) {
 								ScriptTouchPointer.AknowledgeTouchUntilPressUp(ScriptDialogue._inst.gameObject);
@@ -678,9 +673,9 @@ public class TouchManagerScript : MonoBehaviour {
 							}
 						}
 
-						pos_7Dot25 = CurrentTouchWorldPos;
+						posDialogueAnswer = CurrentTouchWorldPos;
 						iLm_Dialogues_Answer = 1 << LayerMask.NameToLayer("GUI_Gameplay");
-						arrC2Ds_Dialogues_Answer = Physics2D.OverlapPointAll(new Vector2(pos_7Dot25.x, pos_7Dot25.y), iLm_Dialogues_Answer);
+						arrC2Ds_Dialogues_Answer = Physics2D.OverlapPointAll(new Vector2(posDialogueAnswer.x, posDialogueAnswer.y), iLm_Dialogues_Answer);
 						foreach (Collider2D collider in arrC2Ds_Dialogues_Answer) {
 							if (collider.gameObject != null && collider.gameObject.CompareTag("GUI_Gameplay_answer_BLOCK_UI")) {
 								return;
@@ -693,16 +688,16 @@ public class TouchManagerScript : MonoBehaviour {
 
 
 				if (!ScriptTouchPointer.WasATouchAknowledgedSinceUserIsTouching()) {
-					Vector2 pos_12 = CurrentTouchWorldPos;
-					int iLm_Chestxd = 1 << LayerMask.NameToLayer("WorldInteraction");
-					Collider2D[] arrC2Ds_Chestxd = Physics2D.OverlapPointAll(new Vector2(pos_12.x, pos_12.y), iLm_Chestxd);
-					foreach (Collider2D collider in arrC2Ds_Chestxd) {
+					Vector2 posChest = CurrentTouchWorldPos;
+					int iLm_Chest = 1 << LayerMask.NameToLayer("WorldInteraction");
+					Collider2D[] arrC2Ds_Chest = Physics2D.OverlapPointAll(new Vector2(posChest.x, posChest.y), iLm_Chest);
+					foreach (Collider2D collider in arrC2Ds_Chest) {
 						ScriptChest sChest = collider.GetComponent<ScriptChest>();
 						if (sChest != null) {
 							// The chest reports back through the out parameter; when it is true
 							// the touch is acknowledged and consumed.
-							sChest.onTouch(out attackNonPrincipalPlayer);
-							if (attackNonPrincipalPlayer) {
+							sChest.onTouch(out stopTouchLogic);
+							if (stopTouchLogic) {
 								ScriptTouchPointer.AknowledgeTouchUntilPressUp(this.gameObject);
 								return;
 							}
@@ -780,17 +775,17 @@ public class TouchManagerScript : MonoBehaviour {
 							PlayerScript sMainPlayer = GameManagerScript._inst._MainPlayer;
 
 
-							// Holds a plain distance despite its name; the nearest teleport point
+							// Holds a plain distance; the nearest teleport point
 							// by straight-line tile distance is picked. With no teleport points
 							// the path goes to tile 0,0.
-							float closestDistSqr2 = float.MaxValue;
+							float closestDist = float.MaxValue;
 							Vector2 closestTPval = new Vector2();
 							foreach (GameManagerScript.Teleport_Point teleportPoint in GameManagerScript.listTPoints) {
 								Vector2 mainPlayerPos = new Vector2(sMainPlayer.VPosX, sMainPlayer.VPosY);
 								Vector2 teleportPointCoords = new Vector2(teleportPoint.fromVirtualPos.x, teleportPoint.fromVirtualPos.y);
 								float distBtwPlayerAndTPoint = (teleportPointCoords - mainPlayerPos).magnitude;
-								if (distBtwPlayerAndTPoint < closestDistSqr2) {
-									closestDistSqr2 = distBtwPlayerAndTPoint;
+								if (distBtwPlayerAndTPoint < closestDist) {
+									closestDist = distBtwPlayerAndTPoint;
 									closestTPval = teleportPointCoords;
 								}
 							}
@@ -853,9 +848,9 @@ public class TouchManagerScript : MonoBehaviour {
 					return;
 				}
 				if (!ScriptTouchPointer.WasATouchAknowledgedSinceUserIsTouching()) {
-					Vector2 pos_2_4 = CurrentTouchWorldPos;
+					Vector2 posEndTurn = CurrentTouchWorldPos;
 					int iLm_Btn_EndTurn = 1 << LayerMask.NameToLayer("GUI_Gameplay");
-					Collider2D[] arrC2Ds_EndTurn = Physics2D.OverlapPointAll(new Vector2(pos_2_4.x, pos_2_4.y), iLm_Btn_EndTurn);
+					Collider2D[] arrC2Ds_EndTurn = Physics2D.OverlapPointAll(new Vector2(posEndTurn.x, posEndTurn.y), iLm_Btn_EndTurn);
 					foreach (Collider2D collider in arrC2Ds_EndTurn) {
 						if (collider.gameObject != null && !Script_GUI_Gameplay_AgarraderaInicial.isUp) {
 							if (collider.gameObject.CompareTag("GUI_EndTurn")) {
@@ -866,24 +861,24 @@ public class TouchManagerScript : MonoBehaviour {
 								return;
 							}
 							if (collider.gameObject.CompareTag("GUI_EyeSwitchCamera")) {
-								int startQty = 0;
+								int nextZoomTiles = 0;
 								// Camera zoom cycles 4 → 6 → 8 → 12 → 4 tiles wide; any other
 								// current value becomes 0.
 								switch (ScreenManager.qtyTilesForCameraWidthForZoom) {
 								case 4:
-									startQty = 6;
+									nextZoomTiles = 6;
 									break;
 								case 6:
-									startQty = 8;
+									nextZoomTiles = 8;
 									break;
 								case 8:
-									startQty = 12;
+									nextZoomTiles = 12;
 									break;
 								case 12:
-									startQty = 4;
+									nextZoomTiles = 4;
 									break;
 								}
-								ScreenManager.qtyTilesForCameraWidthForZoom = startQty;
+								ScreenManager.qtyTilesForCameraWidthForZoom = nextZoomTiles;
 								ScriptTouchPointer.AknowledgeTouchUntilPressUp(collider.gameObject);
 								return;
 							}
@@ -917,8 +912,8 @@ public class TouchManagerScript : MonoBehaviour {
 						}
 
 						int iLm = 1 << LayerMask.NameToLayer("GUI_Gameplay");
-						Collider2D[] arrC2Ds_IdkWtfIsThis = Physics2D.OverlapPointAll(new Vector2(worldPosX_FromVirPos, worldPosY_FromVirPos), iLm);
-						foreach (Collider2D collider in arrC2Ds_IdkWtfIsThis) {
+						Collider2D[] arrC2Ds_Gui = Physics2D.OverlapPointAll(new Vector2(worldPosX_FromVirPos, worldPosY_FromVirPos), iLm);
+						foreach (Collider2D collider in arrC2Ds_Gui) {
 							if (collider != null && collider.gameObject != null) {
 								Script_GUI_Gameplay_AgarraderaInicial sAgarra = collider.gameObject.GetComponent<Script_GUI_Gameplay_AgarraderaInicial>();
 								if (sAgarra != null) {
@@ -997,7 +992,7 @@ public class TouchManagerScript : MonoBehaviour {
 								if (collider.gameObject.CompareTag("GUI_Gameplay_BotLeft_ForUse")) {
 									enablePlayerInput = false;
 									enablePlayerInputAfterIsNoTouchingOnce = true;
-									ScriptGameplayQuickSlot sQuickSlot = (ScriptGameplayQuickSlot)collider.gameObject.transform.parent.GetComponent<ScriptGameplayQuickSlot>();
+									ScriptGameplayQuickSlot sQuickSlot = collider.gameObject.transform.parent.GetComponent<ScriptGameplayQuickSlot>();
 									sQuickSlot.isBeingTouchedByGrababble = true;
 								}
 							}
@@ -1020,12 +1015,12 @@ public class TouchManagerScript : MonoBehaviour {
 						}
 
 						bool dontAllowAttackingBecauseTheresSomethingElseToTouch = false;
-						Vector2 p3 = CurrentTouchWorldPos;
-						int iLm2 = 1 << LayerMask.NameToLayer("GUI_Gameplay");
-						Collider2D[] arrC2Ds_iLM2 = Physics2D.OverlapPointAll(new Vector2(p3.x, p3.y), iLm2);
+						Vector2 posGuiCheck = CurrentTouchWorldPos;
+						int iLm_Gui = 1 << LayerMask.NameToLayer("GUI_Gameplay");
+						Collider2D[] arrC2Ds_GuiCheck = Physics2D.OverlapPointAll(new Vector2(posGuiCheck.x, posGuiCheck.y), iLm_Gui);
 						// More than one GUI collider under the touch means UI is there, so the
 						// attack and movement below are skipped.
-						dontAllowAttackingBecauseTheresSomethingElseToTouch = arrC2Ds_iLM2.Length > 1;
+						dontAllowAttackingBecauseTheresSomethingElseToTouch = arrC2Ds_GuiCheck.Length > 1;
 
 						if (!mainPlayer.IsCD) {
 							if (!Script_GUI_Gameplay_AgarraderaInicial.isUp) {
@@ -1035,8 +1030,8 @@ public class TouchManagerScript : MonoBehaviour {
 											if (!ScriptTouchPointer.IsAknowledged(btnClose)) {
 												if (enablePlayerInput) {
 													if (!mainPlayer.IsActionOnGoing()) {
-														int iLm3 = 1 << LayerMask.NameToLayer("Enemies") | 1 << LayerMask.NameToLayer("WorldInteraction") | 1 << LayerMask.NameToLayer("Destroyable");
-														Collider2D[] arrC2Ds_Enemies = Physics2D.OverlapPointAll(new Vector2(worldPosX_FromVirPos, worldPosY_FromVirPos), iLm3);
+														int iLm_Attackable = 1 << LayerMask.NameToLayer("Enemies") | 1 << LayerMask.NameToLayer("WorldInteraction") | 1 << LayerMask.NameToLayer("Destroyable");
+														Collider2D[] arrC2Ds_Enemies = Physics2D.OverlapPointAll(new Vector2(worldPosX_FromVirPos, worldPosY_FromVirPos), iLm_Attackable);
 														foreach (Collider2D collider in arrC2Ds_Enemies) {
 															if (collider != null && collider.gameObject != null) {
 																PlayerScript enemyTouched = collider.gameObject.GetComponent<PlayerScript>();
@@ -1047,7 +1042,6 @@ public class TouchManagerScript : MonoBehaviour {
 																if (enemyTouched != null && enemyTouched.gameObject != GameManagerScript._inst._MainPlayer.gameObject) {
 																	if (enemyTouched) {
 
-																		Vector2 posOfTouch = enemyTouched.GetWorldPos();
 																		enemyTouched.OnTouch();
 																		if (!enemyTouched.attackOnTouch) {
 																			continue;
@@ -1112,7 +1106,7 @@ public class TouchManagerScript : MonoBehaviour {
 														// touch not already acknowledged, the wheel down and
 														// the hero's turn.
 														if (!(!pScript.IsCD && 
-														(!(ScreenManager.listEnemiesInScreen.Count > 1 && pScript.IsActionOnGoing() == yeah)) && 
+														(!(ScreenManager.listEnemiesInScreen.Count > 1 && pScript.IsActionOnGoing())) && 
 														enablePlayerInput && 
 														!ScriptTouchPointer.WasATouchAknowledgedSinceUserIsTouching() && 
 														!Script_GUI_Gameplay_AgarraderaInicial.isUp && 
@@ -1190,16 +1184,16 @@ public class TouchManagerScript : MonoBehaviour {
 							// Only the topmost collider on the tile is tested: a PlayerScript
 							// becomes the target, anything else cancels the use with an error
 							// toast.
-							Collider2D arrC2Ds_Any = Physics2D.OverlapPoint(new Vector2(worldPosX_FromVirPos, worldPosY_FromVirPos));
-							if (arrC2Ds_Any != null && arrC2Ds_Any.gameObject != null && !ScriptTouchPointer.WasATouchAknowledgedSinceUserIsTouching()) {
-								PlayerScript player = arrC2Ds_Any.gameObject.GetComponent<PlayerScript>();
+							Collider2D topCollider = Physics2D.OverlapPoint(new Vector2(worldPosX_FromVirPos, worldPosY_FromVirPos));
+							if (topCollider != null && topCollider.gameObject != null && !ScriptTouchPointer.WasATouchAknowledgedSinceUserIsTouching()) {
+								PlayerScript player = topCollider.gameObject.GetComponent<PlayerScript>();
 								if (player != null) {
-									goSelectedTarget = arrC2Ds_Any.gameObject;
-									ScriptTouchPointer.AknowledgeTouchUntilPressUp(arrC2Ds_Any.gameObject);
+									goSelectedTarget = topCollider.gameObject;
+									ScriptTouchPointer.AknowledgeTouchUntilPressUp(topCollider.gameObject);
 									SetStateForItemUse(TouchManagerState.WaitingForProcessing, stateUsageType);
 								} else {
 									GameManagerScript._inst.SpawnGameToast(LanguageHelper.GetText(LanguageTag.ThatIsImpossible), Color.red, false, 2f);
-									ScriptTouchPointer.AknowledgeTouchUntilPressUp(arrC2Ds_Any.gameObject);
+									ScriptTouchPointer.AknowledgeTouchUntilPressUp(topCollider.gameObject);
 									SetStateForItemUse(TouchManagerState.Gameplay, GItemUsageType.None);
 								}
 							}
@@ -1246,11 +1240,11 @@ public class TouchManagerScript : MonoBehaviour {
 							// Any tap in SelectAnywhere ends the use; only frag grenades are
 							// thrown, at the raw touch point, not the tile center.
 							if (!ScriptTouchPointer.WasATouchAknowledgedSinceUserIsTouching()) {
-								Vector2 p4 = CurrentTouchWorldPos;
+								Vector2 throwPos = CurrentTouchWorldPos;
 								GItemInfo sItemInfo = GClassLibrary.GetItemInfo(pressingItemAtHotkey);
-								GItemUniqueBehaviour itemUniqueBehaviour = (GItemUniqueBehaviour)sItemInfo.itemUniqueBehaviour;
+								GItemUniqueBehaviour itemUniqueBehaviour = sItemInfo.itemUniqueBehaviour;
 								if (itemUniqueBehaviour == GItemUniqueBehaviour.FragGrenade) {
-									GameManagerScript._inst._MainPlayer.ThrowGrenade(p4, pressingItemAtHotkey);
+									GameManagerScript._inst._MainPlayer.ThrowGrenade(throwPos, pressingItemAtHotkey);
 								}
 								gameToastForStateMessage.Kill();
 								ScriptTouchPointer.AknowledgeTouchUntilPressUp(btnClose);
@@ -1310,7 +1304,6 @@ public class TouchManagerScript : MonoBehaviour {
 	}
 
 	void UpdateAllQuickSlotsStuff() {
-		// EntireLoop
 		for (int i = 0, i2 = ScriptGameplayQuickSlot.QuantityOfQuickSlots; i < i2; ++i) {
 			UpdateQuickslotItem(ScriptGameplayQuickSlot.Get(i));
 		}
@@ -1323,7 +1316,7 @@ public class TouchManagerScript : MonoBehaviour {
 	private void ScheduleFireWeaponAccordingToEquippedWeapon(PlayerScript mainPlayer, PlayerScript enemyPlayerScript, Vector2 worldPosTouch) {
 		Vector3 eCoords = enemyPlayerScript.transform.position;
 		if (mainPlayer.IsEquipmentSlotOccupied(CalcSysBodyType.Weapon)) {
-			string weaponName = (string)mainPlayer.GetEquippedItem(CalcSysBodyType.Weapon);
+			string weaponName = mainPlayer.GetEquippedItem(CalcSysBodyType.Weapon);
 			GWeaponType weaponType = GClassLibrary.GetItemInfo(weaponName).weaponType;
 			switch (weaponType) {
 			case GWeaponType.Melee:
