@@ -28,30 +28,30 @@ public class AI_Behaviour
         var dicModules = new Dictionary<string, List<AI_Node>>();
 
 
-        bool result = false;
+        bool behaviourFound = false;
         //Separe nodes per modules
-        foreach (var j in GameManagerScript.listAITextLines)
+        foreach (var line in GameManagerScript.listAITextLines)
         {
-            if (j.behaviour_name == behaviour_name)
+            if (line.behaviour_name == behaviour_name)
             {
-                result = true;
-                if (!dicModules.ContainsKey(j.module_name)) 
+                behaviourFound = true;
+                if (!dicModules.ContainsKey(line.module_name)) 
                 {
-                    dicModules.Add(j.module_name, new List<AI_Node>());
+                    dicModules.Add(line.module_name, new List<AI_Node>());
                 }
-                dicModules[j.module_name].Add(new AI_Node(ConvertToNodeType(j.val), j.val));
+                dicModules[line.module_name].Add(new AI_Node(ConvertToNodeType(line.val), line.val));
             }
         }
 
         // A behaviour name with no lines at all is treated as a hard error rather than an empty
         // behaviour.
-        if(result == false)
+        if(behaviourFound == false)
             throw new System.Exception("AI Behaviour not found... "+behaviour_name);
 
         //Create modules
-        foreach (var j in dicModules.Keys)
+        foreach (var moduleName in dicModules.Keys)
         {
-            list_modules.Add(new AI_Module(this, j, dicModules[j]));            
+            list_modules.Add(new AI_Module(this, moduleName, dicModules[moduleName]));            
         }
         Init();
     }
@@ -116,8 +116,6 @@ public class AI_Behaviour
             case "SELEXITUPDATE":
                 return NodeType.SELECTOR;
         }
-        float valPerhapsFloat = 0;
-        float.TryParse(value, out valPerhapsFloat);
         return NodeType.ACTION;
     }
 

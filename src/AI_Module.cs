@@ -142,9 +142,7 @@ public class AI_Module
                             isWaitEnabled = true;
                         }
 
-                        bool result = timer.Update();
-
-                        if(result)
+                        if (timer.Update())
                         {
                             isWaitEnabled = false;
                             AdvanceIndex(2);
@@ -154,22 +152,20 @@ public class AI_Module
                     // The next node holds a percent chance: with 30, a roll of 1..100 of 30 or
                     // less sets the result true.
                     case "SELPROB":
-                        int val2 = 0;
-                        int.TryParse(list_nodes[module_current_index + 1].node_value, out val2);
-                        int valGenerated = UnityEngine.Random.Range(1, 101);
-                        previousNodeResult = valGenerated <= val2;
+                        int probPercent = 0;
+                        int.TryParse(list_nodes[module_current_index + 1].node_value, out probPercent);
+                        int roll = UnityEngine.Random.Range(1, 101);
+                        previousNodeResult = roll <= probPercent;
                         AdvanceIndex(2);
                         continue;
                 }
             }
             else if (node.node_type == NodeType.ACTION)
             {
-                AI_Node nodeAction = list_nodes[module_current_index];
-
                 bool actionPerformed;
                 bool valueReturned;
 
-                behaviour.iaiHolder.UpdateAction(behaviour.behaviour_name, module_name, nodeAction.node_value, nodeAction.param1, nodeAction.param2, nodeAction.param3,out actionPerformed, ref actionState, out valueReturned);
+                behaviour.iaiHolder.UpdateAction(behaviour.behaviour_name, module_name, node.node_value, node.param1, node.param2, node.param3,out actionPerformed, ref actionState, out valueReturned);
                 // An action that is not finished returns here and is resumed on the next update
                 // with the same actionState.
                 if(actionPerformed)

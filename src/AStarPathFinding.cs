@@ -82,13 +82,12 @@ public class AStarPathFinding
 
     public int GetMatrixBoundX()
     {
-        // Integer division happens before Floor, so a length of 5 gives 2.
-        return (int)Math.Floor((double)(GetMatrixLengthX() / 2));
+        return GetMatrixLengthX() / 2;
     }
     public int GetMatrixBoundY()
     {
 
-        return (int)Math.Floor((double)(GetMatrixLengthY() / 2));
+        return GetMatrixLengthY() / 2;
     }
 
 
@@ -97,36 +96,26 @@ public class AStarPathFinding
     /// Clears parent and costs before returning nodes to the pool, so no chain from a previous
     /// search survives.
     /// </summary>
-    void MoveNodesInstancesaAndResetFromListSToStack()
+    void RecycleAllNodes()
     {
         listOfNodesToRecycle.Clear();
-        int nClosed = listClosed.Count;
-
-        if (nClosed > 0)
+        for (var i = listClosed.Count - 1; i >= 0; i--)
         {
-            for (var i = nClosed - 1; i >= 0; i--)
-            {
-                listClosed[i].parent = null;
-                listClosed[i].G = 0;
-                listClosed[i].H = 0;
-                poolableNodes.Recycle(listClosed[i]);
-                listClosed.RemoveAt(i);
-            }
+            listClosed[i].parent = null;
+            listClosed[i].G = 0;
+            listClosed[i].H = 0;
+            poolableNodes.Recycle(listClosed[i]);
+            listClosed.RemoveAt(i);
         }
 
 
-        int nOpen = listOpen.Count;
-
-        if (nOpen > 0)
+        for (var i = listOpen.Count - 1; i >= 0; i--)
         {
-            for (var i = nOpen - 1; i >= 0; i--)
-            {
-                listOpen[i].parent = null;
-                listOpen[i].G = 0;
-                listOpen[i].H = 0;
-                poolableNodes.Recycle(listOpen[i]);
-                listOpen.RemoveAt(i);
-            }
+            listOpen[i].parent = null;
+            listOpen[i].G = 0;
+            listOpen[i].H = 0;
+            poolableNodes.Recycle(listOpen[i]);
+            listOpen.RemoveAt(i);
         }
 
     }
@@ -148,14 +137,14 @@ public class AStarPathFinding
 
         success = false;
 
-        MoveNodesInstancesaAndResetFromListSToStack();
+        RecycleAllNodes();
 
-        Node npX0Y0 = GetNodeInst();
-        npX0Y0.VPosX = vPosXFrom;
-        npX0Y0.VPosY = vPosYFrom;
+        Node startNode = GetNodeInst();
+        startNode.VPosX = vPosXFrom;
+        startNode.VPosY = vPosYFrom;
 
 
-        listOpen.Add(npX0Y0);
+        listOpen.Add(startNode);
 
         while (true)
         {
@@ -211,22 +200,22 @@ public class AStarPathFinding
                     bool isVecInsideMapLimit = IsInsideLimits(vPosTempX, vPosTempY);
 
 
-                    Node npTemp = GetNodeInst();
-                    npTemp.VPosX = vPosTempX;
-                    npTemp.VPosY = vPosTempY;
-                    npTemp.parent = current;
-                    npTemp.RecalculateGBasedOnParent();
-                    npTemp.RecalculateH(vPosXTarget, vPosYTarget);
+                    Node neighbour = GetNodeInst();
+                    neighbour.VPosX = vPosTempX;
+                    neighbour.VPosY = vPosTempY;
+                    neighbour.parent = current;
+                    neighbour.RecalculateGBasedOnParent();
+                    neighbour.RecalculateH(vPosXTarget, vPosYTarget);
 
                     // A blocked neighbour is still accepted when it is the target; closed cells
                     // are never reopened.
                     if ((!IsWalkable(vPosTempX, vPosTempY) || !isVecInsideMapLimit) && !isVecTarget || (GetQtyClosedAtVPos(vPosTempX, vPosTempY) > 0))
                     {
-                        poolableNodes.Recycle(npTemp);
+                        poolableNodes.Recycle(neighbour);
                     }
                     else if (GetQtyOpenAtVPos(vPosTempX, vPosTempY) == 0)//node does not exist inside open	
                     {
-                        listOpen.Add(npTemp);
+                        listOpen.Add(neighbour);
                     }
                     else
                     {
@@ -235,13 +224,13 @@ public class AStarPathFinding
                         Node p = GetFirstOpenNodeAtVPos(vPosTempX, vPosTempY);
                         // A cheaper route re-parents the open node; the temporary node always goes
                         // back to the pool.
-                        if (npTemp.G < p.G)
+                        if (neighbour.G < p.G)
                         {
                             p.parent = current;
                             p.RecalculateGBasedOnParent();
                             p.RecalculateH(vPosXTarget, vPosYTarget);
                         }
-                        poolableNodes.Recycle(npTemp);
+                        poolableNodes.Recycle(neighbour);
                     }
                 }
             }

@@ -43,13 +43,13 @@ public class BloodSpawnScript : MonoBehaviour {
 						return;
 				}
 
-				AnimatorStateInfo infoInteger = animator.GetCurrentAnimatorStateInfo(0);
+				AnimatorStateInfo stateInfo = animator.GetCurrentAnimatorStateInfo(0);
 				// When the animation reaches End, a random floor sprite replaces it and the
 				// animator stops, so the sprite is not overwritten.
-				if(!isOnEndPhase && infoInteger.IsName("End")) { 
+				if(!isOnEndPhase && stateInfo.IsName("End")) { 
 						isOnEndPhase = true;
-						var inst = UnityEngine.Random.Range(0, spritesForBloodEnd.Length);
-						spriteRenderer.sprite = spritesForBloodEnd[inst];
+						var spriteIndex = UnityEngine.Random.Range(0, spritesForBloodEnd.Length);
+						spriteRenderer.sprite = spritesForBloodEnd[spriteIndex];
 						animator.enabled = false;
 						GameManagerScript.ChangeSpriteSortingLayer(spriteRenderer, "FloorBlood");
 				}else if(isOnEndPhase) {

@@ -75,8 +75,7 @@ public class BulletScript : MonoBehaviour {
 			// it.
 			rb.AddForce(vecDirectionScalar * speed);
 				var zero = new Vector2(0f,0f);
-				var line = vecDirectionScalar;
-				var angle = VectorHelper.GetAngle(zero, line);
+				var angle = VectorHelper.GetAngle(zero, vecDirectionScalar);
 				transform.localEulerAngles = new Vector3(0, 0, angle);
 		}
 

@@ -20,17 +20,17 @@ public class CDBarScript : MonoBehaviour
 		float cd = owner.GetCD();
 		float maxCd = owner.GetMaxCD();
 
-		bool goRootStateActiveSelf = goBars.activeSelf;
+		bool barsActive = goBars.activeSelf;
 		if (cd == 0)
 		{
-			if (goRootStateActiveSelf)
+			if (barsActive)
 			{
 				goBars.SetActive(false);
 			}
 		}
 		else
 		{
-			if (!goRootStateActiveSelf)
+			if (!barsActive)
 			{
 				goBars.SetActive(true);
 			}

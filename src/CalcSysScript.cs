@@ -53,8 +53,8 @@ public class CalcSysScript : MonoBehaviour
 		{
 			dicSprites = new Dictionary<long, Sprite>();
 
-			string SO_PREFIX = "_w_";
-			int MAX_BODY_TYPE = MAX_H;
+			string spritePrefix = "_w_";
+			int variantCount = MAX_H;
 			long uniqueIDSprite = 0;
 
 			int indexBodyType = 0;
@@ -63,36 +63,36 @@ public class CalcSysScript : MonoBehaviour
 				switch (((CalcSysBodyType)indexBodyType))
 				{
 					case CalcSysBodyType.Weapon:
-						SO_PREFIX = "_w_";
-						MAX_BODY_TYPE = MAX_W;
+						spritePrefix = "_w_";
+						variantCount = MAX_W;
 						break;
 					case CalcSysBodyType.Hair:
-						SO_PREFIX = "_h_";
-						MAX_BODY_TYPE = MAX_H;
+						spritePrefix = "_h_";
+						variantCount = MAX_H;
 						break;
 					case CalcSysBodyType.FaceAccesory:
-						SO_PREFIX = "_a_";
-						MAX_BODY_TYPE = MAX_A;
+						spritePrefix = "_a_";
+						variantCount = MAX_A;
 						break;
 					case CalcSysBodyType.Face:
-						SO_PREFIX = "_f_";
-						MAX_BODY_TYPE = MAX_F;
+						spritePrefix = "_f_";
+						variantCount = MAX_F;
 						break;
 					case CalcSysBodyType.Body:
-						SO_PREFIX = "_b_";
-						MAX_BODY_TYPE = MAX_B;
+						spritePrefix = "_b_";
+						variantCount = MAX_B;
 						break;
 					case CalcSysBodyType.Legs:
-						SO_PREFIX = "_l_";
-						MAX_BODY_TYPE = MAX_L;
+						spritePrefix = "_l_";
+						variantCount = MAX_L;
 						break;
 					case CalcSysBodyType.None:
 						indexBodyType++;
 						continue;
 				}
-				for (int i = 1; i <= MAX_BODY_TYPE; i++)
+				for (int i = 1; i <= variantCount; i++)
 				{
-					string concat = "sp_calsys" + SO_PREFIX + i.ToString() + "_";
+					string concat = "sp_calsys" + spritePrefix + i.ToString() + "_";
 
 					Sprite spriteUsed = TextureHelper.GetSprite("tex_calcsys_1", concat);
 
@@ -285,7 +285,7 @@ public class CalcSysScript : MonoBehaviour
 			}
 		}
 
-		int maxBodyType = -1;
+		int variantCount = -1;
 		SpriteRenderer spriteRendererUsed = null;
 		CalcSysBodyType bodyType = CalcSysBodyType.None;
 		for (int i = 1; i <= 6; i++)
@@ -293,32 +293,32 @@ public class CalcSysScript : MonoBehaviour
 			switch (i)
 			{
 				case 1:
-					maxBodyType = MAX_W;
+					variantCount = MAX_W;
 					spriteRendererUsed = SR_Weapon;
 					bodyType = CalcSysBodyType.Weapon;
 					break;
 				case 2:
-					maxBodyType = MAX_H;
+					variantCount = MAX_H;
 					spriteRendererUsed = SR_Helmet;
 					bodyType = CalcSysBodyType.Hair;
 					break;
 				case 3:
-					maxBodyType = MAX_A;
+					variantCount = MAX_A;
 					spriteRendererUsed = SR_Accesory;
 					bodyType = CalcSysBodyType.FaceAccesory;
 					break;
 				case 4:
-					maxBodyType = MAX_F;
+					variantCount = MAX_F;
 					spriteRendererUsed = SR_Face;
 					bodyType = CalcSysBodyType.Face;
 					break;
 				case 5:
-					maxBodyType = MAX_B;
+					variantCount = MAX_B;
 					spriteRendererUsed = SR_Body;
 					bodyType = CalcSysBodyType.Body;
 					break;
 				case 6:
-					maxBodyType = MAX_L;
+					variantCount = MAX_L;
 					spriteRendererUsed = SR_Legs;
 					bodyType = CalcSysBodyType.Legs;
 					break;
@@ -327,7 +327,7 @@ public class CalcSysScript : MonoBehaviour
 			int configUsed = -1;
 			if (!dicCalcBodySysConfs.ContainsKey((int)bodyType))
 			{
-				configUsed = UnityEngine.Random.Range(1, maxBodyType + 1);
+				configUsed = UnityEngine.Random.Range(1, variantCount + 1);
 				dicCalcBodySysConfs.Add((int)bodyType, configUsed);
 			}
 			else

@@ -6,8 +6,7 @@ public static class ColorHelper  {
 	static Dictionary<string, Color32> dicHexBytes = new Dictionary<string, Color32>();
 	
 	public static string ColorToHex(Color32 color){
-		string hex = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-		return hex;
+		return color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
 	}
 	
 	public static Color HexToColor(string hex){

@@ -11,23 +11,23 @@ public class DebugHelper
 		Debug.DrawLine(new Vector3(x, y, z), new Vector3(x, y + 0.01f * scale, z), color);
 	}
 
-	static GameObject go1;
+	static GameObject goToast;
 	public static void PrintToastScreen(string msg)
 	{
-		if (go1 != null && go1.activeSelf)
+		if (goToast != null && goToast.activeSelf)
 		{
-			if (go1.GetComponent<ScriptGameToast>().txtToast.text == msg)
+			if (goToast.GetComponent<ScriptGameToast>().txtToast.text == msg)
 			{
 				return;
 			}
 		}
 		
-		if (go1 == null || !go1.activeSelf)
+		if (goToast == null || !goToast.activeSelf)
 		{
-			go1 = GameManagerScript._inst.SpawnGameToast(LanguageHelper.GetText(LanguageTag.ThatIsImpossible), Color.yellow, true, 0f).gameObject;
+			goToast = GameManagerScript._inst.SpawnGameToast(LanguageHelper.GetText(LanguageTag.ThatIsImpossible), Color.yellow, true, 0f).gameObject;
 		}
 
-		go1.GetComponent<ScriptGameToast>().Init(msg, Color.yellow, true, 0f);
+		goToast.GetComponent<ScriptGameToast>().Init(msg, Color.yellow, true, 0f);
 	}
 
 	/// <summary>

@@ -395,12 +395,10 @@ public class EnemyScript : PlayerScript, IAIHolder
         int rnd_parcs_left2spawn = UnityEngine.Random.Range(2, 5);
         if (wasCriticalHit)
         {
-            // The variable names are swapped relative to the body types they fetch, but the
-            // argument order passes hair first, then face.
-            var facesr = this.CalcSys.GetSRBasedOnBodyType(CalcSysBodyType.Hair);
-            var hairsr = this.CalcSys.GetSRBasedOnBodyType(CalcSysBodyType.Face);
+            var hairSr = this.CalcSys.GetSRBasedOnBodyType(CalcSysBodyType.Hair);
+            var faceSr = this.CalcSys.GetSRBasedOnBodyType(CalcSysBodyType.Face);
 
-            GameManagerScript._inst.SpawnDeadBodyPartNew(this.transform.position.x + spread_between_parcs_x_axis, this.transform.position.y + spread_between_parcs_y_axis, facesr.sprite.texture.name, facesr.sprite.name, hairsr.sprite.texture.name, hairsr.sprite.name, 10.0f, 7.0f);
+            GameManagerScript._inst.SpawnDeadBodyPartNew(this.transform.position.x + spread_between_parcs_x_axis, this.transform.position.y + spread_between_parcs_y_axis, hairSr.sprite.texture.name, hairSr.sprite.name, faceSr.sprite.texture.name, faceSr.sprite.name, 10.0f, 7.0f);
 
             for (int i = 0; i < rnd_parcs_left2spawn; i++)
             {
@@ -478,7 +476,6 @@ public class EnemyScript : PlayerScript, IAIHolder
     /// </summary>
     public void UpdateAction(string behaviour_name, string module_name, string action_name, float param_1, float param_2, float param_3, out bool actionFinished, ref int actionState, out bool actionResult)
     {
-        var val_true = true;
         actionFinished = false;
         actionResult = false;
 
@@ -576,7 +573,7 @@ public class EnemyScript : PlayerScript, IAIHolder
         else if (action_name == "Are init params set?")
         {
             actionFinished = true;
-            actionResult = this.areInitParamsSet == val_true;
+            actionResult = this.areInitParamsSet;
         }
         else if (action_name == "Mark init params as set")
         {
@@ -800,20 +797,20 @@ public class EnemyScript : PlayerScript, IAIHolder
             // so the AI does not wait forever.
             actionFinished = true;
             actionResult = false;
-            bool turnRemoved = false;
-            for (int i = -1; i <= 1 && !turnRemoved; i++)
+            bool moveScheduled = false;
+            for (int i = -1; i <= 1 && !moveScheduled; i++)
             {
-                for (int j = -1; j <= 1 && !turnRemoved; j++)
+                for (int j = -1; j <= 1 && !moveScheduled; j++)
                 {
                     if(i == 0 && j == 0)
                     {
                         continue;
                     }
 
-                    var posv_id_check_cover_left = TileManagerScript.IsCover(this.VPosX + i, this.VPosY + j);
-                    if(posv_id_check_cover_left)
+                    var isCoverTile = TileManagerScript.IsCover(this.VPosX + i, this.VPosY + j);
+                    if(isCoverTile)
                     {
-                        for (int k = -1; k <= 1 && !turnRemoved; k++)
+                        for (int k = -1; k <= 1 && !moveScheduled; k++)
                         {
                             for (int l = -1; l <= 1; l++)
                             {
@@ -822,33 +819,29 @@ public class EnemyScript : PlayerScript, IAIHolder
                                     continue;
                                 }
 
-                                var tmpX = this.VPosX + k + i;
-                                var tmpY = this.VPosY + l + j;
+                                var candidateX = this.VPosX + k + i;
+                                var candidateY = this.VPosY + l + j;
                                 // Skips candidates diagonal to this enemy.
-                                if (Mathf.Abs(this.VPosX - tmpX) == 1 && Mathf.Abs(this.VPosY - tmpY) == 1)
+                                if (Mathf.Abs(this.VPosX - candidateX) == 1 && Mathf.Abs(this.VPosY - candidateY) == 1)
                                 {
                                     continue;
                                 }
 
                                 #region check tile from candiate if rasycast to player is through obstacles
-                                var posv_id_check_cover_left_neg = TileManagerScript.IsWalkable(tmpX, tmpY);
-                                if (posv_id_check_cover_left_neg)
+                                var isCandidateWalkable = TileManagerScript.IsWalkable(candidateX, candidateY);
+                                if (isCandidateWalkable)
                                 {                                    
-                                    var posCoverCandidate = TileManagerScript.ConvertVirtualPosToWorldSpaceV2(tmpX, tmpY);
-                                    var finalWorldPos = new Vector2(0.0f, 0.0f);
-                                    // The converted tile position is already in world space, so
-                                    // the ray is cast from the candidate tile itself.
-                                    finalWorldPos = posCoverCandidate;
+                                    var posCoverCandidate = TileManagerScript.ConvertVirtualPosToWorldSpaceV2(candidateX, candidateY);
 
-                                    var isClearLeftNeg = this.IsRaycastClearToTarget(finalWorldPos, this.attackTarget.transform.position, this.attackTarget.gameObject);
-                                    if (!isClearLeftNeg)
+                                    var isClearToTarget = this.IsRaycastClearToTarget(posCoverCandidate, this.attackTarget.transform.position, this.attackTarget.gameObject);
+                                    if (!isClearToTarget)
                                     {
-                                        var scheduled_left_candidate = ScheduleMoveToPos(tmpX, tmpY);
-                                        if (scheduled_left_candidate)
+                                        var scheduled = ScheduleMoveToPos(candidateX, candidateY);
+                                        if (scheduled)
                                         {
                                             actionResult = true;
-                                            turnRemoved = true;
-                                            // turnRemoved also ends the outer loops, so only this
+                                            moveScheduled = true;
+                                            // moveScheduled also ends the outer loops, so only this
                                             // one move is queued.
                                             break;
                                         }                                        
@@ -860,7 +853,7 @@ public class EnemyScript : PlayerScript, IAIHolder
                     }
                 }
             }
-            if (!turnRemoved)
+            if (!moveScheduled)
             {
                 TurnsManagerScript.RemoveTurnsIfAny(this);
             }
@@ -1159,10 +1152,10 @@ public class EnemyScript : PlayerScript, IAIHolder
         var finalDirection2Target = (toPos - fromPos).normalized;
         int final_layer_mask_hit = (1 << LayerMask.NameToLayer("Player")) | (1 << LayerMask.NameToLayer("Enemies")) | (1 << LayerMask.NameToLayer("Cover")) | (1 << LayerMask.NameToLayer("NonWalkable"));
 
-        int qty_rasycast_hits = Physics2D.RaycastNonAlloc(fromPos, finalDirection2Target, arrUtilityRaycast, Mathf.Infinity, final_layer_mask_hit);
-        if (qty_rasycast_hits >= 1)
+        int qtyRaycastHits = Physics2D.RaycastNonAlloc(fromPos, finalDirection2Target, arrUtilityRaycast, Mathf.Infinity, final_layer_mask_hit);
+        if (qtyRaycastHits >= 1)
         {
-            for (int i = 0; i < qty_rasycast_hits; i++)
+            for (int i = 0; i < qtyRaycastHits; i++)
             {
                 GameObject goCollider = arrUtilityRaycast[i].collider.gameObject;
                 if (goCollider == this.gameObject)

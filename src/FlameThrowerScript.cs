@@ -60,10 +60,9 @@ public class FlameThrowerScript : MonoBehaviour
             {
                 lock (listPlayersCollided)
                 {
-                    int count = listPlayersCollided.Count;
                     // Walks backwards so that removing an entry during the pass cannot skip the
                     // next one.
-                    for (int i = count - 1; i >= 0; --i)
+                    for (int i = listPlayersCollided.Count - 1; i >= 0; --i)
                     {
                         PlayerScript p = listPlayersCollided[i];
                         // Inactive players stay in the list but take no damage until they are
@@ -123,7 +122,7 @@ public class FlameThrowerScript : MonoBehaviour
 
         goScriptHolder.SetActive(true);
 
-        goCollision.gameObject.SetActive(true);
+        goCollision.SetActive(true);
 
 
         // Clearing here drops targets left over from the last firing; trigger enters after this
@@ -182,7 +181,7 @@ public class FlameThrowerScript : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D other)
     {
-        if (!this.goScriptHolder.gameObject.activeSelf) return;
+        if (!this.goScriptHolder.activeSelf) return;
 
         PlayerScript p = other.GetComponent<PlayerScript>();
 

@@ -478,8 +478,6 @@ public static class GBalancingLibrary
 		int distX = Mathf.Abs((int)currVPos.x - bullet.initialVPosX);
 		int distY = Mathf.Abs((int)currVPos.y - bullet.initialVPosY);
 		int totalDistance = distX>distY ? distX : distY;
-		// atkVsRangeMultiplier is computed but never read.
-		var atkVsRangeMultiplier = atk * GBalancingLibrary.ITEMATK_VS_BASEATK_FACTOR;
 		if(totalDistance > atk)
 		{
 			float difference = totalDistance - atk;
@@ -534,8 +532,7 @@ public static class GBalancingLibrary
 		prob = Mathf.Clamp(prob, GBalancingLibrary.MIN_PROB_EVADE_GUNSHOT, GBalancingLibrary.MAX_PROB_EVADE_GUNSHOT);
 		
 		// The cast truncates, so 0.239 becomes 23.
-		bool d = RandomHelper.RandResult((int)(prob*100));
-		return d;
+		return RandomHelper.RandResult((int)(prob*100));
 	}
 	
 	/// <summary>
@@ -550,8 +547,7 @@ public static class GBalancingLibrary
 		float prob = attVsDefAtt * GBalancingLibrary.PROB_CRIPPLE_PER_DEX;
 		prob += GBalancingLibrary.BASE_CRIPLE_CHANCE;
 		prob = Mathf.Clamp(prob, GBalancingLibrary.MIN_PROB_CRIPLE, GBalancingLibrary.MAX_PROB_CRIPLE);
-		bool d = RandomHelper.RandResult((int)(prob*100));
-		return d;
+		return RandomHelper.RandResult((int)(prob*100));
 	}
 	
 	/// <summary>
@@ -564,8 +560,7 @@ public static class GBalancingLibrary
 		att_Agi += player.GetTotalAttributeAdditionByEquippedItems(GAttribute.AGI);
 		float prob = Mathf.Clamp(att_Agi * GBalancingLibrary.AGI_VS_EVADE_MELEE_PER_UNIT, GBalancingLibrary.MIN_PROB_EVADE_MELEE, GBalancingLibrary.MAX_PROB_EVADE_MELEE);
 
-		bool d = RandomHelper.RandResult((int)(prob*100));
-		return d;
+		return RandomHelper.RandResult((int)(prob*100));
 	}
 	
 	/// <summary>
@@ -731,7 +726,6 @@ public static class GBalancingLibrary
 	/// </summary>
 	public static int CalculateExperienceGain(PlayerScript enemy) //playerScript is a monster actually
 	{
-		int totalAtt = enemy.GetTotalOfAttTakingIntoAccountItemsAndBaseStats(GAttribute.DEX);
-		return totalAtt;
+		return enemy.GetTotalOfAttTakingIntoAccountItemsAndBaseStats(GAttribute.DEX);
 	}
 }//end of class

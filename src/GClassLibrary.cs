@@ -2133,21 +2133,21 @@ public static class GClassLibrary
 		// array.
 		listOfAllItems = new string[dicItemsInfo.Count];
 		
-		// The counter op tracks the next free slot in listOfAllItems. It ends equal to
+		// The counter index tracks the next free slot in listOfAllItems. It ends equal to
 		// dicItemsInfo.Count.
-		int op = 0;
+		int index = 0;
 		
 		// Positions in listOfAllItems follow the dictionary's enumeration order. GetRandomItem
 		// relies on this, because it assumes the two placeholder entries end up at indices 0 and
 		// 1.
-		foreach( string n in dicItemsInfo.Keys )
+		foreach( string key in dicItemsInfo.Keys )
 		{
-			// This stores the item's name field rather than the key n. For example, if a key were
+			// This stores the item's name field rather than the key. For example, if a key were
 			// "Stone" but its name were "Rock", the random pick would return "Rock", and
 			// GetItemInfo("Rock") would throw.
-			listOfAllItems[op] = dicItemsInfo[n].name;
+			listOfAllItems[index] = dicItemsInfo[key].name;
 			
-			op ++;
+			index ++;
 		}
 		
 	}

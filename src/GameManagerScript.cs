@@ -375,9 +375,9 @@ public class GameManagerScript : MonoBehaviour
         }
 
         ZoneLayout layout = null;
-        foreach (string lineI in TextReaderUtil.LoadTextFileToList("Layouts"))
+        foreach (string rawLine in TextReaderUtil.LoadTextFileToList("Layouts"))
         {
-            string line = lineI.Trim();
+            string line = rawLine.Trim();
             if (line.Length == 0 || line.StartsWith("#"))
             {
                 continue;

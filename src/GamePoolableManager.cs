@@ -27,9 +27,9 @@ public class GamePoolableManager : MonoBehaviour
             isSet = true;
             System.Array arrGamePoolableObjects = System.Enum.GetValues(typeof(GamePoolableObjects));
             listPoolableInts.Clear();
-            foreach (var b in arrGamePoolableObjects)
+            foreach (var poolableType in arrGamePoolableObjects)
             {
-                listPoolableInts.Add((int)b);
+                listPoolableInts.Add((int)poolableType);
             }
             poolGameObjects = new PoolableObject<GameObject>(CreatePrefabInst, 20, GetGamePoolableObjectsAsInts());
         }
@@ -68,11 +68,11 @@ public class GamePoolableManager : MonoBehaviour
             {
                 _dicArrGamePoolableObjectsIDs = new Dictionary<string, int>();
                 _arrGamePoolableObjects = System.Enum.GetValues(typeof(GamePoolableObjects));
-                var r = _arrGamePoolableObjects.GetEnumerator();
+                var enumerator = _arrGamePoolableObjects.GetEnumerator();
                 int i = 0;
-                while (r.MoveNext())
+                while (enumerator.MoveNext())
                 {
-                    string key = r.Current.ToString();
+                    string key = enumerator.Current.ToString();
                     _dicArrGamePoolableObjectsIDs.Add(key, i++);
                 }
             }
@@ -100,9 +100,9 @@ public class GamePoolableManager : MonoBehaviour
     {
         System.Array arrGamePoolableObjects = System.Enum.GetValues(typeof(GamePoolableObjects));
 
-        foreach (var b in arrGamePoolableObjects)
+        foreach (var poolableType in arrGamePoolableObjects)
         {
-            GameObject[] objs = GameObject.FindGameObjectsWithTag(((GamePoolableObjects)((int)b)).ToString());
+            GameObject[] objs = GameObject.FindGameObjectsWithTag(((GamePoolableObjects)((int)poolableType)).ToString());
             foreach (var obj in objs)
             {
                 if (obj.gameObject.activeSelf)
@@ -125,8 +125,7 @@ public class GamePoolableManager : MonoBehaviour
     public static T Spawn<T>(GamePoolableObjects type)
     {
         var go = GetPrefabInst(type);
-        var obj = go.GetComponent<T>();
-        return obj;
+        return go.GetComponent<T>();
     }
 
     public static GameObject CreatePrefabInst(int objectID)
@@ -142,10 +141,10 @@ public class GamePoolableManager : MonoBehaviour
         {
             // A disabled template is loaded once per ID from Resources/Prefabs/<enum name> and
             // cloned for every instance.
-            var _go = Instantiate(Resources.Load("Prefabs/" + nameObject.ToString()));
-            DontDestroyOnLoad(_go);
-            ((GameObject)_go).SetActive(false);
-            dicPrefabsToUse.Add(objectID, _go);
+            var template = Instantiate(Resources.Load("Prefabs/" + nameObject.ToString()));
+            DontDestroyOnLoad(template);
+            ((GameObject)template).SetActive(false);
+            dicPrefabsToUse.Add(objectID, template);
         }
 
         var go = dicPrefabsToUse[objectID];

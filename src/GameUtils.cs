@@ -12,9 +12,9 @@ public class GameUtils
 	/// </summary>
 	public static Vector2 GetVirtualPos(GameObject go)
 	{
-		int a;
-		int b;
-		TileManagerScript.ConvertWorldSpaceToVirtualPos(go.transform.position.x, go.transform.position.y, out a, out b);
-		return new Vector2((float)a, (float)b);
+		int vPosX;
+		int vPosY;
+		TileManagerScript.ConvertWorldSpaceToVirtualPos(go.transform.position.x, go.transform.position.y, out vPosX, out vPosY);
+		return new Vector2(vPosX, vPosY);
 	}
 }

@@ -24,8 +24,8 @@ public class HPBarScript : MonoBehaviour
         if (owner.IsInited == false)
             return;
 
-        float targetCurrHP = (float)owner.GetHP();
-        float targetMaxHP = (float)owner.GetMaxHP();
+        float targetCurrHP = owner.GetHP();
+        float targetMaxHP = owner.GetMaxHP();
         // At 30 of 120 HP this is 0.25 of the full width; a max HP of 0 would give an undefined
         // fraction.
         float percentage = targetCurrHP / targetMaxHP;

@@ -36,23 +36,23 @@ public class Node
     public void RecalculateGBasedOnParent()
     {
         Node current = this;
-        int val = 0;
+        int pathCost = 0;
         while (current.parent != null)
         {
             int vPosXDif = System.Math.Abs(current.VPosX - current.parent.VPosX);
             int vPosYDif = System.Math.Abs(current.VPosY - current.parent.VPosY);
             if (vPosXDif > 0 && vPosYDif > 0)//if it changed its position on X and on Y
             {
-                val += diagonalWeight;
+                pathCost += diagonalWeight;
             }
             else if (vPosXDif > 0 || vPosYDif > 0)//if it changed its position on X OR Y
             {
-                val += linearWeight;
+                pathCost += linearWeight;
             }
 
             current = current.parent;
         }
-        this.G = val;
+        this.G = pathCost;
 
     }
     /// <summary>

@@ -279,8 +279,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
     {
         get
         {
-            int level = GBalancingLibrary.CalculateLevel(DataManager.playerData.experience);
-            return level;
+            return GBalancingLibrary.CalculateLevel(DataManager.playerData.experience);
         }
     }
 
@@ -576,8 +575,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
     /// </summary>
     public float GetParcHealthLeft()
     {
-        float v = (float)( (float)(hp) / (float)(MaxHP));
-        return v;
+        return (float)hp / MaxHP;
     }
 
     public void AddHP(int hp)
@@ -834,7 +832,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
     private void RefreshLevelUI()
     {
         // Reading Level refreshes the cache if experience has changed.
-        int level = Level; // This will return the completed property value
+        int level = Level;
 
         // Only non-main characters show a level label, coloured against the main player's level:
         // red for higher, green for lower, yellow for equal.
@@ -919,9 +917,6 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
             }
         }
 
-        float pos1X = transform.position.x;
-        float pos1Y = transform.position.y;
-
         float pos2X;
         float pos2Y;
         // nextWayPointToMoveTo may be the default value, which points at tile (0,0). The result is
@@ -935,9 +930,8 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
         float normalSpeed = 0.08f;
         float currentPlayerSpeed = GBalancingLibrary.GetPlayerSpeedPerFrame(this);
         float multiplier = currentPlayerSpeed / (GBalancingLibrary.GetMinimumPossibleSpeedPerFrame() * 10);
-        float currentIsWalkingTimeVal = normalSpeed;
 
-        calcSys.timerEffectStepUpDown.SecondsToTick = currentIsWalkingTimeVal / multiplier;
+        calcSys.timerEffectStepUpDown.SecondsToTick = normalSpeed / multiplier;
         // End Update per frame player speed
 
         if (isMainPlayer)
@@ -1104,10 +1098,10 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                                     float toPosY;
                                     TileManagerScript.ConvertVirtualPosToWorldSpace(nextWayPointToMoveTo.X, nextWayPointToMoveTo.Y, out toPosX, out toPosY);
 
-                                    Vector2 to1 = new Vector2(fromPosX, fromPosY);
-                                    Vector2 to2 = new Vector2(toPosX, toPosY);
+                                    Vector2 fromPos = new Vector2(fromPosX, fromPosY);
+                                    Vector2 toPos = new Vector2(toPosX, toPosY);
 
-                                    vectorDeltaToMoveTo = (to2 - to1).normalized;
+                                    vectorDeltaToMoveTo = (toPos - fromPos).normalized;
                                 }
                             }
                             else
@@ -1122,7 +1116,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                         case ActionPhase.Ending:
                             // Turns passed to FinishActionTurn; the main player moving with nobody
                             // else on screen pays 0, so free roaming costs no turns.
-                            int hasTakenTurns = 1;
+                            int turnsTaken = 1;
 
                             if(isMainPlayer)
                             {
@@ -1133,7 +1127,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                                 }
                                 else
                                 {
-                                    hasTakenTurns = 0;
+                                    turnsTaken = 0;
                                 }
                             }
                             else if(isEnemyPlayer)
@@ -1151,7 +1145,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                             }
                             else
                             {
-                                TurnsManagerScript.FinishActionTurn(currentTurnAction, hasTakenTurns);
+                                TurnsManagerScript.FinishActionTurn(currentTurnAction, turnsTaken);
                             }
 
                             currentTurnAction = null;
@@ -1160,9 +1154,9 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
 
                             // Snaps VPos back from the real world position in case the walk was
                             // cut short, such as by the timeout above.
-                            Vector2 virtualPosOfEnemy = TileManagerScript.ConvertGameObjectToVirtualPos(gameObject);
-                            VPosX = (int)virtualPosOfEnemy.x; 
-                            VPosY = (int)virtualPosOfEnemy.y;
+                            Vector2 virtualPos = TileManagerScript.ConvertGameObjectToVirtualPos(gameObject);
+                            VPosX = (int)virtualPos.x; 
+                            VPosY = (int)virtualPos.y;
 
                             break;
                     }
@@ -1211,8 +1205,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                             break;
                         case ActionPhase.Ending:
 
-                            float cd = projectileBaseCooldownSeconds;
-                            SetCD(cd);
+                            SetCD(projectileBaseCooldownSeconds);
                             TurnsManagerScript.FinishActionTurn(currentTurnAction, GetTurnsToConsumeBasedOnWeaponAttackMode());
                             currentTurnAction = null;
                             isShooting = false;
@@ -1254,8 +1247,6 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                                         break;
                                 }
 
-                                Vector2 bulletStartPos = GetEquippedWeaponBulletStartPosition();
-
                                 projectileBaseCooldownSeconds = GBalancingLibrary.GetCooldown(this, GAttackType.MultipleBullet);
 
                                 FireSingleBullet(fireBulletTarget, targetPlayerScript);
@@ -1282,8 +1273,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
 
                             break;
                         case ActionPhase.Ending:
-                            float cd = projectileBaseCooldownSeconds;
-                            SetCD(cd);
+                            SetCD(projectileBaseCooldownSeconds);
                             currentTurnAction.SetEndPhase();
                             TurnsManagerScript.FinishActionTurn(currentTurnAction, GetTurnsToConsumeBasedOnWeaponAttackMode());
                             currentTurnAction = null;
@@ -1352,13 +1342,13 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                             float playerTargetX = targetPlayerScript.transform.position.x;
                             float playerTargetY = targetPlayerScript.transform.position.y;
 
-                            float dist1 = 0;
-                            float dist2 = 0;
+                            float distX = 0;
+                            float distY = 0;
 
-                            dist1 = Vector2.Distance(new Vector2(playerX, 0f), new Vector2(playerTargetX, 0f));
-                            dist2 = Vector2.Distance(new Vector2(0f, playerY), new Vector2(0f, playerTargetY));
+                            distX = Vector2.Distance(new Vector2(playerX, 0f), new Vector2(playerTargetX, 0f));
+                            distY = Vector2.Distance(new Vector2(0f, playerY), new Vector2(0f, playerTargetY));
 
-                            float distTile = dist1 > dist2 ? dist1 : dist2;
+                            float distTile = distX > distY ? distX : distY;
 
                             float distTileAbs = Mathf.Abs(distTile);
 
@@ -1507,10 +1497,10 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                             else if (timerPunch.Update())
                             {
                                 ScriptHittingEffect he = ScriptHittingEffect.Spawn();
-                                Vector3 ply = transform.position;
-                                Vector3 sel = targetPlayerScript.transform.position;
+                                Vector3 fromPos = transform.position;
+                                Vector3 targetPos = targetPlayerScript.transform.position;
 
-                                he.Init(ply.x, ply.y, sel.x, sel.y, 0.02f);
+                                he.Init(fromPos.x, fromPos.y, targetPos.x, targetPos.y, 0.02f);
                             }
 
                             break;
@@ -1570,8 +1560,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                             currentTurnAction.actionPhase = ActionPhase.Ending;
                             break;
                         case ActionPhase.Ending:
-                            float cd = projectileBaseCooldownSeconds;
-                            SetCD(cd);
+                            SetCD(projectileBaseCooldownSeconds);
                             currentTurnAction.SetEndPhase();
                             TurnsManagerScript.FinishActionTurn(currentTurnAction, GetTurnsToConsumeBasedOnWeaponAttackMode());
                             currentTurnAction = null;
@@ -1650,8 +1639,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
 
                             break;
                         case ActionPhase.Ending:
-                            float cd = projectileBaseCooldownSeconds;
-                            SetCD(cd);
+                            SetCD(projectileBaseCooldownSeconds);
                             currentTurnAction.SetEndPhase();
                             TurnsManagerScript.FinishActionTurn(currentTurnAction, GetTurnsToConsumeBasedOnWeaponAttackMode());
                             currentTurnAction = null;
@@ -1719,8 +1707,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
 
                             break;
                         case ActionPhase.Ending:
-                            float cd = projectileBaseCooldownSeconds;
-                            SetCD(cd);
+                            SetCD(projectileBaseCooldownSeconds);
                             currentTurnAction.SetEndPhase();
                             TurnsManagerScript.FinishActionTurn(currentTurnAction, 1);
                             currentTurnAction = null;
@@ -2375,8 +2362,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                                 case 1:
                                     bool finishSpell = false;
 
-                                    int spell = spellNumDoing;
-                                    switch (spell)
+                                    switch (spellNumDoing)
                                     {
                                         // Spell 15000 goes through phases: 1 asks for a target, 2
                                         // waits for one, 3 lifts the body and flies to it, 4
@@ -2430,8 +2416,8 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
                                                         rootBody.transform.localPosition = new Vector3(rootBody.transform.localPosition.x, rootBody.transform.localPosition.y + TimeHelper.ConvertToTimedValue(0.08f), rootBody.transform.localPosition.z);
                                                     }
 
-                                                    bool asint = ApproachPos(spellSystemPlayerTarget.transform.position.x, spellSystemPlayerTarget.transform.position.y, 0.02f);
-                                                    if(asint)
+                                                    bool hasArrived = ApproachPos(spellSystemPlayerTarget.transform.position.x, spellSystemPlayerTarget.transform.position.y, 0.02f);
+                                                    if(hasArrived)
                                                     {
                                                         spellPhase = 4;
                                                         goto case 4;
@@ -2922,7 +2908,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
             }
         }
 
-        BulletScript script = GameManagerScript._inst.SpawnBullet(base.gameObject, new Vector3(bulletStartPos.x, bulletStartPos.y, -2f),
+        GameManagerScript._inst.SpawnBullet(base.gameObject, new Vector3(bulletStartPos.x, bulletStartPos.y, -2f),
             dirPos, 4f, 10f, finalAttack, wepInfo.prop_ATK_RANGE, isCriticalHit, weaponAttackMode, shouldCripple, has_cripple_shoot_activated);
 
         string prodWeaponId = GetEquippedItem(CalcSysBodyType.Weapon);
@@ -2932,12 +2918,10 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
 
     public void ThrowGrenade(Vector2 throwToTarget, string itemThrowing)
     {
-        Vector2 pos = throwToTarget;
-
         // Direction and effects use the main player regardless of which instance this method is
         // called on.
         Vector2 fromVector = (Vector2)GameManagerScript._inst._MainPlayer.transform.position;
-        Vector2 toVector = pos;
+        Vector2 toVector = throwToTarget;
 
         Vector2 dir = toVector - fromVector;
         dir.Normalize();
@@ -2948,10 +2932,10 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
 
         GItemInfo itemInfo = GClassLibrary.GetItemInfo(itemThrowing);
 
-        GameObject go1 = GameManagerScript._inst.Spawn_FragGrenade((Vector2)cardinalPoint, throwToTarget, true, itemInfo.prop_ATK, aggroChannel).gameObject;
+        GameObject grenadeGO = GameManagerScript._inst.Spawn_FragGrenade((Vector2)cardinalPoint, throwToTarget, true, itemInfo.prop_ATK, aggroChannel).gameObject;
 
         float cd = GBalancingLibrary.GetCooldownThrowable(this, itemInfo.useCooldownSeconds);
-        ScheduleWaitUntilObjectExplodes(go1, cd);
+        ScheduleWaitUntilObjectExplodes(grenadeGO, cd);
         GameManagerScript._inst._MainPlayer.Do_SFX_ThrowGrenade();
         GameManagerScript._inst._MainPlayer.SetCD(cd);
 
@@ -3370,18 +3354,18 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
     /// </summary>
     public int GetHighestTileDistInAxesToPlayer(PlayerScript toPlayerScript)
     {
-        int dist1 = Math.Abs(toPlayerScript.VPosX - VPosX);
-        int dist2 = Math.Abs(toPlayerScript.VPosY - VPosY);
+        int distX = Math.Abs(toPlayerScript.VPosX - VPosX);
+        int distY = Math.Abs(toPlayerScript.VPosY - VPosY);
 
         int result = 0;
 
-        if (dist1 > dist2)
+        if (distX > distY)
         {
-            result = dist1;
+            result = distX;
         }
         else
         {
-            result = dist2;
+            result = distY;
         }
 
         return result;
@@ -3389,18 +3373,18 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
 
     public int GetHighestTileDistInAxesToVPos(int tVPosX, int tVPosY)
     {
-        int dist1 = Math.Abs(tVPosX - VPosX);
-        int dist2 = Math.Abs(tVPosY - VPosY);
+        int distX = Math.Abs(tVPosX - VPosX);
+        int distY = Math.Abs(tVPosY - VPosY);
 
         int result = 0;
 
-        if (dist1 > dist2)
+        if (distX > distY)
         {
-            result = dist1;
+            result = distX;
         }
         else
         {
-            result = dist2;
+            result = distY;
         }
 
         return result;
@@ -3463,10 +3447,10 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
 
     public Vector2 GetWorldPos()
     {
-        float res1, res2;
-        TileManagerScript.ConvertVirtualPosToWorldSpace(VPosX, VPosY, out res1, out res2);
+        float worldX, worldY;
+        TileManagerScript.ConvertVirtualPosToWorldSpace(VPosX, VPosY, out worldX, out worldY);
 
-        return new Vector2(res1, res2);
+        return new Vector2(worldX, worldY);
     }
 
     /// <summary>
@@ -3752,8 +3736,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
     {
         string equippedItemName = GetEquippedItem(CalcSysBodyType.Weapon);
 
-        GItemInfo itemInfo = GClassLibrary.GetItemInfo(equippedItemName);
-        return itemInfo;
+        return GClassLibrary.GetItemInfo(equippedItemName);
     }
 
     public void SetFirstAtkModeFromEquippedWeapon()
@@ -3821,10 +3804,10 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
         VPosX = vPosX;
         VPosY = vPosY;
 
-        float pos1X, pos1Y;
-        TileManagerScript.ConvertVirtualPosToWorldSpace(vPosX, vPosY, out pos1X, out pos1Y);
+        float worldX, worldY;
+        TileManagerScript.ConvertVirtualPosToWorldSpace(vPosX, vPosY, out worldX, out worldY);
 
-        transform.position = new Vector3(pos1X, pos1Y, transform.position.z);
+        transform.position = new Vector3(worldX, worldY, transform.position.z);
 
         enableAutoRecoverHP = false;
 
@@ -3872,7 +3855,6 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
         cd = 0;
         maxCd = 0;
 
-        crippleTurnPassSwitch = false;
         is_cripple_eyes = false;
         is_cripple_legs = false;
         is_cripple_body = false;
@@ -3882,8 +3864,6 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
         isShooting = false;
         isWalking = false;
         isInWallState = false;
-        isWalking = false;
-        isShooting = false;
         isBeingSlayed = false;
         timerSlayableOpacity.Reset(1f);
 
@@ -4046,8 +4026,8 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
             {
                 dicOfItems.RemoveByKey(itemName);
 
-                GItemInfo wepInfo = GClassLibrary.GetItemInfo(itemName);
-                if (wepInfo.wearType == CalcSysBodyType.Weapon)
+                GItemInfo itemInfo = GClassLibrary.GetItemInfo(itemName);
+                if (itemInfo.wearType == CalcSysBodyType.Weapon)
                 {
                     weaponAttackMode = WeaponAttackMode.Punch;
                     weaponAttackMode_Slot = 1;
@@ -4240,9 +4220,8 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
         Vector2 toVector = new Vector2(destPosX, destPosY);
 
         float distanceToPos = Vector2.Distance(fromVector, toVector);
-        float baseMoveSpeed = speedPerFrame;
 
-        if (Mathf.Abs(distanceToPos) <= TimeHelper.ConvertToTimedValue((baseMoveSpeed * 2)))
+        if (Mathf.Abs(distanceToPos) <= TimeHelper.ConvertToTimedValue((speedPerFrame * 2)))
         {
             transform.position = new Vector3(destPosX, destPosY, transform.position.z);
             return true;
@@ -4252,7 +4231,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
             Vector2 dir = toVector - fromVector;
             dir.Normalize();
 
-            dir = dir * TimeHelper.ConvertToTimedValue(baseMoveSpeed);
+            dir = dir * TimeHelper.ConvertToTimedValue(speedPerFrame);
 
             transform.position = new Vector3(transform.position.x + dir.x,
                                                 transform.position.y + dir.y, transform.position.z);
@@ -4328,7 +4307,7 @@ public class PlayerScript : MonoBehaviour, IActionOwner {
     {
         foreach (KeyValuePair<int, string> kvp in dicEquippedItems)
         {
-            if (kvp.Value.ToString() == itemName)
+            if (kvp.Value == itemName)
             {
                 return true;
             }

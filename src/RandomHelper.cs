@@ -24,7 +24,7 @@ public static class RandomHelper
     public static float RandParcValueZeroToOneHundred()
     {
         int rand = UnityEngine.Random.Range(0, 101);
-        return (float)rand / 100f;
+        return rand / 100f;
     }
     /// <summary>
     /// Example: min 2, max 4, draw 0.25 gives 2.5; max itself can be returned.
@@ -33,8 +33,7 @@ public static class RandomHelper
     {
         float diff = max - min;
         float parc = RandParcValueZeroToOneHundred();
-        float val = parc * diff + min;
-        return val;
+        return parc * diff + min;
     }
 
     public static float GetRandPosNegFloat()

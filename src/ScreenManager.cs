@@ -52,14 +52,12 @@ public class ScreenManager : MonoBehaviour
     {
         float ratio = GetScreenParcBaseVsReal();
         // Example: ratio 0.75 gives ceil(8 * 0.75) = 6 tiles.
-        int z = (int)Mathf.Ceil((float)orthographicCameraBaseScreenTilesWidth * ratio);
-        return z;
+        return (int)Mathf.Ceil(orthographicCameraBaseScreenTilesWidth * ratio);
     }
     static int CaclularCantidadDeTilesVisiblesEnHeightPantallaReal()
     {
         float ratio = GetScreenParcBaseVsReal();
-        int z = (int)Mathf.Ceil((float)orthographicCameraBaseScreenTilesHeight * ratio);
-        return z;
+        return (int)Mathf.Ceil(orthographicCameraBaseScreenTilesHeight * ratio);
     }
     private float minCamSize = 0.867f;
     public float orthoZoomSpeed = 5e-05f;
@@ -89,7 +87,7 @@ public class ScreenManager : MonoBehaviour
 
         return distTilesX <= halfWidth && distTilesY <= halfHeight;
     }
-    public static void SetShadowOverlayCapacity(float opacity)
+    public static void SetShadowOverlayOpacity(float opacity)
     {
         _inst.shadowOverlay.color = new Color()
         {
@@ -138,7 +136,7 @@ public class ScreenManager : MonoBehaviour
     void Start()
     {
         // Start runs after Awake, so rootGUI and the camera are already cached when this runs.
-        SetShadowOverlayCapacity(0.8352941f);
+        SetShadowOverlayOpacity(0.8352941f);
         this.originalAlpha_OverlayRadDamage = srOverlay_RadDamage.color.a;
         srOverlay_RadDamage.gameObject.SetActive(true);
         // The object stays active but the renderer is hidden until StartRadDamageOverlay shows it.

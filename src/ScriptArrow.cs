@@ -31,8 +31,8 @@ public class ScriptArrow : MonoBehaviour {
         // The arrow dies on any non-walkable tile. Tiles occupied by characters are ignored here;
         // character hits go through the trigger.
         Vector2 virtPos = GameUtils.GetVirtualPos( gameObject );
-        bool walk = TileManagerScript.IsWalkableIgnoringPlayerOccupation( (int)virtPos.x, (int)virtPos.y );
-        if ( !walk )
+        bool isWalkable = TileManagerScript.IsWalkableIgnoringPlayerOccupation( (int)virtPos.x, (int)virtPos.y );
+        if ( !isWalkable )
         {
             GameManagerScript._inst.SpawnEffectsPunchHit( transform.position.x, transform.position.y );
             Kill();
@@ -45,9 +45,9 @@ public class ScriptArrow : MonoBehaviour {
 
         // The ForwardVector child turns with the arrow, so this direction follows the heading set
         // in Init.
-        Vector2 FVector = (Vector2)forwardVectorGO.transform.position;
+        Vector2 forwardPos = (Vector2)forwardVectorGO.transform.position;
 
-        Vector2 movement = FVector - ourPos;
+        Vector2 movement = forwardPos - ourPos;
 
 		movement.Normalize ();
 

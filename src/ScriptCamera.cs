@@ -144,8 +144,6 @@ public class ScriptCamera : MonoBehaviour {
         else {
             //Is far, move towards the destination at a constant speed
             Vector2 v = posDest-posNow;
-            float v_magnitude = v.magnitude;
-            Vector2 dirToTravel = v / v_magnitude;
             v.Normalize();
             // Moves a constant time-scaled distance per frame, not a share of the remaining gap.
             v *= TimeHelper.ConvertToTimedValue(speed);

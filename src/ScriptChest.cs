@@ -30,8 +30,7 @@ public class ScriptChest : MonoBehaviour {
     /// </summary>
     string KeyForCache {
         get {
-            string key = "CHEST_" + SceneControlWorldMap.vPosSetX + "_" + SceneControlWorldMap.vPosSetY + "_" + vPos.x + "_" + vPos.y;
-            return key;
+            return "CHEST_" + SceneControlWorldMap.vPosSetX + "_" + SceneControlWorldMap.vPosSetY + "_" + vPos.x + "_" + vPos.y;
         }
     }
    
@@ -91,8 +90,8 @@ public class ScriptChest : MonoBehaviour {
     /// saved; the tile is blocked in both cases.
     /// </summary>
     public void Init(int vPosX, int vPosY) {
-        Vector2 pixelPos = TileManagerScript.ConvertVirtualPosToWorldSpaceV2(vPosX, vPosY);
-        gameObject.transform.position = new Vector3(pixelPos.x, pixelPos.y, 6);
+        Vector2 worldPos = TileManagerScript.ConvertVirtualPosToWorldSpaceV2(vPosX, vPosY);
+        gameObject.transform.position = new Vector3(worldPos.x, worldPos.y, 6);
         vPos = new Vector2(vPosX,vPosY);
         goChestSRTopLeft.transform.localPosition = new Vector3();
         goChestSRTopRight.transform.localPosition = new Vector3();

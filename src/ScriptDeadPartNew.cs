@@ -45,7 +45,7 @@ public class ScriptDeadPartNew : MonoBehaviour {
                 // Alpha goes from 1 to 0 as the fade timer completes.
                 timerDissapear.Update();
                 float parcentDissapeared = timerDissapear.ParcentComplete;
-                float alpha = 1 - timerDissapear.ParcentComplete;
+                float alpha = 1 - parcentDissapeared;
                 sr_Face.color = new Color(sr_Face.color.r, sr_Face.color.g, sr_Face.color.b, alpha);
                 sr_Helmet.color = new Color(sr_Helmet.color.r, sr_Helmet.color.g, sr_Helmet.color.b, alpha);
             }

@@ -102,17 +102,17 @@ public class ScriptDoorLocked : MonoBehaviour
     public static ScriptDoorLocked SpawnWoodenDoorLocked(int vPosX, int vPosY)
     {
         GameObject goDoor = GamePoolableManager.GetPrefabInst(GamePoolableObjects.DoorLocked);
-        ScriptDoorLocked doorRonda = goDoor.GetComponent<ScriptDoorLocked>();
-        doorRonda.Init(vPosX, vPosY, true, SpriteType.WoodenDoor);
-        return doorRonda;
+        ScriptDoorLocked door = goDoor.GetComponent<ScriptDoorLocked>();
+        door.Init(vPosX, vPosY, true, SpriteType.WoodenDoor);
+        return door;
     }
 
     public static ScriptDoorLocked SpawnJailDoorLocked(int vPosX, int vPosY)
     {
         GameObject goDoor = GamePoolableManager.GetPrefabInst(GamePoolableObjects.DoorLocked);
-        ScriptDoorLocked doorRonda = goDoor.GetComponent<ScriptDoorLocked>();
-        doorRonda.Init(vPosX, vPosY, false, SpriteType.JailDoor);
-        return doorRonda;
+        ScriptDoorLocked door = goDoor.GetComponent<ScriptDoorLocked>();
+        door.Init(vPosX, vPosY, false, SpriteType.JailDoor);
+        return door;
     }
 
     public void Open()

@@ -25,14 +25,14 @@ public class ScriptDynamicTile : MonoBehaviour
 	{
 		foreach (int pKey in dicDynamicTiles.Keys)
 		{
-			List<ScriptDynamicTile> pListSet = dicDynamicTiles[pKey];
+			List<ScriptDynamicTile> tilesAtPos = dicDynamicTiles[pKey];
 
-			foreach (ScriptDynamicTile pTile in pListSet)
+			foreach (ScriptDynamicTile pTile in tilesAtPos)
 			{
 				GamePoolableManager.Recycle(pTile.gameObject);
 			}
 
-			pListSet.Clear();
+			tilesAtPos.Clear();
 		}
 	}
 	
@@ -59,14 +59,14 @@ public class ScriptDynamicTile : MonoBehaviour
 			TileManagerScript.SetVPOSAsNonWalkable(vPosX, vPosY);
 		}
 
-		int pID = TileManagerScript.ConvertVPosToUniqueID(vPosX, vPosY);
+		int posID = TileManagerScript.ConvertVPosToUniqueID(vPosX, vPosY);
 
-		if (!dicDynamicTiles.ContainsKey(pID))
+		if (!dicDynamicTiles.ContainsKey(posID))
 		{
-			dicDynamicTiles.Add(pID, new List<ScriptDynamicTile>());
+			dicDynamicTiles.Add(posID, new List<ScriptDynamicTile>());
 		}
 
-		dicDynamicTiles[pID].Add(this);
+		dicDynamicTiles[posID].Add(this);
 	}
 
 }

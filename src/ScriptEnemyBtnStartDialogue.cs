@@ -26,20 +26,20 @@ public class ScriptEnemyBtnStartDialogue : MonoBehaviour
 
         // Any one condition hides the button: the owner has a target, a dialogue is open, talking
         // is off, no dialogue name, or the owner is not inited.
-        bool considderDestroyed = false;
-        considderDestroyed |= owner.HasTargetSet;
-        considderDestroyed |= (ScriptDialogue._inst.status != ScriptDialogue.DialogueStatus.Idle);
-        considderDestroyed |= (owner.dialogueOnTouchEnabled == false);
-        considderDestroyed |= (owner.dialogueName == null);
-        considderDestroyed |= (owner.IsInited == false);
+        bool shouldHide = false;
+        shouldHide |= owner.HasTargetSet;
+        shouldHide |= (ScriptDialogue._inst.status != ScriptDialogue.DialogueStatus.Idle);
+        shouldHide |= (owner.dialogueOnTouchEnabled == false);
+        shouldHide |= (owner.dialogueName == null);
+        shouldHide |= (owner.IsInited == false);
         // Both are only toggled when the shown state differs, so each frame does no work when
         // nothing changed.
-        if (considderDestroyed == true && srShow.enabled == true)
+        if (shouldHide == true && srShow.enabled == true)
         {
             srShow.enabled = false;
             colliderTouch.enabled = false;
         }
-        else if (considderDestroyed == false && srShow.enabled == false)
+        else if (shouldHide == false && srShow.enabled == false)
         {
             srShow.enabled = true;
             colliderTouch.enabled = true;

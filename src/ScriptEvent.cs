@@ -130,20 +130,20 @@ public class ScriptEvent : MonoBehaviour, IAIHolder
         }
         else if (action_name.Contains("GOTOSCENE "))
         {
-            string parsedFlag = action_name.Replace("GOTOSCENE ", string.Empty);
-            SceneManager.LoadScene(parsedFlag);
+            string sceneName = action_name.Replace("GOTOSCENE ", string.Empty);
+            SceneManager.LoadScene(sceneName);
             actionFinished = true;
         }
         else if (action_name.Contains("SETLAYOUTID "))
         {
-            string parsedFlag = action_name.Replace("SETLAYOUTID ", string.Empty);
+            string layoutIDText = action_name.Replace("SETLAYOUTID ", string.Empty);
             // int.Parse throws on a non-numeric id, which aborts the event.
-            int parsedInt = int.Parse(parsedFlag);
+            int layoutID = int.Parse(layoutIDText);
 
             // These statics pick which layout the next scene load builds: a custom layout by id,
             // with random dungeon, big zone and custom theme turned off.
             GameManagerScript.useCustomSpawnPointInBigZone = false;
-            GameManagerScript.customLayoutOfTypeCustomToLoad = parsedInt;
+            GameManagerScript.customLayoutOfTypeCustomToLoad = layoutID;
             GameManagerScript.loadRandomDungeon = false;
             GameManagerScript.loadBigZone = false;
             GameManagerScript.useCustomTheme = false;
@@ -153,8 +153,8 @@ public class ScriptEvent : MonoBehaviour, IAIHolder
         }
         else if (action_name.Contains("GAMELOG "))
         {
-            string parsedFlag = action_name.Replace("GAMELOG ", string.Empty);
-            ScriptGameLog.Log(parsedFlag);
+            string logText = action_name.Replace("GAMELOG ", string.Empty);
+            ScriptGameLog.Log(logText);
             actionFinished = true;
         }
         else
@@ -249,9 +249,9 @@ public class ScriptEvent : MonoBehaviour, IAIHolder
                     {
                         if (this.timerCheckEnemies.Update())
                         {
-                            GameObject[] arr = GameObject.FindGameObjectsWithTag(GamePoolableObjects.EnemyPlayer.ToString());
+                            GameObject[] goEnemies = GameObject.FindGameObjectsWithTag(GamePoolableObjects.EnemyPlayer.ToString());
                             int count = 0;
-                            foreach (GameObject go in arr)
+                            foreach (GameObject go in goEnemies)
                             {
                                 EnemyScript es = go.GetComponent<EnemyScript>();
                                 if (es.IsInited && es.aggroChannel == PlayerScript.AggroChannel.Baddies)
@@ -472,7 +472,7 @@ public class ScriptEvent : MonoBehaviour, IAIHolder
                             if (ScriptWorldMapEncounter.talkToScavengersInsteadOfFight)
                             {
                                 string parmDialogue = null;
-                                string parmWeaponName = "Simple Bot";
+                                string parmAIBehaviourName = "Simple Bot";
                                 if ((vec.x == dialogueVec.x) && (vec.y == dialogueVec.y))
                                 {
                                     parmDialogue = ScriptWorldMapEncounter.dialogueToUse;
@@ -481,7 +481,7 @@ public class ScriptEvent : MonoBehaviour, IAIHolder
                                 EnemyScript es = GameManagerScript._inst.SpawnEnemyOrc(centralSpawnX + (int)vec.x, centralSpawnY + (int)vec.y,
                                     null,
                                     parmDialogue,
-                                    parmWeaponName,
+                                    parmAIBehaviourName,
                                      PlayerScript.AggroChannel.Baddies,
                                      50,
                                      100,
@@ -558,6 +558,5 @@ public class ScriptEvent : MonoBehaviour, IAIHolder
 
     public static bool enableSayMsg_PacificApproachAfterSpawnEncounters_Success = false;
     public static bool enableSayMsg_PacificApproachAfterSpawnEncounters_Fail = false;
-    static Dictionary<string, int> at;
     public static bool forceGoToWorldMapInEncounter = false;
 }

@@ -78,8 +78,8 @@ public class ScriptFishingSpot : MonoBehaviour
                 {
                     // The percent is multiplied by the original scale before Evaluate, so the
                     // curve's time axis assumes that scale.
-                    float valOffset = curveFishVFX.Evaluate(timerFishVFX.ParcentComplete * this.fishVFXOriginalScale);
-                    root_vfx.transform.localScale = new Vector3(valOffset, valOffset, root_vfx.transform.localScale.z);
+                    float vfxScale = curveFishVFX.Evaluate(timerFishVFX.ParcentComplete * this.fishVFXOriginalScale);
+                    root_vfx.transform.localScale = new Vector3(vfxScale, vfxScale, root_vfx.transform.localScale.z);
                 }
                 else
                 {

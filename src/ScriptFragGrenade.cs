@@ -62,7 +62,6 @@ public class ScriptFragGrenade : MonoBehaviour
 		TileManagerScript.ConvertWorldSpaceToVirtualPos(worldSpaceTouch.x, worldSpaceTouch.y, out touchedX, out touchedY);
 		int diffX = Mathf.Abs(myX - touchedX);
 		int diffY = Mathf.Abs(myY - touchedY);
-        int total = diffX + diffY;
         Vector2 directionVector = (worldSpaceTouch - (Vector2)transform.position).normalized;
         if (diffX > 0 || diffY > 0)
         {

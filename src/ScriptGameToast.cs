@@ -61,8 +61,8 @@ public class ScriptGameToast : MonoBehaviour
 
         // Scaled to the ratio between base and real screen size so the toast looks the same on
         // every resolution.
-        float screenOffset = ScreenManager.GetScreenParcBaseVsReal();
-        transform.localScale = new Vector3(screenOffset, screenOffset, transform.localScale.z);
+        float screenScale = ScreenManager.GetScreenParcBaseVsReal();
+        transform.localScale = new Vector3(screenScale, screenScale, transform.localScale.z);
         CameraHelper.AttachGameOjectToMainCamera(gameObject);
     }
 
@@ -73,9 +73,9 @@ public class ScriptGameToast : MonoBehaviour
 
     public static ScriptGameToast SpawnGameToast(string text, Color color, bool lastForever, float secondsToLast)
     {
-        GameObject goPrefab = GamePoolableManager.GetPrefabInst(GamePoolableObjects.GameToast);
-        ScriptGameToast prefabGameToast = goPrefab.GetComponent<ScriptGameToast>();
-        prefabGameToast.Init(text, color, lastForever, secondsToLast);
-        return prefabGameToast;
+        GameObject goToast = GamePoolableManager.GetPrefabInst(GamePoolableObjects.GameToast);
+        ScriptGameToast gameToast = goToast.GetComponent<ScriptGameToast>();
+        gameToast.Init(text, color, lastForever, secondsToLast);
+        return gameToast;
     }
 }

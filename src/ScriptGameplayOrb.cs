@@ -54,8 +54,7 @@ public class ScriptGameplayOrb : MonoBehaviour
 
     static public ScriptGameplayOrb Spawn()
     {
-        ScriptGameplayOrb scriptInst = GamePoolableManager.Spawn<ScriptGameplayOrb>(GamePoolableObjects.GameplayOrb);
-        return scriptInst;
+        return GamePoolableManager.Spawn<ScriptGameplayOrb>(GamePoolableObjects.GameplayOrb);
     }
 
     public void Init(float startPosX, float startPosY, Type orbType)
@@ -110,8 +109,8 @@ public class ScriptGameplayOrb : MonoBehaviour
                 break;
         }
 
-        Script_VFX_DynamicStormThunder scriptInst = Script_VFX_DynamicStormThunder.Spawn();
-        scriptInst.Init(0.2f, color);
+        Script_VFX_DynamicStormThunder thunder = Script_VFX_DynamicStormThunder.Spawn();
+        thunder.Init(0.2f, color);
 
         // Every orb type, stamina included, adds 60 HP.
         GameManagerScript._inst._MainPlayer.AddHP(60);

@@ -43,7 +43,7 @@ public class ScriptGameplayTopBar : MonoBehaviour
                     // Stamina is taken to run from 0 to 100.
                     int maxStamina = 100;
                     int stamina = GameManagerScript._inst._MainPlayer.stamina;
-                    float parcStamina = (float)stamina / (float)maxStamina;
+                    float parcStamina = stamina / (float)maxStamina;
                     this.ChangeBarScale(parcStamina);
                 }
                 break;

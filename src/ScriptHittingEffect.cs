@@ -37,12 +37,10 @@ public class ScriptHittingEffect : MonoBehaviour {
 						GamePoolableManager.Recycle(gameObject);
 				}else{
 						var diff = targetV2 - posV2;
-						float dist = diff.magnitude;
-						Vector2 norm = diff/dist;
 						diff.Normalize();
 						// The step length is the timed speed per fixed frame, in the direction of
 						// the normalised difference.
-						diff.x *= TimeHelper.ConvertToTimedValue(speed);;
+						diff.x *= TimeHelper.ConvertToTimedValue(speed);
 						diff.y *= TimeHelper.ConvertToTimedValue(speed);
 						transform.position = new Vector3(transform.position.x + diff.x, transform.position.y + diff.y, transform.position.z);
 				}
@@ -120,7 +118,6 @@ public class ScriptHittingEffect : MonoBehaviour {
 
 		public static ScriptHittingEffect Spawn() {
 				var go = GamePoolableManager.GetPrefabInst(GamePoolableObjects.HittingEffect);
-				ScriptHittingEffect vfx = go.GetComponent<ScriptHittingEffect>();
-				return vfx;
+				return go.GetComponent<ScriptHittingEffect>();
 		}
 }

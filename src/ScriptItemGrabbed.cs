@@ -28,7 +28,7 @@ public class ScriptItemGrabbed : MonoBehaviour
         {
             // An interactable that is deactivated sends no trigger exit, so the touch is dropped
             // here instead.
-            if (!goInteractableTouch.gameObject.activeSelf)
+            if (!goInteractableTouch.activeSelf)
             {
                 isTouchingAnInteractable = false;
                 goInteractableTouch = null;
@@ -65,8 +65,8 @@ public class ScriptItemGrabbed : MonoBehaviour
         // Quick slot colliders sit on a child, so the slot script is read from the parent.
         if (other.gameObject.CompareTag("GUI_Gameplay_Quickslot"))
         {
-            var script = other.transform.parent.gameObject.GetComponent <ScriptGameplayQuickSlot>();
-            script.isBeingTouchedByGrababble = true;
+            var quickSlot = other.transform.parent.gameObject.GetComponent <ScriptGameplayQuickSlot>();
+            quickSlot.isBeingTouchedByGrababble = true;
         }
         else if (playerRef != null && playerRef.isMainPlayer == true)
         {
@@ -110,8 +110,8 @@ public class ScriptItemGrabbed : MonoBehaviour
             return;
         if (other.CompareTag("GUI_Gameplay_Quickslot"))
         {
-            var script = other.transform.parent.GetComponent<ScriptGameplayQuickSlot>();
-            script.isBeingTouchedByGrababble = false;
+            var quickSlot = other.transform.parent.GetComponent<ScriptGameplayQuickSlot>();
+            quickSlot.isBeingTouchedByGrababble = false;
         }
     }
 }

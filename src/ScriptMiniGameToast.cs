@@ -11,7 +11,7 @@ public class ScriptMiniGameToast : MonoBehaviour
     private Timer timerStartUp = new Timer();
     private Timer timerStartDecrease = new Timer();
     private bool lastForever;
-    private const float secsToAppear = 0.15f;
+    private const float attachOffsetY = 0.15f;
     private const float levitateSpeed = 0.001f;
     private const float maxAlpha = 0.75f;
 
@@ -68,7 +68,7 @@ public class ScriptMiniGameToast : MonoBehaviour
         timerStartDecrease.Reset(secondsToLast * maxAlpha);
 
         // Attach to given game object
-        CameraHelper.AttachGameOjectToGameObject(goToAttachTo, gameObject, new Vector3(0, secsToAppear, -50));
+        CameraHelper.AttachGameOjectToGameObject(goToAttachTo, gameObject, new Vector3(0, attachOffsetY, -50));
     }
 
     public void Init(string text, Vector3 position, Color color, bool lastForever, float secondsToLast, Color outlineTextColor)

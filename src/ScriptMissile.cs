@@ -78,7 +78,7 @@ public class ScriptMissile : MonoBehaviour
         this.aoeATK = aoeATK;
         this.willBeCritical = willBeCritical;
         isAggresorMainPlayer = caster.isMainPlayer;
-        // Unlike the missile, initialPos is taken from the caster.
+        // initialPos is taken from the caster, not from the missile's own position.
         initialPos = caster.transform.position;
         // Rotate to face the point occupied by the touch (this is so the "forward vector" looks at the target)
         angleMov = VectorHelper.GetAngle((Vector2)transform.position, target);

@@ -52,13 +52,13 @@ public class ScriptPlayerStats : MonoBehaviour {
             var mPlayer = GameManagerScript._inst._MainPlayer;
 
             // ingame mode, display all stats for current player
-            var js = GClassLibrary.GetClassAttributes[(int)mPlayer.playerLinage];
-            txtVal_AGI.text = (js[((int)GAttribute.AGI)] + mPlayer.GetTotalAttributeAdditionByEquippedItems(GAttribute.AGI)).ToString();
-            txtVal_STR.text = (js[((int)GAttribute.STR)] + mPlayer.GetTotalAttributeAdditionByEquippedItems(GAttribute.STR)).ToString();
-            txtVal_DEX.text = (js[((int)GAttribute.DEX)] + mPlayer.GetTotalAttributeAdditionByEquippedItems(GAttribute.DEX)).ToString();
-            txtVal_LCK.text = (js[((int)GAttribute.LCK)] + mPlayer.GetTotalAttributeAdditionByEquippedItems(GAttribute.LCK)).ToString();
-            txtVal_INT.text = (js[((int)GAttribute.INT)] + mPlayer.GetTotalAttributeAdditionByEquippedItems(GAttribute.INT)).ToString();
-            txtVal_RAD.text = (js[((int)GAttribute.RAD)] + mPlayer.GetTotalAttributeAdditionByEquippedItems(GAttribute.RAD)).ToString();
+            var classAttributes = GClassLibrary.GetClassAttributes[(int)mPlayer.playerLinage];
+            txtVal_AGI.text = (classAttributes[((int)GAttribute.AGI)] + mPlayer.GetTotalAttributeAdditionByEquippedItems(GAttribute.AGI)).ToString();
+            txtVal_STR.text = (classAttributes[((int)GAttribute.STR)] + mPlayer.GetTotalAttributeAdditionByEquippedItems(GAttribute.STR)).ToString();
+            txtVal_DEX.text = (classAttributes[((int)GAttribute.DEX)] + mPlayer.GetTotalAttributeAdditionByEquippedItems(GAttribute.DEX)).ToString();
+            txtVal_LCK.text = (classAttributes[((int)GAttribute.LCK)] + mPlayer.GetTotalAttributeAdditionByEquippedItems(GAttribute.LCK)).ToString();
+            txtVal_INT.text = (classAttributes[((int)GAttribute.INT)] + mPlayer.GetTotalAttributeAdditionByEquippedItems(GAttribute.INT)).ToString();
+            txtVal_RAD.text = (classAttributes[((int)GAttribute.RAD)] + mPlayer.GetTotalAttributeAdditionByEquippedItems(GAttribute.RAD)).ToString();
 
             int totalATK = mPlayer.Get_ATK_DEF_RANGE_FromAllEquippedItems(true, false, false, false);
             txtVal_ATK.text = totalATK.ToString();
@@ -78,7 +78,7 @@ public class ScriptPlayerStats : MonoBehaviour {
             int crt = (int)Mathf.Round(mPlayer.Get_CRIT_FromAllEquippedItems() * 100);
             txtVal_CRT.text = (crt.ToString());
 
-            int maxHealth = (int)Mathf.Round((float)mPlayer.MaxHP);
+            int maxHealth = mPlayer.MaxHP;
             txtVal_MHP.text = (maxHealth.ToString());
 
             int lvl = mPlayer.Level;
@@ -89,10 +89,7 @@ public class ScriptPlayerStats : MonoBehaviour {
         else if (isItemStatViewer)
         {
             // item stat viewer mode, display all stats for current player PLUS item
-            var js = GClassLibrary.GetClassAttributes[((int)DataManager.playerData.playerLinage)];
-            int valAgiItem = 0, valStrItem = 0, valDexItem = 0, valLckItem = 0, valIntItem = 0, valRadItem = 0,
-                valAtkItem = 0, valDefItem = 0, valRngItem = 0, valCrtItem = 0;
-            float valSpdItem = 0;
+            int valAgiItem = 0, valStrItem = 0, valDexItem = 0, valLckItem = 0, valIntItem = 0, valRadItem = 0;
             // A zero bonus shows as "-" so the item only lists the stats it changes.
             txtVal_AGI.text = (valAgiItem = PlayerScript.GetTotalAttributeAdditionByEquippedItemsFromSingleItem(itemStatViewerName, GAttribute.AGI)) == 0 ? "-" : valAgiItem.ToString();
             txtVal_STR.text = (valStrItem = PlayerScript.GetTotalAttributeAdditionByEquippedItemsFromSingleItem(itemStatViewerName, GAttribute.STR)) == 0 ? "-" : valStrItem.ToString();
@@ -102,56 +99,53 @@ public class ScriptPlayerStats : MonoBehaviour {
             txtVal_RAD.text = (valRadItem = PlayerScript.GetTotalAttributeAdditionByEquippedItemsFromSingleItem(itemStatViewerName, GAttribute.RAD)) == 0 ? "-" : valRadItem.ToString();
 
             int totalATK = PlayerScript.Get_ATK_DEF_RANGE_FromAllEquippedItemsFromSingleItem(itemStatViewerName, true, false, false, false);
-            txtVal_ATK.text = (valAtkItem = totalATK) == 0 ? "-" : valAtkItem.ToString();
+            txtVal_ATK.text = totalATK == 0 ? "-" : totalATK.ToString();
 
             int totalDEF = PlayerScript.Get_ATK_DEF_RANGE_FromAllEquippedItemsFromSingleItem(itemStatViewerName, false, true, false, false);
-            txtVal_DEF.text = (valDefItem = totalDEF) == 0 ? "-" : valDefItem.ToString();
+            txtVal_DEF.text = totalDEF == 0 ? "-" : totalDEF.ToString();
 
             int totalRange = PlayerScript.Get_ATK_DEF_RANGE_FromAllEquippedItemsFromSingleItem(itemStatViewerName, false, false, true, false);
-            txtVal_RNG.text = (valRngItem = totalRange) == 0 ? "-" : valRngItem.ToString();
+            txtVal_RNG.text = totalRange == 0 ? "-" : totalRange.ToString();
 
             int spd = (int)Mathf.Round(GBalancingLibrary.GetPlayerSpeedPerFrameBySingleItem(itemStatViewerName) * 10000f); // weird but works for non-fractioned points
-            txtVal_SPD.text = ((int)(valSpdItem = spd)) == 0 ? "-" : spd.ToString();
+            txtVal_SPD.text = spd == 0 ? "-" : spd.ToString();
 
             int crt = (int)Mathf.Round(PlayerScript.Get_CRIT_FromAllEquippedItemsBySingleItem(itemStatViewerName) * 100);
-            txtVal_CRT.text = ((int)(valCrtItem = crt)) == 0 ? "-" : crt.ToString();
+            txtVal_CRT.text = crt == 0 ? "-" : crt.ToString();
 
             // The level field is left untouched in this mode and keeps whatever it showed before.
-            int maxHealth = (int)Mathf.Round((float)GBalancingLibrary.CalculateMaxHP_BySingleItem(itemStatViewerName, true));
+            int maxHealth = GBalancingLibrary.CalculateMaxHP_BySingleItem(itemStatViewerName, true);
             txtVal_MHP.text = (maxHealth) == 0 ? "-" : maxHealth.ToString();
         }
         else
         {
             // just showing base stats, no variation
-            var js = GClassLibrary.GetClassAttributes[((int)DataManager.playerData.playerLinage)];
-            int valAgi = 0, valStr = 0, valDex = 0, valLck = 0, valInt = 0, valRad = 0,
-                valAtk = 0, valDef = 0, valRng = 0, valCrt = 0;
-            float valSpd = 0;
+            var classAttributes = GClassLibrary.GetClassAttributes[((int)DataManager.playerData.playerLinage)];
             // Reads from saved player data, so this mode works without a live main player in the
             // scene.
-            txtVal_AGI.text = (valAgi = js[((int)GAttribute.AGI)] + PlayerScript.GetTotalAttributeAdditionByEquippedItemsFromDataManager(GAttribute.AGI)).ToString();
-            txtVal_STR.text = (valStr = js[((int)GAttribute.STR)] + PlayerScript.GetTotalAttributeAdditionByEquippedItemsFromDataManager(GAttribute.STR)).ToString();
-            txtVal_DEX.text = (valDex = js[((int)GAttribute.DEX)] + PlayerScript.GetTotalAttributeAdditionByEquippedItemsFromDataManager(GAttribute.DEX)).ToString();
-            txtVal_LCK.text = (valLck = js[((int)GAttribute.LCK)] + PlayerScript.GetTotalAttributeAdditionByEquippedItemsFromDataManager(GAttribute.LCK)).ToString();
-            txtVal_INT.text = (valInt = js[((int)GAttribute.INT)] + PlayerScript.GetTotalAttributeAdditionByEquippedItemsFromDataManager(GAttribute.INT)).ToString();
-            txtVal_RAD.text = (valRad = js[((int)GAttribute.RAD)] + PlayerScript.GetTotalAttributeAdditionByEquippedItemsFromDataManager(GAttribute.RAD)).ToString();
+            txtVal_AGI.text = (classAttributes[((int)GAttribute.AGI)] + PlayerScript.GetTotalAttributeAdditionByEquippedItemsFromDataManager(GAttribute.AGI)).ToString();
+            txtVal_STR.text = (classAttributes[((int)GAttribute.STR)] + PlayerScript.GetTotalAttributeAdditionByEquippedItemsFromDataManager(GAttribute.STR)).ToString();
+            txtVal_DEX.text = (classAttributes[((int)GAttribute.DEX)] + PlayerScript.GetTotalAttributeAdditionByEquippedItemsFromDataManager(GAttribute.DEX)).ToString();
+            txtVal_LCK.text = (classAttributes[((int)GAttribute.LCK)] + PlayerScript.GetTotalAttributeAdditionByEquippedItemsFromDataManager(GAttribute.LCK)).ToString();
+            txtVal_INT.text = (classAttributes[((int)GAttribute.INT)] + PlayerScript.GetTotalAttributeAdditionByEquippedItemsFromDataManager(GAttribute.INT)).ToString();
+            txtVal_RAD.text = (classAttributes[((int)GAttribute.RAD)] + PlayerScript.GetTotalAttributeAdditionByEquippedItemsFromDataManager(GAttribute.RAD)).ToString();
 
             int totalATK = PlayerScript.Get_ATK_DEF_RANGE_FromAllEquippedItemsFromDataManager(true, false, false, false);
-            txtVal_ATK.text = (valAtk = totalATK).ToString();
+            txtVal_ATK.text = totalATK.ToString();
 
             int totalDEF = PlayerScript.Get_ATK_DEF_RANGE_FromAllEquippedItemsFromDataManager(false, true, false, false);
-            txtVal_DEF.text = (valDef = totalDEF).ToString();
+            txtVal_DEF.text = totalDEF.ToString();
 
             int totalRange = PlayerScript.Get_ATK_DEF_RANGE_FromAllEquippedItemsFromDataManager(false, false, true, false);
-            txtVal_RNG.text = (valRng = totalRange).ToString();
+            txtVal_RNG.text = totalRange.ToString();
 
             int spd = (int)Mathf.Round(PlayerScript.playerSpeedPerFrameByDataManager * 10000f);
-            txtVal_SPD.text = ((int)(valSpd = spd)).ToString();
+            txtVal_SPD.text = spd.ToString();
 
             int crt = (int)Mathf.Round(PlayerScript.Get_CRIT_FromAllEquippedItemsByDataManager() * 100);
-            txtVal_CRT.text = ((int)(valCrt = crt)).ToString();
+            txtVal_CRT.text = crt.ToString();
 
-            int maxHealth = (int)Mathf.Round((float)GBalancingLibrary.CalculateMaxHP(DataManager.playerData.playerLinage, DataManager.playerData.dicEquippedItems, true));
+            int maxHealth = GBalancingLibrary.CalculateMaxHP(DataManager.playerData.playerLinage, DataManager.playerData.dicEquippedItems, true);
             txtVal_MHP.text = (maxHealth).ToString();
 
             int lvl = PlayerScript.LevelByDataManager;

@@ -84,7 +84,6 @@ public class ScriptSFXManager : MonoBehaviour {
 				// gone and a new one is spawned.
 				if (goSoundRaining == null || !goSoundRaining.gameObject.activeSelf)
 				{
-                    goSoundRaining = null;
 					goSoundRaining = SoundPlayerScript.Spawn_SoundPlayer_AsSFX(
 						soundRaining,
 						Camera.main.transform.position,
@@ -102,7 +101,6 @@ public class ScriptSFXManager : MonoBehaviour {
                 // restarts after it ends or is stopped.
                 if (goMusic == null || !goMusic.gameObject.activeSelf)
                 {
-                    goMusic = null;
                     goMusic = SoundPlayerScript.Spawn_SoundPlayer_AsMusic(
                         SoundHelper.GetAudioClip("music/gameplay/dungeon/1"),
                         Camera.main.transform.position,

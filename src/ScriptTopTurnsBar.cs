@@ -22,14 +22,14 @@ public class ScriptTopTurnsBar : MonoBehaviour
 		// from 1 to MAX_QTY_TURNS.
 		for (int i = 1; i <= MAX_QTY_TURNS; ++i)
 		{
-			Transform tchildparent = this.transform.Find("root_tps_of_" + i);
-			dicParentTransforms.Add(i, tchildparent);
+			Transform turnsRoot = this.transform.Find("root_tps_of_" + i);
+			dicParentTransforms.Add(i, turnsRoot);
 
 			for (int x = 1; x <= i; x++)
 			{
 				// Keys look like "3_sprTurnPoint_2", the second dot under the root for three
 				// turns.
-				dicSpriteRenderers.Add(i + "_sprTurnPoint_" + x, tchildparent.Find("sprTurnPoint_" + x).GetComponent<SpriteRenderer>());
+				dicSpriteRenderers.Add(i + "_sprTurnPoint_" + x, turnsRoot.Find("sprTurnPoint_" + x).GetComponent<SpriteRenderer>());
 			}
 		}
 	}
@@ -44,10 +44,10 @@ public class ScriptTopTurnsBar : MonoBehaviour
 
 	private void Update ()
 	{
-		PlayerScript scriptmplayer = GameManagerScript._inst._MainPlayer;
+		PlayerScript mainPlayer = GameManagerScript._inst._MainPlayer;
 
-		int qtyturns = GBalancingLibrary.CalculateQtyOfTurns(scriptmplayer);
-		int qtyturnsinpool = TurnsManagerScript.GetQtyOfTurnsPlayerHasInPool(scriptmplayer);
+		int qtyturns = GBalancingLibrary.CalculateQtyOfTurns(mainPlayer);
+		int qtyturnsinpool = TurnsManagerScript.GetQtyOfTurnsPlayerHasInPool(mainPlayer);
 
 		if (qtyturns != qtyturns_cache_for_sprites)
 		{
@@ -65,26 +65,24 @@ public class ScriptTopTurnsBar : MonoBehaviour
 		// A turn count above MAX_QTY_TURNS has no entry and would throw here.
 		Transform tpointsToActOn = dicParentTransforms[qtyturns];
 
-		if (TurnsManagerScript.IsItsTurn(scriptmplayer) && !tpointsToActOn.gameObject.activeSelf && ScreenManager.listEnemiesInScreen.Count > 1)
+		if (TurnsManagerScript.IsItsTurn(mainPlayer) && !tpointsToActOn.gameObject.activeSelf && ScreenManager.listEnemiesInScreen.Count > 1)
 		{
 			tpointsToActOn.gameObject.SetActive(true);
 		}
-		else if (!TurnsManagerScript.IsItsTurn(scriptmplayer) && tpointsToActOn.gameObject.activeSelf
-			&& scriptmplayer.qtyOfPlayersOnScreenWhenActionScheduled == 1 || ScreenManager.listEnemiesInScreen.Count == 1)
+		else if (!TurnsManagerScript.IsItsTurn(mainPlayer) && tpointsToActOn.gameObject.activeSelf
+			&& mainPlayer.qtyOfPlayersOnScreenWhenActionScheduled == 1 || ScreenManager.listEnemiesInScreen.Count == 1)
 		{
 			tpointsToActOn.gameObject.SetActive(false);
 		}
 
 		for (int i = 1; i <= qtyturns; i++)
 		{
-			SpriteRenderer scriptpoint = null;
-
 			// Dots are filled from the highest index down; with 4 turns and 3 in the pool, dots 1
 			// to 3 are green and dot 4 red.
-			scriptpoint = dicSpriteRenderers[string.Format("{0}_sprTurnPoint_{1}", qtyturns, qtyturns - (i - 1))];
+			SpriteRenderer dot = dicSpriteRenderers[string.Format("{0}_sprTurnPoint_{1}", qtyturns, qtyturns - (i - 1))];
 
 			bool greenPoint = (qtyturns) - (i - 1) <= qtyturnsinpool;
-			scriptpoint.sprite = TextureHelper.GetSprite("tex_gui_1", greenPoint ? "spr_bolita_green" : "spr_bolita_red");
+			dot.sprite = TextureHelper.GetSprite("tex_gui_1", greenPoint ? "spr_bolita_green" : "spr_bolita_red");
 		}
 	}
 }

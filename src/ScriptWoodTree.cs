@@ -33,11 +33,9 @@ public class ScriptWoodTree : MonoBehaviour
     {
       // Example: a stone at tile 3,7 in set 1,2 gives "WOODSTONETREE_Stone_1_2_3_7". The type name
       // is part of the key, so renaming an enum value loses saved chops.
-      string s = "WOODSTONETREE_" + type +
+      return "WOODSTONETREE_" + type +
                  "_" + SceneControlWorldMap.vPosSetX + "_" + SceneControlWorldMap.vPosSetY +
                  "_" + vPosX + "_" + vPosY;
-
-      return s;
     }
   }
 

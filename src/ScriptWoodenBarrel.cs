@@ -141,9 +141,9 @@ public class ScriptWoodenBarrel : MonoBehaviour
     currentHits = 0;
 
     // The tile is read back from the world position rather than from interactable.VPosX/VPosY.
-    Vector2 posToPlace = TileManagerScript.ConvertGameObjectToVirtualPos(gameObject);
+    Vector2 vPos = TileManagerScript.ConvertGameObjectToVirtualPos(gameObject);
 
-    TileManagerScript.SetVPOSAsWalkable((int)posToPlace.x, (int)posToPlace.y);
+    TileManagerScript.SetVPOSAsWalkable((int)vPos.x, (int)vPos.y);
 
     gameObject.layer = LayerMask.NameToLayer("Default");
 
@@ -158,7 +158,7 @@ public class ScriptWoodenBarrel : MonoBehaviour
     {
       string weaponName = GClassLibrary.GetRandomItem();
 
-      GameManagerScript._inst.SpawnPickableFloorWeapon((int)posToPlace.x, (int)posToPlace.y, weaponName, Random.Range(1, 6));
+      GameManagerScript._inst.SpawnPickableFloorWeapon((int)vPos.x, (int)vPos.y, weaponName, Random.Range(1, 6));
     }
 
     state = WoodenBarrelState.Destroyed;
@@ -182,7 +182,7 @@ public class ScriptWoodenBarrel : MonoBehaviour
   /// </summary>
   public void onInteractionHitForMelee()
   {
-    bool shouldDealContinueBullet;
-    Hit(out shouldDealContinueBullet, 1, true);
+    bool shouldStopBullet;
+    Hit(out shouldStopBullet, 1, true);
   }
 }

@@ -53,7 +53,6 @@ public class Script_VFX_DynamicStormThunder : MonoBehaviour
 
     public static Script_VFX_DynamicStormThunder Spawn()
     {
-        Script_VFX_DynamicStormThunder script = GamePoolableManager.Spawn<Script_VFX_DynamicStormThunder>( GamePoolableObjects.VFX_DynamicStormThunder );
-        return script;
+        return GamePoolableManager.Spawn<Script_VFX_DynamicStormThunder>( GamePoolableObjects.VFX_DynamicStormThunder );
     }
 }

@@ -195,7 +195,7 @@ public class ShadowScript : MonoBehaviour
                                                         });
     }
 
-    bool almostOneRenderingDone = false;
+    bool atLeastOneRenderingDone = false;
 
     // Each pass fills one edge or corner renderer from the three neighbours around that side. For
     // SouthEast these are right, bottom-right and bottom.
@@ -290,10 +290,10 @@ public class ShadowScript : MonoBehaviour
       renderToAssignSprite.sprite = spriteToBeUsed;
       // Set on every pass, so the early-return branch below never runs and Init always returns
       // true.
-      almostOneRenderingDone = true;
+      atLeastOneRenderingDone = true;
     }
 
-    if (!almostOneRenderingDone)
+    if (!atLeastOneRenderingDone)
     {
       if (listActiveShadows.Contains(this))
         listActiveShadows.Remove(this);

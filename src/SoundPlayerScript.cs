@@ -40,7 +40,7 @@ public class SoundPlayerScript : MonoBehaviour {
 		//	AUDIOSOURCE CAN BE DISABLED, AUDIOCLIP OF OLD CAN CONFLIT!!!
 
 		transform.parent = null;
-		transform.position = new Vector3(posToPlace.x, posToPlace.y, posToPlace.z);
+		transform.position = posToPlace;
 		// The clip is assigned and played, so shouldLoop repeats it and Resume continues it.
 		isPaused = false;
 		audioSource.clip = audioClip;

@@ -27,9 +27,9 @@ public class SpriteRendererDisappearScript : MonoBehaviour
   /// </summary>
   float CalcAlpha()
   {
-    float duration = secondsDuration - secondsStartDisappear;
-    float elapsedInOurControl = duration - (secondsDuration - secondsElapsed);
-    float newAlpha = 1 - (elapsedInOurControl / duration);
+    float fadeDuration = secondsDuration - secondsStartDisappear;
+    float elapsedSinceFadeStart = fadeDuration - (secondsDuration - secondsElapsed);
+    float newAlpha = 1 - (elapsedSinceFadeStart / fadeDuration);
 
     if (newAlpha > 1)
       newAlpha = 1;

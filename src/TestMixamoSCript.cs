@@ -15,10 +15,10 @@ public class TestMixamoSCript : MonoBehaviour
 		renderer = new Renderer();
 
 		// Throws if no child named "Ganfaul" exists.
-		SkinnedMeshRenderer temp = transform.Find("Ganfaul").GetComponent<SkinnedMeshRenderer>();
+		SkinnedMeshRenderer ganfaulRenderer = transform.Find("Ganfaul").GetComponent<SkinnedMeshRenderer>();
 
-		temp.sortingLayerName = "3DChar";
-		temp.sortingOrder = 1000;
+		ganfaulRenderer.sortingLayerName = "3DChar";
+		ganfaulRenderer.sortingOrder = 1000;
 	}
 
 	// Update is called once per frame

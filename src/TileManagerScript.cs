@@ -219,8 +219,6 @@ public class TileManagerScript : MonoBehaviour {
 
 	public static bool IsCover (int vPosX, int vPosY) {
 
-		bool val = true;
-
 		if (! IsThereTileInfo (vPosX, vPosY)) {
 
 			return false;
@@ -228,7 +226,7 @@ public class TileManagerScript : MonoBehaviour {
 
 		TileInfo ti = GetTileInfo (vPosX, vPosY);
 
-		return ti.IsCover == val;
+		return ti.IsCover;
 	}
 
 	/// <summary>

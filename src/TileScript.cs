@@ -200,7 +200,7 @@ public class TileScript : MonoBehaviour {
 		float worldPosZ = zIndex;
 
 		spriteRenderer.sortingOrder = zIndex;
-		transform.position = new Vector3 (worldPosX, worldPosY, (float) worldPosZ);
+		transform.position = new Vector3 (worldPosX, worldPosY, worldPosZ);
 	}
 
 	public static void ChangeCameraBackgroundBasedInTheme() {

@@ -11,8 +11,6 @@ public class TimeHelper {
 		// Scales a per-frame value tuned at 60 fps by the real frame time; at 30 fps deltaTime ≈
 		// 0.0333 gives mul ≈ 2, doubling the value.
 		float mul = (Time.deltaTime / deltaTimeBase);
-		float realTimedVal = baseValue * mul;
-
-		return realTimedVal;
+		return baseValue * mul;
 	}
 }

@@ -103,7 +103,7 @@ public class TurnsManagerScript : MonoBehaviour
 
 	public static int GetQtyOfTurnsPlayerHasInPool(PlayerScript player)
 	{
-		int num = 0;
+		int count = 0;
 		if (TurnsManagerScript.listPlayerPoolTurns.Count == 0)
 		{
 			return 0;
@@ -112,10 +112,10 @@ public class TurnsManagerScript : MonoBehaviour
 		{
 			if (player == TurnsManagerScript.listPlayerPoolTurns[i])
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	public static void AdvanceTurn()
@@ -153,8 +153,8 @@ public class TurnsManagerScript : MonoBehaviour
 			// entries as CalculateQtyOfTurns returns, and zero or negative adds none.
 			if (playerScript.isMainPlayer || playerScript.hasAggro)
 			{
-				int num = GBalancingLibrary.CalculateQtyOfTurns(playerScript);
-				for (int i = 0; i < num; i++)
+				int qtyOfTurns = GBalancingLibrary.CalculateQtyOfTurns(playerScript);
+				for (int i = 0; i < qtyOfTurns; i++)
 				{
 					TurnsManagerScript.listPlayerPoolTurns.Add(playerScript);
 				}
@@ -191,9 +191,7 @@ public class TurnsManagerScript : MonoBehaviour
 
 	public static bool IsItsTurn(PlayerScript player)
 	{
-		PlayerScript inTurnPlayer = TurnsManagerScript.GetInTurnPlayer();
-		bool result = player == inTurnPlayer;
-		return result;
+		return player == TurnsManagerScript.GetInTurnPlayer();
 	}
 
 	private void LateUpdate()
@@ -272,8 +270,7 @@ public class TurnsManagerScript : MonoBehaviour
 		{
 			throw new Exception("Errrxx");
 		}
-		int qtyOfAllActions = TurnsManagerScript.GetQtyOfAllActions();
-		if (qtyOfAllActions > 0)
+		if (TurnsManagerScript.GetQtyOfAllActions() > 0)
 		{
 			throw new Exception("No deberia pedir un turno si hay alguno activo...");
 		}
@@ -287,8 +284,7 @@ public class TurnsManagerScript : MonoBehaviour
 
 	public static void RemoveTurnsIfAny(PlayerScript player)
 	{
-		int num = TurnsManagerScript.listPlayerPoolTurns.Count - 1;
-		for (int i = num; i >= 0; i--)
+		for (int i = TurnsManagerScript.listPlayerPoolTurns.Count - 1; i >= 0; i--)
 		{
 			if (TurnsManagerScript.listPlayerPoolTurns[i] == player)
 			{
@@ -339,8 +335,7 @@ public class TurnsManagerScript : MonoBehaviour
 			TurnsManagerScript.poolTurnAction.Recycle(playerScript.currentTurnAction);
 			playerScript.currentTurnAction = null;
 		}
-		int num = TurnsManagerScript.listPendingTurnActions.Count;
-		for (int i = num - 1; i >= 0; i--)
+		for (int i = TurnsManagerScript.listPendingTurnActions.Count - 1; i >= 0; i--)
 		{
 			// These loops run backwards so RemoveAt does not shift unvisited entries; removed
 			// actions here are not recycled.
@@ -349,8 +344,7 @@ public class TurnsManagerScript : MonoBehaviour
 				TurnsManagerScript.listPendingTurnActions.RemoveAt(i);
 			}
 		}
-		int num2 = TurnsManagerScript.listOnGoingTurnActions.Count;
-		for (int j = num2 - 1; j >= 0; j--)
+		for (int j = TurnsManagerScript.listOnGoingTurnActions.Count - 1; j >= 0; j--)
 		{
 			if (TurnsManagerScript.listOnGoingTurnActions[j].owner.GetOwner() == playerScript)
 			{
@@ -362,13 +356,11 @@ public class TurnsManagerScript : MonoBehaviour
 	public static void FinishAnyActionTurnOnGoingOrPendingOfAllPlayers()
 	{
 		TurnsManagerScript.globalTurnActionNumber++;
-		int num = TurnsManagerScript.listPendingTurnActions.Count;
-		for (int i = num - 1; i >= 0; i--)
+		for (int i = TurnsManagerScript.listPendingTurnActions.Count - 1; i >= 0; i--)
 		{
 			TurnsManagerScript.listPendingTurnActions.RemoveAt(i);
 		}
-		int num2 = TurnsManagerScript.listOnGoingTurnActions.Count;
-		for (int j = num2 - 1; j >= 0; j--)
+		for (int j = TurnsManagerScript.listOnGoingTurnActions.Count - 1; j >= 0; j--)
 		{
 			TurnAction turnAction = TurnsManagerScript.listOnGoingTurnActions[j];
 			PlayerScript owner = turnAction.owner.GetOwner();

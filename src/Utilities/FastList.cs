@@ -48,11 +48,9 @@ namespace Utilities
 
 		public void RemoveByKey(INDEXER_TYPE key)
 		{
-			int num = this.dicInstancesKeysForDic[key];
-			this.tList.RemoveAt(num);
-			this.tDic.Remove(key);
-			// Read again before the map entry is removed; the same index as num.
 			int index = this.dicInstancesKeysForDic[key];
+			this.tList.RemoveAt(index);
+			this.tDic.Remove(key);
 			this.DecreaseIndexesInDic(index);
 			this.dicInstancesKeysForDic.Remove(key);
 		}
@@ -75,11 +73,10 @@ namespace Utilities
 			for (int i = 0; i < FastList<INST_TYPE, INDEXER_TYPE>.listUtility.Count; i++)
 			{
 				INDEXER_TYPE key = FastList<INST_TYPE, INDEXER_TYPE>.listUtility[i];
-				int num = this.dicInstancesKeysForDic[key];
-				if (num > index)
+				int currentIndex = this.dicInstancesKeysForDic[key];
+				if (currentIndex > index)
 				{
-					int value = num - 1;
-					this.dicInstancesKeysForDic[key] = value;
+					this.dicInstancesKeysForDic[key] = currentIndex - 1;
 				}
 			}
 			FastList<INST_TYPE, INDEXER_TYPE>.listUtility.Clear();

@@ -53,8 +53,7 @@ namespace Utilities
 			{
 				this.listObjects.Add(key, new List<T>());
 			}
-			List<T> instanceByKey = this.listObjects.GetInstanceByKey(key);
-			return instanceByKey;
+			return this.listObjects.GetInstanceByKey(key);
 		}
 
 		public void Remove(long posX, long posY, long posZ, T obj)
@@ -150,14 +149,12 @@ namespace Utilities
 
 		public void MoveToLocation(long currentPosX, long currentPosY, long currentPosZ, long newPosX, long newPosY, long newPosZ, T obj)
 		{
-			long thisLocalKey = VirtualPosFunctions.ConvertVirtualPosToUniqueID(currentPosX, currentPosY, currentPosZ);
-			long key = VirtualPosFunctions.ConvertVirtualPosToUniqueID(newPosX, newPosY, newPosZ);
 			// Both buckets are created if absent, so moving never throws for an unknown source;
 			// adding before removing means a move onto the same cell leaves one copy.
-			List<T> makeList = this.GetMakeList(currentPosX, currentPosY, currentPosZ);
-			List<T> makeList2 = this.GetMakeList(newPosX, newPosY, newPosZ);
-			makeList2.Add(obj);
-			makeList.Remove(obj);
+			List<T> fromList = this.GetMakeList(currentPosX, currentPosY, currentPosZ);
+			List<T> toList = this.GetMakeList(newPosX, newPosY, newPosZ);
+			toList.Add(obj);
+			fromList.Remove(obj);
 		}
 
 		public FastList<List<T>, long> listObjects = new FastList<List<T>, long>();
