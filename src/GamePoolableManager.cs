@@ -102,7 +102,7 @@ public class GamePoolableManager : MonoBehaviour
 
         foreach (var poolableType in arrGamePoolableObjects)
         {
-            GameObject[] objs = GameObject.FindGameObjectsWithTag(((GamePoolableObjects)((int)poolableType)).ToString());
+            GameObject[] objs = GameObject.FindGameObjectsWithTag(poolableType.ToString());
             foreach (var obj in objs)
             {
                 if (obj.gameObject.activeSelf)
